@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// A one-method hook for starting a show animation on implementers.
+/// </summary>
+public interface IShowAnim
+{
+    void ShowAnim();
+}

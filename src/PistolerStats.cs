@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Stat record for a Pistoler: hit count and delay per attack, with AttackDelayRange holding the
+/// low and high bounds.
+/// </summary>
+public class PistolerStats : Stats
+{
+    private int _enemyLvl;
+    public override int EnemyLevel { get => _enemyLvl; set => _enemyLvl = value; }
+
+    private int _heals;
+    public override int Heals
+    {
+        get => _heals;
+        set => _heals = value;
+    }
+
+    private int _score;
+    public override int Score
+    {
+        get => _score;
+        set => _score = value;
+    }
+    public int damage { get; set; }
+    public int hitCount { get; set; }
+    public float hitDelay { get; set; }
+    public float speed { get; set; }
+    public Vector2 AttackDelayRange { get; set; }
+}

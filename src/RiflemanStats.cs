@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds one enemy type's values, including burst and attack timing. Nothing is checked here, so
+/// every field is 0 until assigned.
+/// </summary>
+public class RiflemanStats : Stats
+{
+    private int _enemyLvl;
+    private int _heals;
+    private int _score;
+
+    public override int EnemyLevel { get => _enemyLvl; set => _enemyLvl = value; }
+
+    public override int Heals { get => _heals; set => _heals = value; }
+
+    public override int Score { get => _score; set => _score = value; }
+    public int damage { get; set; }
+    /// <summary>
+    /// Bursts is a count. shootsInBurst is a Vector2 pair, kept apart from that count.
+    /// </summary>
+    public int Bursts { get; set; }
+    public Vector2 shootsInBurst { get; set; }
+    public float speed { get; set; }
+    /// <summary>
+    /// A pair of delay values. This class does not order or check the two parts.
+    /// </summary>
+    public Vector2 AttackDelayRange { get; set; }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds one enemy type's values, a position pair and an attack delay pair. Every field stays 0
+/// until assigned.
+/// </summary>
+public class ZeppelinStats : Stats
+{
+    private int _enemyLvl;
+    private int _heals;
+    private int _score;
+
+    public override int EnemyLevel { get => _enemyLvl; set => _enemyLvl = value; }
+
+    
+    public override int Heals { get => _heals; set => _heals = value; }
+
+    
+    public override int Score { get => _score; set => _score = value; }
+
+    public int damage { get; set; }
+
+    public float speed { get; set; }
+
+    /// <summary>
+    /// Both Vector2 pairs are stored as given. Their order is not checked here.
+    /// </summary>
+    public Vector2 ShootsAtPosition { get; set; }
+
+    public Vector2 AttackDelayRange { get; set; }
+}
