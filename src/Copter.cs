@@ -5,7 +5,6 @@ using UnityEngine;
 using Random = UnityEngine.Random;
 using CodeStage.AntiCheat.ObscuredTypes;
 using System;
-using Core;
 
 /// <summary>
 /// Enemy helicopter: flies in along a waypoint path, drops soldiers one per completed path step,

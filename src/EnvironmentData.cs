@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CustomUtility;
 
 public partial class EnvironmentData
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using Assets.Scripts;
 using Assets.Scripts.Phys;
-using com.tapjoy.unity;
 using DefaultNamespace;
 using UnityEngine;
 using Debug = UnityEngine.Debug;

@@ -1,43 +1,16 @@
 using System.Collections.Generic;
-using Assets.Scripts;
-using Assets.Scripts.Jsons.DataClasses;
-using Assets.Scripts.Jsons.Interfaces;
-using Assets.Scripts.Jsons.JsonClasses;
-using Assets.Scripts.Jsons.JsonClasses.Items;
-using Assets.Scripts.Pool;
-using Assets.Scripts.UI;
-using Assets.Scripts.UI.UpgradeUnitPanel;
 using Assets.Scripts.Phys;
-using Assets.Scripts.UI.DailyGifts;
-using Assets.Scripts.UI.MechanicIntroduction;
-using Assets.Scripts.UI.PersonalOffer;
-using Assets.Scripts.UI.Services;
-using Assets.Scripts.Utils;
 using CodeStage.AntiCheat.ObscuredTypes;
-using ConnectionCheck;
 using DG.Tweening;
 using Facebook.Unity;
-using Firebase;
-using Firebase.Analytics;
-using ModestTree;
-using ZalmeVo.RenderSnapshot;
-using ZalmeVo.RenderSnapshot.SubCompositionComponents;
-using ZalmeVo.Shop;
-using Tapjoy;
 #if UNITY_IOS
-using ZalmeVo.Services.GameCenterPlugin;
 #endif
-using ZalmeVo.Utils;
-using Spine.Unity;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using DefaultNamespace;
 using System;
-using System.Diagnostics.PerformanceData;
 using DefaultNamespace;
-using Unity.RemoteConfig;
-using Firebase.Messaging;
 using Adjust = DefaultNamespace.Adjust;
 
 public partial class GameController : MonoBehaviour, IGoogleAnalytics

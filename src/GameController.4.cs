@@ -2,25 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using AbilitiesManager;
-using Assets.Scripts.AI;
-using Assets.Scripts.AI.Water;
-using Assets.Scripts.Buildings;
 using Assets.Scripts.Phys;
 using DG.Tweening;
-using EasyMobile;
-using I2.Loc;
-using Stores;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using Stores.Platform.Facebook;
-using Stores.Platform.Android;
-using Stores.Purchasing;
-using Tapjoy;
-using UnityEngine.Networking;
-using UnityEngine.SocialPlatforms.GameCenter;
 using UnityEngine.UI;
-using Zenject;
 
 
 public partial class GameController : MonoBehaviour, DefaultNamespace.IGoogleAnalytics

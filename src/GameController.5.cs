@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Assets.Scripts.Phys;
 using DG.Tweening;
 using DefaultNamespace;
-using QuaneVo.Boosters;
 using UnityEngine;
 using Bee = Assets.Scripts.Phys.Bee;
 using Piranha = Assets.Scripts.Phys.Piranha;

@@ -3,18 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Phys;
-using Assets.Scripts.UI;
-using Assets.Scripts.UI.InGame;
-using Assets.Scripts.UI.Models;
-using Assets.Scripts.Utils;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DefaultNamespace;
 using DG.Tweening;
-using Parallax;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Zenject;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 

@@ -2,18 +2,10 @@ using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using tk2dRuntime.TileMap;
 using UnityEngine.SceneManagement;
-using FullInspector;
-using StansAssets.Foundation.Haptic;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
-using TMPro;
 using System;
-using Com.OBTARO.OBTAROPlugin;
-using UnityEngine.Profiling;
 using DefaultNamespace;
-using ElephantSDK;
 
 public partial class GameController : MonoBehaviour, IGoogleAnalytics
 {

@@ -1,12 +1,8 @@
 using Assets.Scripts.Phys;
-using Assets.Scripts.Estimation;
-using Assets.Scripts.Pools.Simple;
-using Assets.Scripts.Rooms;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DefaultNamespace;
 using DG.Tweening;
 using Facebook.Unity;
-using GameAnalyticsSDK;
 using System;
 using System.Collections;
 using System.Collections.Generic;

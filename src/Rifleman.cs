@@ -1,5 +1,4 @@
 using UnityEngine;
-using PandaCore.Runtime.GameControll.Pool;
 using System.Collections.Generic;
 using DG.Tweening;
 using System.Collections;

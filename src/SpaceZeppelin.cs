@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Core.PathCore;
-using DG.Tweening.Plugins.Options;
-using tk2dRuntime.TileMap;
 using UnityEngine;
 
 public class SpaceZeppelin : UnitControl {

@@ -1,4 +1,3 @@
-using Assets.CodeBase;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,12 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using tk2dRuntime.TileMap;
 
 using System;
 using DG.Tweening;
 
-using LargeNumbers;
 
 
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DG.Tweening;
-using LorvoTia.CommandsPatern;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,12 +1,7 @@
 using UnityEngine;
 using System.Xml.Schema;
-using Assets.Scripts.Utils;
-using _Dialog;
-using _Unit;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DG.Tweening;
-using TapjoyUnity;
-using Rooms2;
 
 /// <summary>
 /// One command per unit or hazard popup. Each holds the receiver it was built with and forwards

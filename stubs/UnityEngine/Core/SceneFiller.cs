@@ -1,0 +1,134 @@
+// The one place that holds the rules for scene data the project lacks: serialized references a scene
+// would have set are filled with the scene's own component of that type or a blank placeholder object
+// named after the field, and Instantiate copies serialized fields as Unity does.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class SceneFiller
+    {
+        const int MaxDepth = 3;
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        static bool IsEngineType(Type t) => t.Assembly == typeof(SceneFiller).Assembly;
+
+        static IEnumerable<FieldInfo> AllFields(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(Fields))
+                    if (!f.IsInitOnly && !f.IsLiteral) yield return f;
+        }
+
+        internal static bool IsSerialized(FieldInfo f) =>
+            !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !typeof(Delegate).IsAssignableFrom(f.FieldType);
+
+        /// <summary>Fills the serialized fields of a scene's component that the scene would have set.</summary>
+        internal static void Fill(Component c, List<GameObject> scene) => Fill(c, c.gameObject, scene, 0);
+
+        static void Fill(object target, GameObject owner, List<GameObject> scene, int depth)
+        {
+            if (IsEngineType(target.GetType())) return;
+            foreach (FieldInfo f in AllFields(target.GetType()))
+            {
+                if (!IsSerialized(f) || f.IsDefined(typeof(HideInInspector), true)) continue;
+                object value = f.GetValue(target);
+                if (value is Object o ? !Object.IsDead(o) : value != null) continue;
+                object made = Make(f.FieldType, f.Name, owner, scene, depth);
+                if (made != null) f.SetValue(target, made);
+            }
+        }
+
+        static object Make(Type type, string name, GameObject owner, List<GameObject> scene, int depth)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (type == typeof(GameObject)) return Placeholder(name, owner);
+            if (type == typeof(Transform)) return Placeholder(name, owner).transform;
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                Component existing = scene.SelectMany(g => g.GetComponentsInChildren<Component>(true))
+                    .FirstOrDefault(c => type.IsInstanceOfType(c) && !c.gameObject.isPlaceholder);
+                if (existing != null || type.IsAbstract || depth >= MaxDepth) return existing;
+                Component made = Placeholder(name, owner).AddComponent(type);
+                Fill(made, made.gameObject, scene, depth + 1);
+                return made;
+            }
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract) return null;
+                var asset = (Object)Activator.CreateInstance(type, true);
+                asset.name = name;
+                return asset;
+            }
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !IsEngineType(type) && depth < MaxDepth
+                && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                object made = Activator.CreateInstance(type);
+                Fill(made, owner, scene, depth + 1);
+                return made;
+            }
+            return null;
+        }
+
+        static GameObject Placeholder(string name, GameObject owner)
+        {
+            bool inScene = !owner.isPrefab && (owner.transform.root.gameObject.isPrefab == false);
+            var go = new GameObject(name, inScene) { isPlaceholder = true };
+            go.transform.SetParent(owner.transform, false);
+            return go;
+        }
+
+        /// <summary>Fills a prefab's references once, when Resources builds it.</summary>
+        internal static void FillPrefab(GameObject prefab)
+        {
+            foreach (Component c in prefab.GetComponentsInChildren<Component>(true))
+                Fill(c, c.gameObject, new List<GameObject> { prefab }, 0);
+        }
+
+        /// <summary>Copies what Instantiate copies: serialized fields of game types, all state of engine types,
+        /// with references into the copied hierarchy pointed at their copies.</summary>
+        internal static void CopyFields(object from, object to, Dictionary<object, object> map, bool allFields)
+        {
+            foreach (FieldInfo f in AllFields(from.GetType()))
+            {
+                if (!allFields && !IsSerialized(f)) continue;
+                f.SetValue(to, CopyValue(f.GetValue(from), map, allFields, 0));
+            }
+        }
+
+        static object CopyValue(object value, Dictionary<object, object> map, bool allFields, int depth)
+        {
+            switch (value)
+            {
+                case null: return null;
+                case Object o: return map.TryGetValue(o, out object mapped) ? mapped : o;
+                case string _: return value;
+                case Delegate _: return null;
+                case Array a:
+                    Array copy = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+                    for (int i = 0; i < a.Length; i++) copy.SetValue(CopyValue(a.GetValue(i), map, allFields, depth + 1), i);
+                    return copy;
+            }
+            Type type = value.GetType();
+            if (type.IsValueType || depth > MaxDepth) return value;
+            if (value is IList list && type.IsGenericType && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                var copy = (IList)Activator.CreateInstance(type);
+                foreach (object item in list) copy.Add(CopyValue(item, map, allFields, depth + 1));
+                return copy;
+            }
+            if (type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null && !(value is IEnumerable))
+            {
+                object copy = Activator.CreateInstance(type);
+                CopyFields(value, copy, map, allFields);
+                return copy;
+            }
+            return value;
+        }
+    }
+}

@@ -1,0 +1,106 @@
+// Stands in for Unity's legacy Animation and for audio: a non-looping clip completes after its length
+// (or on the next frame where it has none); nothing is drawn or heard.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+        public WrapMode wrapMode { get; set; }
+    }
+
+    public class AnimationState
+    {
+        public string name { get; internal set; }
+        public float time { get; set; }
+        public float speed { get; set; } = 1f;
+        public float length { get; internal set; }
+        public AnimationClip clip { get; internal set; }
+    }
+
+    public class Animation : Behaviour
+    {
+        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        float endAt = -1f;
+        bool looping;
+
+        public AnimationClip clip { get; set; }
+        public bool playAutomatically { get; set; } = true;
+        public WrapMode wrapMode { get; set; }
+
+        public AnimationState this[string name]
+        {
+            get
+            {
+                if (!states.TryGetValue(name, out AnimationState s))
+                    states[name] = s = new AnimationState { name = name, clip = clip, length = clip != null ? clip.length : 0f };
+                return s;
+            }
+        }
+
+        public bool isPlaying => endAt >= 0f && (looping || Time.time < endAt);
+
+        public bool IsPlaying(string name) => isPlaying;
+
+        public bool Play() => Play(clip != null ? clip.name : "");
+
+        public bool Play(string animation)
+        {
+            AnimationState state = this[animation];
+            looping = (state.clip != null && state.clip.wrapMode == WrapMode.Loop) || wrapMode == WrapMode.Loop;
+            endAt = Time.time + System.Math.Max(state.length / (state.speed == 0f ? 1f : System.Math.Abs(state.speed)), Time.FrameSeconds);
+            return true;
+        }
+
+        public void Stop() => endAt = -1f;
+
+        public void Stop(string name) => endAt = -1f;
+
+        public void Rewind() { }
+
+        public void Sample() { }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        float endAt = -1f;
+        float pausedLeft = -1f;
+
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public float volume { get; set; } = 1f;
+        public float pitch { get; set; } = 1f;
+        public bool mute { get; set; }
+        public bool playOnAwake { get; set; }
+
+        public bool isPlaying => endAt >= 0f && (loop || Time.time < endAt);
+
+        public void Play() => endAt = Time.time + System.Math.Max(clip != null ? clip.length : 0f, Time.FrameSeconds);
+
+        public void PlayOneShot(AudioClip oneShot) { }
+
+        public void Stop() => endAt = pausedLeft = -1f;
+
+        public void Pause()
+        {
+            if (!isPlaying) return;
+            pausedLeft = endAt - Time.time;
+            endAt = -1f;
+        }
+
+        public void UnPause()
+        {
+            if (pausedLeft < 0f) return;
+            endAt = Time.time + pausedLeft;
+            pausedLeft = -1f;
+        }
+    }
+}

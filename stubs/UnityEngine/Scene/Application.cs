@@ -1,0 +1,36 @@
+// Stands in for UnityEngine.Application and Handheld: quit ends the host's run, URLs and movies are printed.
+namespace UnityEngine
+{
+    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
+
+    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+
+    public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+
+    public static class Application
+    {
+        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static bool isEditor => false;
+        public static bool isMobilePlatform => false;
+        public static string version => "1.0";
+        public static int targetFrameRate { get; set; } = 60;
+
+        public static void Quit()
+        {
+            Engine.Print("Application.Quit");
+            Engine.QuitRequested = true;
+        }
+
+        public static void OpenURL(string url) => Engine.Print("open url " + url);
+
+        public static void LoadLevel(string name) => Engine.RequestScene(name);
+    }
+
+    public static class Handheld
+    {
+        public static void PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) =>
+            Engine.Print("movie " + path);
+
+        public static void Vibrate() => Engine.Print("vibrate");
+    }
+}

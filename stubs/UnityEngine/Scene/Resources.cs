@@ -1,0 +1,98 @@
+// Stands in for UnityEngine.Resources: prefabs are built from the plain text index the game ships
+// (Resources/index.txt beside the program): "path = Component, Component | Child: Component | Child/Grandchild: Component".
+// A path the index does not hold gives a blank placeholder prefab, as missing art does.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        static Dictionary<string, string> index;
+        static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+        static Dictionary<string, string> Index()
+        {
+            if (index != null) return index;
+            index = new Dictionary<string, string>();
+            string path = Path.Combine(AppContext.BaseDirectory, "Resources", "index.txt");
+            if (!File.Exists(path)) return index;
+            foreach (string raw in File.ReadAllLines(path))
+            {
+                string line = raw.Trim();
+                int eq = line.IndexOf('=');
+                if (line.Length == 0 || line.StartsWith("#") || eq < 0) continue;
+                index[line.Substring(0, eq).Trim()] = line.Substring(eq + 1);
+            }
+            return index;
+        }
+
+        internal static Type FindType(string name) =>
+            AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name, false)).FirstOrDefault(t => t != null);
+
+        static void AddComponents(GameObject go, string list)
+        {
+            foreach (string name in list.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0))
+            {
+                Type type = FindType(name) ?? FindType("UnityEngine." + name);
+                if (type == null) Engine.Print("resource component " + name + " is not built");
+                else go.AddComponent(type);
+            }
+        }
+
+        static GameObject Build(string path)
+        {
+            var root = new GameObject(path.Substring(path.LastIndexOf('/') + 1), false) { isPrefab = true };
+            if (!Index().TryGetValue(path, out string entry))
+            {
+                root.isPlaceholder = true;
+                return root;
+            }
+            string[] parts = entry.Split('|');
+            AddComponents(root, parts[0]);
+            foreach (string part in parts.Skip(1))
+            {
+                int colon = part.IndexOf(':');
+                Transform at = root.transform;
+                foreach (string childName in part.Substring(0, colon < 0 ? part.Length : colon).Trim().Split('/'))
+                {
+                    Transform child = at.Find(childName);
+                    if (child == null)
+                    {
+                        child = new GameObject(childName, false).transform;
+                        child.SetParent(at, false);
+                    }
+                    at = child;
+                }
+                if (colon >= 0) AddComponents(at.gameObject, part.Substring(colon + 1));
+            }
+            SceneFiller.FillPrefab(root);
+            return root;
+        }
+
+        public static Object Load(string path) => Load<GameObject>(path);
+
+        public static T Load<T>(string path) where T : Object
+        {
+            if (typeof(T) != typeof(GameObject) && typeof(T) != typeof(Object))
+            {
+                var asset = (T)Activator.CreateInstance(typeof(T), true);
+                asset.name = path;
+                return asset;
+            }
+            if (!prefabs.TryGetValue(path, out GameObject prefab)) prefabs[path] = prefab = Build(path);
+            return (T)(Object)prefab;
+        }
+
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            IEnumerable<GameObject> all = Engine.SceneObjects();
+            if (typeof(T) == typeof(GameObject)) return all.Cast<T>().ToArray();
+            return all.SelectMany(g => g.components).OfType<T>().Where(c => !Object.IsDead(c)).ToArray();
+        }
+
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
+    }
+}
