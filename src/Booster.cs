@@ -10,7 +10,22 @@ public enum Booster : int
 	TrindunAngry,
 	TrindunTeleport,
 	Armor,
-	Clock
+	Clock,
+	// In-game pickups from here on, in the order BoostersModel adds them.
+	HealsUp,
+	Bomb,
+	MidBomb,
+	BigBomb,
+	SkipOne,
+	SkipTwo,
+	SkipThree,
+	AddTimeSmall,
+	AddTimeMid,
+	AddTimeBig,
+	ReduceTimeSmall,
+	ReduceTimeMid,
+	ReduceTimeBig,
+	RandomBooster
 }
 
 /// <summary>

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 /// Holds enemy spawn delays and per-weapon damage values; the private fields are only read here, so
 /// any other value must be set outside this file.
 /// </summary>
-public class EnemyStats
+public partial class EnemyStats
 {
 
 	/// <summary>
@@ -17,30 +17,11 @@ public class EnemyStats
 	/// </summary>
 	public static readonly Vector2 SpaceUnitDrunkLvl = new Vector2(-2f, 2f);
 
-	 int _heavyTankNuclearDamage;
-	 int _zeppelinNuclearDamage;
 
 	/// <summary>
 	/// Also used as the Trindun hit damage for every ordinary enemy type below.
 	/// </summary>
 	public const int TeslaNuclearDamage = 15;
-
-	int _heavyTankFuryDamage;
-	int _zeppelinFuryDamage;
-
-	int helmetHealth;
-
-	int _heavyCopterFuryDamage;
-
-	int _submarineBossFuryDamage;
-
-	int _heavyCopterNuclearDamage;
-
-	int submarineBossNuclearDamage;
-
-	int bigShipNuclearDamage;
-
-	int bigShipFuryDamage;
 
 	/// <summary>
 	/// Also used as the 0.1 second delay for Pistoler, Rifleman, Swordsman and Wolf, so changing it
@@ -48,8 +29,6 @@ public class EnemyStats
 	/// </summary>
 	public const float MULTIPLIER_INCREASER = 0.1f;
 
-	int _trindunHeals;
-	int _trindunTapDamage;
 
 	/// <summary>
 	/// Returns the delay between two spawns of the same unit type; any type not listed gets 0, so

@@ -5,14 +5,6 @@ public partial class EnemyStats
 	private static EnemyStats instance;
 
 	/// <summary>
-	/// These damage values are per-instance fields, unlike the constants, so they stay zero until
-	/// assigned in another part of this partial class.
-	/// </summary>
-	private int _heavyTankNuclearDamage;
-
-	private int _zeppelinNuclearDamage;
-
-	/// <summary>
 	/// Public const values are copied into any assembly that reads them at compile time, so
 	/// changing one means rebuilding those callers too.
 	/// </summary>
@@ -24,15 +16,7 @@ public partial class EnemyStats
 	/// </summary>
 	public const int SpaceZeppelinFuryDamage = 1;
 
-	public const int TeslaNuclearDamage = 15;
-
 	public const int TeslaFuryDamage = 1;
-
-	private int _heavyTankFuryDamage;
-
-	private int _zeppelinFuryDamage;
-
-	private int helmetHealth;
 
 	public const int InfantryNuclearDamage = 6;
 
@@ -70,18 +54,6 @@ public partial class EnemyStats
 
 	public const int CrabFuryDamage = 1;
 
-	private int _heavyCopterFuryDamage;
-
-	private int _submarineBossFuryDamage;
-
-	private int _heavyCopterNuclearDamage;
-
-	private int submarineBossNuclearDamage;
-
-	private int bigShipNuclearDamage;
-
-	private int bigShipFuryDamage;
-
 	/// <summary>
 	/// Shared by every enemy type rather than tied to one, unlike the per-type constants above.
 	/// </summary>
@@ -93,8 +65,6 @@ public partial class EnemyStats
 	public const int LEVEL_INCREASER_AFTER_RESTART = 2;
 
 	public const int COMPLEXITY_AFTER_RESTART = 2;
-
-	public const float MULTIPLIER_INCREASER = 0.1f;
 
 	/// <summary>
 	/// Counted inclusively, 11 to 20 spans ten values; whether the end bound is included depends on
@@ -109,20 +79,11 @@ public partial class EnemyStats
 	public const int END_LEVEL_TIMEMODE = 20;
 
 	/// <summary>
-	/// This field is public and never created here, so it stays null until assigned elsewhere.
-	/// </summary>
-	public Dictionary<int, TimeModeParams> TimeModeStats;
-
-	/// <summary>
 	/// The kill step and time step are separate constants, so they can be tuned independently.
 	/// </summary>
 	public const int KILL_STEP_IN_TIME_MODE = 180;
 
 	public const int TIME_STEP_IN_TIME_MODE = 20;
-
-	private int _trindunHeals;
-
-	private int _trindunTapDamage;
 
 	/// <summary>
 	/// The three pistoler tables are private, while every other stats table is public.

@@ -1,7 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// None is last (8), so default(HitReactionType) is BottomLeftBig, not None.
+/// None is 8, so default(HitReactionType) is BottomLeftBig, not None. The value also indexes
+/// GoopaloController's hit effects, so the first nine keep their numbers; the reactions the
+/// other units pass follow None.
 /// </summary>
 public enum HitReactionType
 {
@@ -13,5 +15,47 @@ public enum HitReactionType
     UpperLeftSmall,
     UpperRightBig,
     UpperRightSmall,
-    None
+    None,
+    Left,
+    Right,
+    LeftSmall,
+    RightSmall,
+    BottomLeft,
+    BottomRight,
+    SimpleLeft,
+    SimpleRight,
+    SwipeLeft,
+    SwipeRight,
+    PushFromLeft,
+    PushFromRight,
+    AtttackLeft,
+    AtttackRight,
+    TakenDamageLeft,
+    TakenDamageRight,
+    AlwaysLeft,
+    AlwaysRight,
+    Direct,
+    Indirect,
+    HitLeft,
+    HitLeftBottom,
+    HitRight,
+    HitRightBottom,
+    AnimationOne,
+    AnimationThree,
+    AnimationFive,
+    AnimationSeven,
+    GoopBottomGotDamageLeftScreen,
+    GoopTopGotDamageLeftScreen,
+    GoopBottomGotDamageRightScreen,
+    GoopTopGotDamageRightScreen,
+    GoopaloGetHitLeftTopShake,
+    GoopaloGetHitLeftBottomShake,
+    GoopaloGetHitRightTopShake,
+    GoopaloGetHitRightBottomShake,
+    eDamageShotAtLeft,
+    eDamageShotAtRight,
+    eDamageMeteorBigAtLeft,
+    eDamageMeteorBigAtRight,
+    eDamageMeteorBigAtLeft2,
+    eDamageMeteorBigAtRight2
 }

@@ -1,17 +1,6 @@
 using UnityEngine;
 
 
-/// <summary>
-/// Global type. Inside GoopaloEmotions, the nested private SpriteData hides this one.
-/// </summary>
-[System.Serializable]
-public class SpriteData
-{
-    public string SpriteName;
-    public string SpriteAtlasName;
-    public string SpriteAnimationName;
-}
-
 public class Mace : UnitControl
 {
     [SerializeField]

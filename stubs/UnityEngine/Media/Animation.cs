@@ -64,6 +64,8 @@ namespace UnityEngine
         public void Sample() { }
     }
 
+    public class Animator : Behaviour { }
+
     public class AudioClip : Object
     {
         public float length { get; set; }
