@@ -15,7 +15,7 @@ static class Program
     {
         ["MainMenu"] = new[] { "MenuController", "EscapeButtonController" },
         ["Interim"] = new[] { "LoadScreenWindow" },
-        ["CityWorld"] = new[] { "GameController", "UIManager", "PhysCamera", "EscapeButtonController" },
+        ["CityWorld"] = new[] { "Camera", "GameController", "UIManager", "PhysCamera", "EscapeButtonController" },
         ["big_bg"] = new[] { "MoveCamera" },
     };
 
@@ -27,7 +27,7 @@ static class Program
         var types = new List<Type>();
         foreach (string name in names)
         {
-            Type type = Game.GetType(name);
+            Type type = Game.GetType(name) ?? typeof(Engine).Assembly.GetType("UnityEngine." + name);
             if (type == null) Console.WriteLine("scene " + scene + ": " + name + " is not built yet");
             else types.Add(type);
         }

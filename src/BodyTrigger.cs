@@ -230,7 +230,7 @@ public class BodyTrigger : MonoBehaviour {
 		}
 	}
 	
-	public IEnumerator EnableAnimator(float time)
+	public IEnumerator EnableAnimator(float time = 0f)
 	{
 		if(time > 0f)
 		{

@@ -153,7 +153,7 @@ public class EnergyRestoreMenu : MenuPage
 		Debug.Log("EnergyIsMax");
 		Debug.Log(menuController.notificationController);
 		menuController.notificationController.CreateNotificationWindow(()=>{Debug.Log("CLOSE!");},()=> {Debug.Log("OK");} ).
-			SetAllDefault(PlayerData.Instance.GetLocalization("105").ToUpper(), PlayerData.Instance.GetLocalization("116").ToUpper() , "Inform2").
+			SetAllDefault(PlayerData.Instance.GetLocalization("105").ToUpper(), PlayerData.Instance.GetLocalization("116").ToUpper() , "Inform2", Vector3.one).
 				SetBackground(new Vector3(0 , 0, 0), new Vector3(1.3f, 1.3f, 1f), Color.white, "BoosterPopupBackground", "BoostersV2Collection" ).
 					HideOkButton().SetTextPosition(new Vector3(0f, -2.6f, 0f)).SetWindow(Vector3.zero);
 	}

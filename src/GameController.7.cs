@@ -344,6 +344,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 
     public void LastChanceSuccess()
     {
+        lastChanceUseCount++;
         StartCoroutine(DelayBeforeStartGameafterDeath());
         SoundManager.StopSFX();
         SoundManager.PlayConnection(SceneManager.GetActiveScene().name, false);

@@ -72,7 +72,7 @@ public class HealsBar : MonoBehaviour
     }
 
 
-    public void HideHeals(float delay)
+    public void HideHeals(float delay = 1f)
     {
         if (HideDelay != null)
         {

@@ -300,7 +300,7 @@ public class PlayerData
     /// </summary>
     public bool UseCoins(int price)
     {
-        if (price < 0 || Coins < price)
+        if (Coins < price)
             return false;
         Coins -= price;
         return true;
@@ -332,7 +332,7 @@ public class PlayerData
 
     public bool UseLottery(int amount)
     {
-        if (amount < 0 || Lottery < amount)
+        if (Lottery < amount)
             return false;
         Lottery -= amount;
         return true;
@@ -422,7 +422,7 @@ public class PlayerData
             return true;
         CalculateEnergy();
         int energy = StoredEnergy;
-        if (amount < 0 || energy < amount)
+        if (energy < amount)
             return false;
         // Leaving full energy starts the restore count.
         if (energy >= MAX_ENERGY)
@@ -473,7 +473,7 @@ public class PlayerData
 
     public bool UseAccorn(int amount)
     {
-        if (amount < 0 || EnergyRestore < amount)
+        if (EnergyRestore < amount)
             return false;
         EnergyRestore -= amount;
         return true;

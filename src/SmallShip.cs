@@ -359,7 +359,7 @@ public class SmallShip : WaterUnitControl
             part.GetComponent<Rigidbody2D>().isKinematic = false;
 
             FloatingPart floatingPart = part.AddComponent<FloatingPart>();
-            floatingPart.SetParameters(GameController);
+            floatingPart.SetParameters(GameController, FlowForceMultiplier);
         }
     }
 }

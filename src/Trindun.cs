@@ -613,7 +613,7 @@ public class Trindun : UnitControl,ITrindun
                                           _currentBullet = CreateBullet(Arrow);
                                           _currentBullet.AddComponent<FlyingLogic>();
                                           FlyingLogic flyLogic = _currentBullet.GetComponent<FlyingLogic>();
-                                          flyLogic.FlyToTarget(this, _currentEnemy.transform);
+                                          flyLogic.FlyToTarget(this, _currentEnemy.transform, false);
                                    };
                                    // This targets the bullet from an earlier shot, since the new
                                    // one spawns later on the animation event, so each bullet is

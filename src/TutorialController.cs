@@ -53,11 +53,11 @@ public class WolfTutorialCmd : ICommand
     }
 }
 
-public class RiderTutorialCmd : ICommand
+public class HorsemanTutorialCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public RiderTutorialCmd(TutorialReceiver r)
+    public HorsemanTutorialCmd(TutorialReceiver r)
     {
         receiver = r;
     }
@@ -68,11 +68,11 @@ public class RiderTutorialCmd : ICommand
     }
 }
 
-public class TNTManTutorialCmd : ICommand
+public class TntManTutorialCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public TNTManTutorialCmd(TutorialReceiver r)
+    public TntManTutorialCmd(TutorialReceiver r)
     {
         receiver = r;
     }
@@ -98,11 +98,11 @@ public class LightTankTutorialCmd : ICommand
     }
 }
 
-public class BomberPlaneTutorialCmd : ICommand
+public class BomberPlanerTutorialCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public BomberPlaneTutorialCmd(TutorialReceiver r)
+    public BomberPlanerTutorialCmd(TutorialReceiver r)
     {
         receiver = r;
     }
@@ -158,18 +158,17 @@ public class BeeTutorialCmd : ICommand
     }
 }
 
-public class TrinityTutorialCmd : ICommand
+public class TrindunTutorailCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public TrinityTutorialCmd(TutorialReceiver r)
+    public TrindunTutorailCmd(TutorialReceiver r)
     {
         receiver = r;
     }
 
     /// <summary>
-    /// The class is named Trinity, but the receiver method it calls is Trindun, which raises popup
-    /// 16.
+    /// The receiver method it calls is Trindun, which raises popup 16.
     /// </summary>
     public void Execute()
     {
@@ -177,11 +176,11 @@ public class TrinityTutorialCmd : ICommand
     }
 }
 
-public class TrindunTutorial2Cmd : ICommand
+public class TrindunTutorail2Cmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public TrindunTutorial2Cmd(TutorialReceiver r)
+    public TrindunTutorail2Cmd(TutorialReceiver r)
     {
         receiver = r;
     }
@@ -196,11 +195,11 @@ public class TrindunTutorial2Cmd : ICommand
     }
 }
 
-public class MagicBotTutorialCmd : ICommand
+public class MagicBotCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public MagicBotTutorialCmd(TutorialReceiver r)
+    public MagicBotCmd(TutorialReceiver r)
     {
         receiver = r;
     }
@@ -211,11 +210,11 @@ public class MagicBotTutorialCmd : ICommand
     }
 }
 
-public class RiflemanTutorialCmd : ICommand
+public class RifleManTutorialCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public RiflemanTutorialCmd(TutorialReceiver r)
+    public RifleManTutorialCmd(TutorialReceiver r)
     {
         receiver = r;
     }
@@ -271,11 +270,11 @@ public class ZeppelinTutorialCmd : ICommand
     }
 }
 
-public class CowTutorialCmd : ICommand
+public class CowTutorailCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public CowTutorialCmd(TutorialReceiver r)
+    public CowTutorailCmd(TutorialReceiver r)
     {
         receiver = r;
     }
@@ -361,11 +360,11 @@ public class MeteoriteBigTutorialCmd : ICommand
     }
 }
 
-public class SubmarineTutorialCmd : ICommand
+public class SubmarineCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public SubmarineTutorialCmd(TutorialReceiver r)
+    public SubmarineCmd(TutorialReceiver r)
     {
         receiver = r;
     }
@@ -376,11 +375,11 @@ public class SubmarineTutorialCmd : ICommand
     }
 }
 
-public class SubmarineBossTutorialCmd : ICommand
+public class SubmarineBossCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public SubmarineBossTutorialCmd(TutorialReceiver r)
+    public SubmarineBossCmd(TutorialReceiver r)
     {
         receiver = r;
     }
@@ -556,11 +555,11 @@ public class WaterTntManTutorialCmd : ICommand
     }
 }
 
-public class SpaceMissleTutorialCmd : ICommand
+public class SpaceMissileTutorialCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public SpaceMissleTutorialCmd(TutorialReceiver r)
+    public SpaceMissileTutorialCmd(TutorialReceiver r)
     {
         receiver = r;
     }
@@ -706,11 +705,11 @@ public class TeslaTutorialCmd : ICommand
     }
 }
 
-public class SmallCrabTutorialCmd : ICommand
+public class CrabSmallTutorialCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public SmallCrabTutorialCmd(TutorialReceiver r)
+    public CrabSmallTutorialCmd(TutorialReceiver r)
     {
         receiver = r;
     }
@@ -736,11 +735,11 @@ public class PygmyDemonTutorialCmd : ICommand
     }
 }
 
-public class StonesTutorialCmd : ICommand
+public class StonesCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public StonesTutorialCmd(TutorialReceiver r)
+    public StonesCmd(TutorialReceiver r)
     {
         receiver = r;
     }
@@ -751,11 +750,11 @@ public class StonesTutorialCmd : ICommand
     }
 }
 
-public class DefenseTutorialCmd : ICommand
+public class DefensesCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public DefenseTutorialCmd(TutorialReceiver r)
+    public DefensesCmd(TutorialReceiver r)
     {
         receiver = r;
     }
@@ -766,11 +765,11 @@ public class DefenseTutorialCmd : ICommand
     }
 }
 
-public class CoversTutorialCmd : ICommand
+public class CoversCmd : ICommand
 {
     TutorialReceiver receiver;
 
-    public CoversTutorialCmd(TutorialReceiver r)
+    public CoversCmd(TutorialReceiver r)
     {
         receiver = r;
     }

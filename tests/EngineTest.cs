@@ -11,5 +11,10 @@ public abstract class EngineTest
         Engine.Reset();
         PlayerPrefs.UseFile(null);
         PlayerPrefs.DeleteAll();
+        NewPlayerData();
     }
+
+    /// <summary>What a restart does to the player's data: the next read builds it again from the prefs.</summary>
+    protected static void NewPlayerData() =>
+        typeof(PlayerData).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 }

@@ -23,6 +23,14 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static bool GetBool(string key, bool defaultValue = false) => HasKey(key) ? PlayerPrefs.GetInt(key) != 0 : defaultValue;
 
+        public static void SetString(string key, string value) => PlayerPrefs.SetString(key, value);
+
+        public static string GetString(string key, string defaultValue = "") => PlayerPrefs.GetString(key, defaultValue);
+
+        public static void SetFloat(string key, float value) => PlayerPrefs.SetFloat(key, value);
+
+        public static float GetFloat(string key, float defaultValue = 0f) => PlayerPrefs.GetFloat(key, defaultValue);
+
         public static void SetLong(string key, long value) => PlayerPrefs.SetString(key, value.ToString());
 
         public static long GetLong(string key, long defaultValue = 0) => long.TryParse(PlayerPrefs.GetString(key), out long v) ? v : defaultValue;

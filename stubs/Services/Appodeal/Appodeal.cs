@@ -1,4 +1,4 @@
-// Stands in for the Appodeal SDK's static ad API (AppodealAds.Unity.Api.Appodeal): rewarded videos only.
+// Stands in for the Appodeal SDK's static ad API (AppodealAds.Unity.Api.Appodeal): rewarded videos and interstitials.
 using AppodealAds.Unity.Common;
 using UnityEngine;
 
@@ -11,6 +11,7 @@ namespace AppodealAds.Unity.Api
     /// </summary>
     public static class Appodeal
     {
+        public const int INTERSTITIAL = 3;
         public const int REWARDED_VIDEO = 1;
 
         /// <summary>Test switch: false makes no video ready, so isLoaded answers false and show does nothing.</summary>
@@ -29,7 +30,7 @@ namespace AppodealAds.Unity.Api
 
         public static bool isLoaded(int adTypes)
         {
-            return VideoReady && adTypes == REWARDED_VIDEO;
+            return VideoReady && (adTypes == REWARDED_VIDEO || adTypes == INTERSTITIAL);
         }
 
         public static bool show(int adTypes)
@@ -38,6 +39,12 @@ namespace AppodealAds.Unity.Api
             {
                 Debug.Log("Appodeal.show(" + adTypes + "): no video ready");
                 return false;
+            }
+            if (adTypes == INTERSTITIAL)
+            {
+                // An interstitial rewards nothing, so no listener is called.
+                Debug.Log("Appodeal.show(" + adTypes + "): interstitial shown and closed");
+                return true;
             }
             Debug.Log("Appodeal.show(" + adTypes + "): rewarded video shown and finished");
             if (_listener != null)

@@ -344,6 +344,9 @@ namespace UnityEngine
             QuitRequested = false;
             ActiveScene = "";
             Time.ResetClock();
+            InputQueue.frames.Clear();
+            Input.NextFrame();
+            Physics2D.contacts.Clear();
         }
     }
 }

@@ -61,10 +61,24 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (type == typeof(Transform)) return transform;
+            var added = new List<Component>();
+            Component c = Attach(type, added);
+            // Every required component is on the object before any of them wakes; the one asked
+            // for wakes first.
+            foreach (Component a in added) Engine.ComponentAdded(a);
+            return c;
+        }
+
+        Component Attach(Type type, List<Component> added)
+        {
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             components.Add(c);
-            Engine.ComponentAdded(c);
+            added.Add(c);
+            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (Type required in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                    if (required != null && required != typeof(Transform) && !components.Any(o => !o.destroyed && required.IsInstanceOfType(o)))
+                        Attach(required, added);
             return c;
         }
 
@@ -183,7 +197,16 @@ namespace UnityEngine
 
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
+        public static GameObject FindGameObjectWithTag(string tag) =>
+            Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag) ?? TaggedPlaceholder(tag);
+
+        // A tag no live object carries stands for an object the scene would hold under it: a blank
+        // placeholder with that tag, made once and found by later lookups.
+        static GameObject TaggedPlaceholder(string tag)
+        {
+            if (string.IsNullOrEmpty(tag) || tag == "Untagged") return null;
+            return new GameObject(tag) { tag = tag, isPlaceholder = true };
+        }
 
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 

@@ -87,7 +87,7 @@ namespace UnityEngine
         {
             if (type == typeof(GameObject)) return Engine.SceneObjects().Where(g => g.activeInHierarchy).ToArray();
             return Engine.SceneObjects().Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c) && !c.destroyed && (!(c is Behaviour b) || b.enabled))
+                .SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c) && !c.destroyed)
                 .Cast<Object>().ToArray();
         }
     }

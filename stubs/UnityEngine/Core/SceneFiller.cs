@@ -55,7 +55,9 @@ namespace UnityEngine
                     .FirstOrDefault(c => type.IsInstanceOfType(c) && !c.gameObject.isPlaceholder);
                 if (existing != null || type.IsAbstract || depth >= MaxDepth) return existing;
                 Component made = Placeholder(name, owner).AddComponent(type);
-                Fill(made, made.gameObject, scene, depth + 1);
+                // The components it requires came with it and are filled too.
+                foreach (Component c in made.gameObject.components.ToArray())
+                    Fill(c, made.gameObject, scene, depth + 1);
                 return made;
             }
             if (typeof(Object).IsAssignableFrom(type))

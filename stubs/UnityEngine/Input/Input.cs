@@ -89,6 +89,9 @@ namespace UnityEngine
 
         public static bool anyKeyDown => keyDown != KeyCode.None || buttonDown;
 
+        /// <summary>The device's tilt; the host lies still, so none.</summary>
+        public static Vector3 acceleration => Vector3.zero;
+
         public static Touch GetTouch(int index)
         {
             if (index < 0 || index >= current.Length) throw new ArgumentException("Index out of bounds.");

@@ -6,6 +6,8 @@ namespace UnityEngine
 {
     public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
+    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
     public class AnimationClip : Object
     {
         public float length { get; set; }
@@ -54,6 +56,10 @@ namespace UnityEngine
             endAt = Time.time + System.Math.Max(state.length / (state.speed == 0f ? 1f : System.Math.Abs(state.speed)), Time.FrameSeconds);
             return true;
         }
+
+        public bool Play(PlayMode mode) => Play();
+
+        public bool Play(string animation, PlayMode mode) => Play(animation);
 
         public void Stop() => endAt = -1f;
 

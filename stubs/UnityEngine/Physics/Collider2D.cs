@@ -10,6 +10,17 @@ namespace UnityEngine
         /// <summary>The body this collider moves with: on its own object or the nearest parent.</summary>
         public Rigidbody2D attachedRigidbody => gameObject.GetComponentInParent<Rigidbody2D>();
 
+        /// <summary>The box around the collider's shape in world space.</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                Shape2D s = WorldShape();
+                Vector2 half = s.isCircle ? new Vector2(s.radius, s.radius) : s.half;
+                return new Bounds(new Vector3(s.center.x, s.center.y, transform.position.z), new Vector3(half.x * 2f, half.y * 2f, 0f));
+            }
+        }
+
         /// <summary>The collider's shape in world space; rotation is not taken into account.</summary>
         internal abstract Shape2D WorldShape();
 

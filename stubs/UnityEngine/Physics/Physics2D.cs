@@ -12,7 +12,7 @@ namespace UnityEngine
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
         // Pairs overlapping at the end of the last step, and whether each began as a trigger contact.
-        static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
+        internal static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
 
         /// <summary>
         /// One fixed step: moves the bodies, then sends OnCollision/OnTrigger Enter2D, Stay2D and

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Application and Handheld: quit ends the host's run, URLs and movies are printed.
+// Stands in for UnityEngine.Application, Handheld and ScreenCapture: quit ends the host's run, URLs, movies and screenshots are printed.
 namespace UnityEngine
 {
     public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
@@ -14,6 +14,7 @@ namespace UnityEngine
         public static bool isMobilePlatform => false;
         public static string version => "1.0";
         public static int targetFrameRate { get; set; } = 60;
+        public static string persistentDataPath => System.IO.Path.GetTempPath();
 
         public static void Quit()
         {
@@ -32,5 +33,10 @@ namespace UnityEngine
             Engine.Print("movie " + path);
 
         public static void Vibrate() => Engine.Print("vibrate");
+    }
+
+    public static class ScreenCapture
+    {
+        public static void CaptureScreenshot(string filename) => Engine.Print("screenshot " + filename);
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// This is one row of the leaderboard. It splits the packed stat into waves and kills and marks the
 /// local player's row.
 /// </summary>
-public class FacebookLeaderboardMember : MonoBehaviour {
+public class LeaderboardMember : MonoBehaviour {
     public LeaderboardMode gameMode;
     public SpriteRenderer avatar;
     public GameObject defaultAvatar;
