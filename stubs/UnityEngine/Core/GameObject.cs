@@ -155,8 +155,15 @@ namespace UnityEngine
                 if (m == null) continue;
                 received = true;
                 ParameterInfo[] ps = m.GetParameters();
-                object result = m.Invoke(c, ps.Length == 0 ? null : new[] { Argument(value, ps[0].ParameterType) });
-                if (result is System.Collections.IEnumerator routine) ((MonoBehaviour)c).StartCoroutine(routine);
+                try
+                {
+                    object result = m.Invoke(c, ps.Length == 0 ? null : new[] { Argument(value, ps[0].ParameterType) });
+                    if (result is System.Collections.IEnumerator routine) ((MonoBehaviour)c).StartCoroutine(routine);
+                }
+                catch (TargetInvocationException e)
+                {
+                    Debug.LogException(e.InnerException ?? e);
+                }
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + transform.Path);

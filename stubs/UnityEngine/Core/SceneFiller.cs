@@ -36,18 +36,34 @@ namespace UnityEngine
             {
                 if (!IsSerialized(f) || f.IsDefined(typeof(HideInInspector), true)) continue;
                 object value = f.GetValue(target);
+                if (value is IList list && !(value is Array a && a.Rank > 1))
+                {
+                    // A list the scene sized but whose entries it would have set: each empty entry is filled.
+                    for (int i = 0; i < list.Count; i++)
+                        if (list[i] == null || (list[i] is Object e && Object.IsDead(e)))
+                            list[i] = Make(list[i]?.GetType() ?? ElementType(f.FieldType), f.Name + "[" + i + "]", owner, scene, depth);
+                    continue;
+                }
                 if (value is Object o ? !Object.IsDead(o) : value != null) continue;
                 object made = Make(f.FieldType, f.Name, owner, scene, depth);
                 if (made != null) f.SetValue(target, made);
             }
         }
 
+        static Type ElementType(Type listType) => listType.IsArray ? listType.GetElementType() : listType.GetGenericArguments()[0];
+
         static object Make(Type type, string name, GameObject owner, List<GameObject> scene, int depth)
         {
             if (type == typeof(string)) return "";
             if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
-            if (type == typeof(GameObject)) return Placeholder(name, owner);
+            // An object the code shows and hides starts hidden, as a scene's windows and marks do.
+            if (type == typeof(GameObject))
+            {
+                GameObject go = Placeholder(name, owner);
+                go.activeSelfFlag = false;
+                return go;
+            }
             if (type == typeof(Transform)) return Placeholder(name, owner).transform;
             if (typeof(Component).IsAssignableFrom(type))
             {
