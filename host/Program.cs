@@ -15,8 +15,10 @@ static class Program
     {
         ["MainMenu"] = new[] { "MenuController", "EscapeButtonController" },
         ["Interim"] = new[] { "LoadScreenWindow" },
-        ["CityWorld"] = new[] { "Camera", "GameController", "UIManager", "PhysCamera", "EscapeButtonController" },
+        ["CityWorld"] = new[] { "Camera", "GameController", "UIManager", "PhysCamera", "EscapeButtonController", "CheatsInGame" },
         ["big_bg"] = new[] { "MoveCamera" },
+        // The trailer scene: the game never loads it itself.
+        ["Trailer"] = new[] { "Basics", "Sequences" },
     };
 
     static readonly Assembly Game = Assembly.Load("Assembly-CSharp");

@@ -154,11 +154,13 @@ public class CustomWaypoints : MonoBehaviour
     #region Default layout
 
     // Off-screen x, lane heights and the x of the points along a line, from the left side. A
-    // right-side path is its left twin mirrored about x = 0.
+    // right-side path is its left twin mirrored about x = 0. The shot and melee points lie on
+    // screen (a 16:9 view of orthographic size 5 shows x within 8.9), with room for the up to 1.2
+    // units a pistoler stands off its point, so a unit is in reach while it attacks.
     private const float Edge = 15f;
     private const float MiddleGroundY = -4f;
     private const float UpGroundY = -3f;
-    private static readonly float[] LineX = { -14f, -11f, -8f, -5.5f, -3f, 0f, 3f, 6f, 9f, 14f };
+    private static readonly float[] LineX = { -14f, -11f, -7f, -5f, -3f, 0f, 3f, 6f, 9f, 14f };
 
     private void Awake()
     {

@@ -9,8 +9,6 @@ using UnityEngine;
 /// </summary>
 public class FacebookManager
 {
-    private const string GameLink = "https://goopalo.example/";
-
     private static FacebookManager _instance;
 
     public static FacebookManager Instance
@@ -78,19 +76,20 @@ public class FacebookManager
     }
 
     /// <summary>
-    /// Shares the game's link; the callback gets the result, cancelled when the player backed out.
+    /// Opens the share dialog; the callback gets the result, cancelled when the player backed out.
+    /// (The game's store link and share texts are not in the source.)
     /// </summary>
     public void Share(FacebookDelegate<IShareResult> callback)
     {
-        FB.ShareLink(new Uri(GameLink), "Goopalo", "Defend Goopalo from the waves!", null, callback);
+        FB.ShareLink(null, string.Empty, string.Empty, null, callback);
     }
 
     /// <summary>
-    /// Shares the screen just captured, with the game's link. Nothing waits for the result.
+    /// Shares the screen just captured. Nothing waits for the result.
     /// </summary>
     public void SharePictur()
     {
-        FB.ShareLink(new Uri(GameLink), "Goopalo", string.Empty, null, result =>
+        FB.ShareLink(null, string.Empty, string.Empty, null, result =>
         {
             Debug.Log(result.Cancelled ? "Picture share cancelled" : "Picture shared");
         });

@@ -68,7 +68,7 @@ public class FirstTimeOffer : MenuPage
     public void Buy()
     {
         SoundManager.PlaySFX("ButtonClick");
-        Purchaser.Instance.BuyProduct(Purchaser.FirstTimeOfferProduct, OnBought, menuController.PurchaseFailedInfo);
+        Purchaser.Instance.BuyProduct(Purchaser.FirstTimeOfferProduct, OnBought, null);
     }
 
     private void OnBought()

@@ -6,7 +6,8 @@ using UnityEngine;
 /// </summary>
 public class FixedJoyner2d : MonoBehaviour
 {
-    [SerializeField]
+    // Added on catch, never set by the scene.
+    [SerializeField, HideInInspector]
     private TargetJoint2D target;
     private GameObject attachedObject;
     private UnitControl unitControll;

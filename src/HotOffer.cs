@@ -131,7 +131,7 @@ public class HotOffer : MenuPage
     private void Buy(SpecialOffer offer)
     {
         SoundManager.PlaySFX("ButtonClick");
-        Purchaser.Instance.BuyProduct(offer.ToString(), () => OnBought(offer), menuController.PurchaseFailedInfo);
+        Purchaser.Instance.BuyProduct(offer.ToString(), () => OnBought(offer), null);
     }
 
     private void OnBought(SpecialOffer offer)

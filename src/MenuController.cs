@@ -532,22 +532,12 @@ public class MenuController : MonoBehaviour, IGoogleAnalytics
             storeCoinsMenu = true;
             NextMenu(MenuType.store);
         })
-            .SetAllDefault(PlayerData.Instance.GetLocalization("105").ToUpper(), "NOT ENOUGH COINS", "LessThanMidleCoinsPack", Vector3.one, true)
+            .SetAllDefault(PlayerData.Instance.GetLocalization("105").ToUpper(), PlayerData.Instance.GetLocalization("106").ToUpper(), "LessThanMidleCoinsPack", Vector3.one, true)
             .SetBackground(Vector3.zero, new Vector3(1.3f, 1.3f, 1f), Color.white, "BoosterPopupBackground", "BoostersV2Collection")
             .SetCloseButton()
             .SetWindow(new Vector3(0, 0, -3f));
     }
 
-    /// <summary>
-    /// What a store purchase that was not paid ends with.
-    /// </summary>
-    public void PurchaseFailedInfo()
-    {
-        notificationController.CreateNotificationWindow(() => Debug.Log("CLOSE!"), () => Debug.Log("OK"))
-            .SetAllDefault(PlayerData.Instance.GetLocalization("105").ToUpper(), "PURCHASE FAILED", "Inform2", Vector3.one, true)
-            .SetBackground(Vector3.zero, new Vector3(1.3f, 1.3f, 1f), Color.white, "BoosterPopupBackground", "BoostersV2Collection")
-            .SetWindow(new Vector3(0, 0, -3f));
-    }
     #endregion
 
     #region Facebook

@@ -62,7 +62,7 @@ public class StorePage : MenuPage
     public void Buy(ProductID product)
     {
         SoundManager.PlaySFX("ButtonClick");
-        Purchaser.Instance.BuyProduct(product.ToString(), () => OnBought(product), menuController.PurchaseFailedInfo);
+        Purchaser.Instance.BuyProduct(product.ToString(), () => OnBought(product), null);
     }
 
     private void OnBought(ProductID product)

@@ -58,11 +58,16 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type type)
+        public Component AddComponent(Type type) => AddComponent(type, false);
+
+        Component AddComponent(Type type, bool fill)
         {
             if (type == typeof(Transform)) return transform;
             var added = new List<Component>();
             Component c = Attach(type, added);
+            // What a placeholder gains is filled as the scene would have set it, before it wakes.
+            if (fill)
+                foreach (Component a in added) SceneFiller.FillAdded(a);
             // Every required component is on the object before any of them wakes; the one asked
             // for wakes first.
             foreach (Component a in added) Engine.ComponentAdded(a);
@@ -88,7 +93,7 @@ namespace UnityEngine
         {
             Component found = components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
             if (found == null && isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-                found = AddComponent(type);
+                found = AddComponent(type, true);
             return found;
         }
 

@@ -57,18 +57,15 @@ namespace UnityEngine
             if (type == typeof(string)) return "";
             if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
-            // An object the code shows and hides starts hidden, as a scene's windows and marks do.
-            if (type == typeof(GameObject))
-            {
-                GameObject go = Placeholder(name, owner);
-                go.activeSelfFlag = false;
-                return go;
-            }
+            if (type == typeof(GameObject)) return Placeholder(name, owner);
             if (type == typeof(Transform)) return Placeholder(name, owner).transform;
             if (typeof(Component).IsAssignableFrom(type))
             {
-                Component existing = scene.SelectMany(g => g.GetComponentsInChildren<Component>(true))
-                    .FirstOrDefault(c => type.IsInstanceOfType(c) && !c.gameObject.isPlaceholder);
+                // The scene's own component of that type; for the game's own types, which a scene holds
+                // once, the placeholder already made for it stands in for that one object.
+                List<Component> all = scene.SelectMany(g => g.GetComponentsInChildren<Component>(true)).ToList();
+                Component existing = all.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.gameObject.isPlaceholder)
+                    ?? (IsEngineType(type) ? null : all.FirstOrDefault(c => type.IsInstanceOfType(c)));
                 if (existing != null || type.IsAbstract || depth >= MaxDepth) return existing;
                 Component made = Placeholder(name, owner).AddComponent(type);
                 // The components it requires came with it and are filled too.
@@ -100,6 +97,10 @@ namespace UnityEngine
             go.transform.SetParent(owner.transform, false);
             return go;
         }
+
+        /// <summary>Fills a component that a placeholder gained when the code asked for it.</summary>
+        internal static void FillAdded(Component c) =>
+            Fill(c, c.gameObject, Engine.SceneObjects().Where(g => g.transform.parent == null).ToList(), 1);
 
         /// <summary>Fills a prefab's references once, when Resources builds it.</summary>
         internal static void FillPrefab(GameObject prefab)

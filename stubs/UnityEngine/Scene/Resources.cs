@@ -1,5 +1,6 @@
 // Stands in for UnityEngine.Resources: prefabs are built from the plain text index the game ships
 // (Resources/index.txt beside the program): "path = Component, Component | Child: Component | Child/Grandchild: Component".
+// A list may also hold what the prefab sets: "layer=NAME" and "Type.member=value" (as Rigidbody2D.isKinematic=true).
 // A path the index does not hold gives a blank placeholder prefab, as missing art does.
 using System;
 using System.Collections.Generic;
@@ -36,10 +37,31 @@ namespace UnityEngine
         {
             foreach (string name in list.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0))
             {
+                if (name.Contains('=')) { Set(go, name); continue; }
                 Type type = FindType(name) ?? FindType("UnityEngine." + name);
                 if (type == null) Engine.Print("resource component " + name + " is not built");
                 else go.AddComponent(type);
             }
+        }
+
+        /// <summary>
+        /// A value the prefab holds: "layer=NAME" puts the object on that layer, "Type.member=value"
+        /// sets a member of the object's component of that type (as Rigidbody2D.isKinematic=true).
+        /// </summary>
+        static void Set(GameObject go, string setting)
+        {
+            int eq = setting.IndexOf('=');
+            string key = setting.Substring(0, eq).Trim(), text = setting.Substring(eq + 1).Trim();
+            if (key == "layer") { go.layer = LayerMask.NameToLayer(text); return; }
+            int dot = key.LastIndexOf('.');
+            Component c = dot < 0 ? null : go.GetComponents<Component>().FirstOrDefault(k => k.GetType().Name == key.Substring(0, dot));
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+            var property = c?.GetType().GetProperty(key.Substring(dot + 1), flags);
+            var field = c?.GetType().GetField(key.Substring(dot + 1), flags);
+            Type valueType = property?.PropertyType ?? field?.FieldType;
+            if (valueType == null) { Engine.Print("resource setting " + setting + " has nothing to set"); return; }
+            object value = Convert.ChangeType(text, valueType, System.Globalization.CultureInfo.InvariantCulture);
+            if (property != null) property.SetValue(c, value); else field.SetValue(c, value);
         }
 
         static GameObject Build(string path)
