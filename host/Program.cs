@@ -13,7 +13,7 @@ static class Program
     // The root components each scene carries; the stand-in's loader fills the references the scene would have set.
     static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
     {
-        ["MainMenu"] = new[] { "MenuController", "EscapeButtonController" },
+        ["MainMenu"] = new[] { "MenuController", "CheatsMainMenu", "FacebookShare", "PrivatePolicy" },
         ["Interim"] = new[] { "LoadScreenWindow" },
         ["CityWorld"] = new[] { "Camera", "GameController", "UIManager", "PhysCamera", "EscapeButtonController", "CheatsInGame" },
         ["big_bg"] = new[] { "MoveCamera" },
@@ -21,7 +21,21 @@ static class Program
         ["Trailer"] = new[] { "Basics", "Sequences" },
     };
 
+    // The values a scene sets on its root components where the code's defaults differ: scene.Type.field = value.
+    static readonly Dictionary<string, object> SceneValues = new Dictionary<string, object>
+    {
+        ["Interim.LoadScreenWindow.ShowAtStart"] = true,
+    };
+
     static readonly Assembly Game = Assembly.Load("Assembly-CSharp");
+
+    static void SetSceneValues(string scene, IEnumerable<Component> components)
+    {
+        foreach (Component c in components)
+            foreach (var entry in SceneValues.Where(e => e.Key.StartsWith(scene + "." + c.GetType().Name + ".")))
+                c.GetType().GetField(entry.Key.Substring(entry.Key.LastIndexOf('.') + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .SetValue(c, entry.Value);
+    }
 
     static IEnumerable<Type> Roots(string scene)
     {
@@ -44,6 +58,7 @@ static class Program
             if (args[i] == "--seed") UnityEngine.Random.InitState(int.Parse(args[i + 1], CultureInfo.InvariantCulture));
         }
         Engine.SceneRoots = Roots;
+        Engine.SceneBuilt = SetSceneValues;
         Engine.LoadScene("MainMenu");
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)

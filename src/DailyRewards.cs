@@ -12,7 +12,7 @@ public class DailyRewards : MenuPage
 	private int pageIndex; //index of current page
 	private Animation _showAnim;
 	private List<Reward> rewards = new List<Reward>();
-	public RewardCell[] cells = new RewardCell[10]; //each page contains 10 cells
+	public RewardCell[] cells = new RewardCell[5]; //each page contains 10 cells
 	private bool isNeedToClose;
 
 	public GameObject claimButton;

@@ -32,6 +32,9 @@ namespace UnityEngine
         /// <summary>What the host says each scene carries: the root component types of a scene, or null for an unknown scene.</summary>
         public static Func<string, IEnumerable<Type>> SceneRoots = name => null;
 
+        /// <summary>Lets the host set the values a scene holds on its root components, after they are filled and before they wake.</summary>
+        public static Action<string, IEnumerable<Component>> SceneBuilt = (name, components) => { };
+
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 
@@ -264,6 +267,7 @@ namespace UnityEngine
                     foreach (Component c in go.components.ToArray()) SceneFiller.Fill(c, built);
             }
             finally { loading = false; }
+            SceneBuilt(name, built.SelectMany(g => g.components).ToList());
             Print("scene " + name + " loaded");
             foreach (GameObject go in built) ActiveChanged(go, true);
         }

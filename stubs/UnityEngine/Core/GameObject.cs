@@ -204,7 +204,9 @@ namespace UnityEngine
         {
             foreach (GameObject g in Engine.SceneObjects())
                 if (g.activeInHierarchy && (g.name == name || g.transform.Path.EndsWith("/" + name.TrimStart('/')))) return g;
-            return null;
+            // A name no live object carries stands for an object the scene would hold: a blank
+            // placeholder of that name, made once and found by later lookups.
+            return new GameObject(name.Substring(name.LastIndexOf('/') + 1)) { isPlaceholder = true };
         }
 
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);

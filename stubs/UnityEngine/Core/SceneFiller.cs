@@ -26,6 +26,24 @@ namespace UnityEngine
         internal static bool IsSerialized(FieldInfo f) =>
             !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !typeof(Delegate).IsAssignableFrom(f.FieldType);
 
+        static readonly Dictionary<FieldInfo, bool> setByCode = new Dictionary<FieldInfo, bool>();
+
+        /// <summary>A reference the class's own code stores into is state it keeps at run time, which a
+        /// scene leaves empty: found by the field's token after a stfld in the class's methods.</summary>
+        static bool SetByCode(FieldInfo f)
+        {
+            if (!typeof(Object).IsAssignableFrom(f.FieldType)) return false;
+            if (setByCode.TryGetValue(f, out bool set)) return set;
+            byte[] token = BitConverter.GetBytes(f.MetadataToken);
+            var types = new List<Type> { f.DeclaringType };
+            types.AddRange(f.DeclaringType.GetNestedTypes(BindingFlags.NonPublic | BindingFlags.Public));
+            set = types.SelectMany(t => t.GetMethods(Fields | BindingFlags.Static).Cast<MethodBase>()
+                    .Concat(t.GetConstructors(Fields | BindingFlags.Static)))
+                .Select(m => m.GetMethodBody()?.GetILAsByteArray()).Where(il => il != null)
+                .Any(il => Enumerable.Range(0, Math.Max(0, il.Length - 4)).Any(i => il[i] == 0x7D && il[i + 1] == token[0] && il[i + 2] == token[1] && il[i + 3] == token[2] && il[i + 4] == token[3]));
+            return setByCode[f] = set;
+        }
+
         /// <summary>Fills the serialized fields of a scene's component that the scene would have set.</summary>
         internal static void Fill(Component c, List<GameObject> scene) => Fill(c, c.gameObject, scene, 0);
 
@@ -34,14 +52,29 @@ namespace UnityEngine
             if (IsEngineType(target.GetType())) return;
             foreach (FieldInfo f in AllFields(target.GetType()))
             {
-                if (!IsSerialized(f) || f.IsDefined(typeof(HideInInspector), true)) continue;
+                if (!IsSerialized(f) || f.IsDefined(typeof(HideInInspector), true) || SetByCode(f)) continue;
                 object value = f.GetValue(target);
+                // What the index says of this field, under "Type.field": "[N]" for a list of N entries
+                // (the size the code shows), or a prefab's components for a prefab reference.
+                Resources.Index().TryGetValue(target.GetType().Name + "." + f.Name, out string shape);
+                int n = shape != null && shape.Trim().StartsWith("[") ? int.Parse(shape.Trim().Trim('[', ']')) : -1;
+                if (n >= 0 && !(value is IList { Count: var count } && count == n))
+                {
+                    value = f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), n) : Activator.CreateInstance(f.FieldType);
+                    if (!f.FieldType.IsArray) for (int i = 0; i < n; i++) ((IList)value).Add(null);
+                    f.SetValue(target, value);
+                }
+                else if (shape != null && f.FieldType == typeof(GameObject) && Object.IsDead((Object)value))
+                {
+                    f.SetValue(target, Resources.Load<GameObject>(target.GetType().Name + "." + f.Name));
+                    continue;
+                }
                 if (value is IList list && !(value is Array a && a.Rank > 1))
                 {
                     // A list the scene sized but whose entries it would have set: each empty entry is filled.
                     for (int i = 0; i < list.Count; i++)
                         if (list[i] == null || (list[i] is Object e && Object.IsDead(e)))
-                            list[i] = Make(list[i]?.GetType() ?? ElementType(f.FieldType), f.Name + "[" + i + "]", owner, scene, depth);
+                            list[i] = Make(list[i]?.GetType() ?? ElementType(f.FieldType), f.Name + "[" + i + "]", owner, scene, depth, true);
                     continue;
                 }
                 if (value is Object o ? !Object.IsDead(o) : value != null) continue;
@@ -52,7 +85,7 @@ namespace UnityEngine
 
         static Type ElementType(Type listType) => listType.IsArray ? listType.GetElementType() : listType.GetGenericArguments()[0];
 
-        static object Make(Type type, string name, GameObject owner, List<GameObject> scene, int depth)
+        static object Make(Type type, string name, GameObject owner, List<GameObject> scene, int depth, bool entry = false)
         {
             if (type == typeof(string)) return "";
             if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
@@ -62,10 +95,11 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type))
             {
                 // The scene's own component of that type; for the game's own types, which a scene holds
-                // once, the placeholder already made for it stands in for that one object.
+                // once, the placeholder already made for it stands in for that one object (a list's
+                // entries are each their own).
                 List<Component> all = scene.SelectMany(g => g.GetComponentsInChildren<Component>(true)).ToList();
                 Component existing = all.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.gameObject.isPlaceholder)
-                    ?? (IsEngineType(type) ? null : all.FirstOrDefault(c => type.IsInstanceOfType(c)));
+                    ?? (IsEngineType(type) || entry ? null : all.FirstOrDefault(c => type.IsInstanceOfType(c)));
                 if (existing != null || type.IsAbstract || depth >= MaxDepth) return existing;
                 Component made = Placeholder(name, owner).AddComponent(type);
                 // The components it requires came with it and are filled too.

@@ -28,7 +28,20 @@ namespace UnityEngine
 
         public int childCount => children.Count;
 
-        public Transform GetChild(int index) => children[index];
+        public Transform GetChild(int index)
+        {
+            // A placeholder holds whatever child the code asks of it: blank ones are added up to that index.
+            while (gameObject.isPlaceholder && index >= children.Count && index >= 0)
+                Placeholder("child" + children.Count);
+            return children[index];
+        }
+
+        Transform Placeholder(string childName)
+        {
+            var go = new GameObject(childName, !gameObject.isPrefab && !root.gameObject.isPrefab) { isPlaceholder = true };
+            go.transform.SetParent(this, false);
+            return go.transform;
+        }
 
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
@@ -73,7 +86,8 @@ namespace UnityEngine
             Transform t = this;
             foreach (string part in path.Split('/'))
             {
-                t = t.children.FirstOrDefault(c => c.gameObject.name == part);
+                Transform found = t.children.FirstOrDefault(c => c.gameObject.name == part);
+                t = found ?? (t.gameObject.isPlaceholder ? t.Placeholder(part) : null);
                 if (t == null) return null;
             }
             return t;

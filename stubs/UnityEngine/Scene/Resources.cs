@@ -14,7 +14,7 @@ namespace UnityEngine
         static Dictionary<string, string> index;
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
-        static Dictionary<string, string> Index()
+        internal static Dictionary<string, string> Index()
         {
             if (index != null) return index;
             index = new Dictionary<string, string>();
@@ -67,6 +67,8 @@ namespace UnityEngine
         static GameObject Build(string path)
         {
             var root = new GameObject(path.Substring(path.LastIndexOf('/') + 1), false) { isPrefab = true };
+            // Kept before it is filled, so a prefab whose parts refer back to it is built once.
+            prefabs[path] = root;
             if (!Index().TryGetValue(path, out string entry))
             {
                 root.isPlaceholder = true;
@@ -104,7 +106,7 @@ namespace UnityEngine
                 asset.name = path;
                 return asset;
             }
-            if (!prefabs.TryGetValue(path, out GameObject prefab)) prefabs[path] = prefab = Build(path);
+            if (!prefabs.TryGetValue(path, out GameObject prefab)) prefab = Build(path);
             return (T)(Object)prefab;
         }
 
