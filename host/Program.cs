@@ -10,46 +10,6 @@ using UnityEngine;
 
 static class Program
 {
-    // The root components each scene carries; the stand-in's loader fills the references the scene would have set.
-    static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
-    {
-        ["MainMenu"] = new[] { "MenuController", "CheatsMainMenu", "FacebookShare", "PrivatePolicy" },
-        ["Interim"] = new[] { "LoadScreenWindow" },
-        ["CityWorld"] = new[] { "Camera", "GameController", "UIManager", "PhysCamera", "EscapeButtonController", "CheatsInGame" },
-        ["big_bg"] = new[] { "MoveCamera" },
-        // The trailer scene: the game never loads it itself.
-        ["Trailer"] = new[] { "Basics", "Sequences" },
-    };
-
-    // The values a scene sets on its root components where the code's defaults differ: scene.Type.field = value.
-    static readonly Dictionary<string, object> SceneValues = new Dictionary<string, object>
-    {
-        ["Interim.LoadScreenWindow.ShowAtStart"] = true,
-    };
-
-    static readonly Assembly Game = Assembly.Load("Assembly-CSharp");
-
-    static void SetSceneValues(string scene, IEnumerable<Component> components)
-    {
-        foreach (Component c in components)
-            foreach (var entry in SceneValues.Where(e => e.Key.StartsWith(scene + "." + c.GetType().Name + ".")))
-                c.GetType().GetField(entry.Key.Substring(entry.Key.LastIndexOf('.') + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .SetValue(c, entry.Value);
-    }
-
-    static IEnumerable<Type> Roots(string scene)
-    {
-        if (!Scenes.TryGetValue(scene, out string[] names)) return null;
-        var types = new List<Type>();
-        foreach (string name in names)
-        {
-            Type type = Game.GetType(name) ?? typeof(Engine).Assembly.GetType("UnityEngine." + name);
-            if (type == null) Console.WriteLine("scene " + scene + ": " + name + " is not built yet");
-            else types.Add(type);
-        }
-        return types;
-    }
-
     static int Main(string[] args)
     {
         for (int i = 0; i + 1 < args.Length; i++)
@@ -57,8 +17,7 @@ static class Program
             if (args[i] == "--prefs") PlayerPrefs.UseFile(args[i + 1]);
             if (args[i] == "--seed") UnityEngine.Random.InitState(int.Parse(args[i + 1], CultureInfo.InvariantCulture));
         }
-        Engine.SceneRoots = Roots;
-        Engine.SceneBuilt = SetSceneValues;
+        Scenes.Install();
         Engine.LoadScene("MainMenu");
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
@@ -89,7 +48,7 @@ static class Program
                 Engine.RunFrames(int.Parse(w[1], CultureInfo.InvariantCulture));
                 break;
             case "send":
-                Send(w[1], w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
+                Scenes.Send(w[1], w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
                 break;
             case "tap":
                 InputQueue.Tap(new Vector2(F(w[1]), F(w[2])));
@@ -108,15 +67,5 @@ static class Program
                 break;
         }
         return true;
-    }
-
-    // What a scene's button wiring does: SendMessage on the live object that carries a component of that type, or has that name.
-    static void Send(string target, string method, string arg)
-    {
-        GameObject go = UnityEngine.Object.FindObjectsOfType<GameObject>()
-            .FirstOrDefault(g => g.GetComponents<Component>().Any(c => c.GetType().Name == target))
-            ?? UnityEngine.Object.FindObjectsOfType<GameObject>().FirstOrDefault(g => g.name == target);
-        if (go == null) Console.WriteLine("send: no live object " + target);
-        else go.SendMessage(method, arg, SendMessageOptions.RequireReceiver);
     }
 }

@@ -1,0 +1,161 @@
+using System;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The main menu's jobs, run from scene MainMenu as the host starts it, with the handlers its buttons send.</summary>
+public class MenuJobsTests : EngineTest
+{
+    /// <summary>Opens the menu; a first start shows the day's reward over it, which is taken first.</summary>
+    void Menu(bool takeDailyReward = true)
+    {
+        Start("MainMenu");
+        Engine.RunFrames(10);
+        if (takeDailyReward) Send("DailyRewards", "Claim");
+        Engine.RunFrames(10);
+    }
+
+    [Fact]
+    public void TheMenuShowsCoinsTicketsEnergyAndTheLockedModes()
+    {
+        PlayerData.Instance.AddCoins(250);
+        Menu(false);
+        Assert.True(Shows("_coins/money: 250"));
+        Assert.True(Shows("_energyText: 5/5"));
+        Assert.True(Shows("mainMenu/lotteryAmountText:"));
+        Assert.True(Shows("mainMenu/_unlockText: 569"));
+    }
+
+    [Fact]
+    public void ALevelOnTheMapLoadsInterimThenCityWorldAndWithoutEnergyOpensTheEnergyWindow()
+    {
+        Menu();
+        Send("MainMenu", "StoryPlayButton");
+        Send("_levelViews[0]", "PlayLevel");
+        Engine.RunFrames(3);
+        Assert.True(Shows("scene Interim loaded"));
+        Assert.True(Shows("scene CityWorld loaded"));
+
+        Engine.Reset();
+        Printed.Clear();
+        Assert.True(PlayerData.Instance.UseEnergy(PlayerData.Instance.Energy));
+        Menu();
+        Send("MainMenu", "StoryPlayButton");
+        Send("_levelViews[0]", "PlayLevel");
+        Engine.RunFrames(3);
+        Assert.True(Shows("show MenuController/energyRestoreMenu"));
+        Assert.False(Shows("scene Interim loaded"));
+    }
+
+    [Fact]
+    public void StorePacksGoToBillingWhichAnswersUnpaidSoNothingIsGranted()
+    {
+        Menu();
+        int coins = PlayerData.Instance.Coins;
+        Send("StorePage", "Buy", "coins_small");
+        Engine.RunFrames(3);
+        Assert.Equal(coins, PlayerData.Instance.Coins);
+    }
+
+    [Fact]
+    public void TheDailyRewardIsClaimedOnceADayAndTheCalendarMovesOn()
+    {
+        Menu(false);
+        Send("DailyRewards", "Claim");
+        Assert.Equal(500, PlayerData.Instance.Coins);
+        Assert.Equal(1, PlayerData.Instance.DailyRewardsProgress);
+        Assert.True(PlayerData.Instance.DailyRewardLastClaimDate > DateTime.Now);
+
+        Printed.Clear();
+        Send("MainMenu", "DailyRewards");
+        Assert.False(Shows("Counter = "));
+    }
+
+    [Fact]
+    public void ALotterySpinWithATicketPaysTheDrawnRewardAndWithoutOneThereIsNoSpin()
+    {
+        Menu();
+        Send("MainMenu", "Lottery");
+        int tickets = PlayerData.Instance.Lottery, coins = PlayerData.Instance.Coins;
+        Assert.True(tickets > 0);
+        Send("LotteryTank", "Shoot");
+        Engine.RunFrames(150);
+        Assert.Equal(tickets - 1, PlayerData.Instance.Lottery);
+        Assert.True(PlayerData.Instance.Coins > coins || PlayerData.Instance.Energy > 5 || PlayerData.Instance.Lottery >= tickets);
+
+        PlayerData.Instance.UseLottery(PlayerData.Instance.Lottery);
+        coins = PlayerData.Instance.Coins;
+        Send("LotteryTank", "Shoot");
+        Engine.RunFrames(150);
+        Assert.Equal(0, PlayerData.Instance.Lottery);
+        Assert.Equal(coins, PlayerData.Instance.Coins);
+    }
+
+    [Fact]
+    public void EnergyIsRestoredByARewardedVideo()
+    {
+        PlayerData.Instance.UseEnergy(PlayerData.Instance.Energy);
+        Menu();
+        Send("MainMenu", "OpenEnergyWindow");
+        Send("EnergyRestoreMenu", "WatchVideo");
+        Assert.Equal(1, PlayerData.Instance.Energy);
+    }
+
+    [Fact]
+    public void ASettingsChoiceIsKept()
+    {
+        Menu();
+        Send("MainMenu", "Settings");
+        Send("SettingsPage", "Sound");
+        Assert.Equal(SoundManager.IsMusicMuted() ? 0 : 1, ObscuredPrefs.GetInt("soundSettings"));
+    }
+
+    [Fact]
+    public void SurvivalUnlocksWithEnoughCoinsAndNotWithTooFew()
+    {
+        Menu();
+        Send("MainMenu", "SurvivalUnlockButton");
+        Send("NotificationWindow", "Ok");
+        Assert.False(PlayerData.SurvivalLvlIsUnlock);
+        Assert.True(Shows("NotificationWindow(Clone)/_text: 106"));
+        Send("NotificationWindow", "Close");
+
+        int coins = PlayerData.Instance.Coins;
+        PlayerData.Instance.AddCoins(PricesModel.Instance.SurveUnlickPrice);
+        Send("MainMenu", "SurvivalUnlockButton");
+        Send("NotificationWindow", "Ok");
+        Assert.True(PlayerData.SurvivalLvlIsUnlock);
+        Assert.Equal(coins, PlayerData.Instance.Coins);
+    }
+
+    [Fact]
+    public void TheFacebookSharePaysItsRewardOnce()
+    {
+        Menu();
+        int acorns = PlayerData.Instance.EnergyRestore;
+        Send("FacebookShare", "Share");
+        Assert.True(PlayerData.Instance.IsFacebookShared);
+        Assert.Equal(acorns + PricesModel.Instance.AcornsForFacebookShare, PlayerData.Instance.EnergyRestore);
+        Assert.True(Shows("hide FacebookShare/menuWithFacebookShare"));
+    }
+
+    [Fact]
+    public void EscapeOpensTheExitWindowAndItsQuitEndsTheRun()
+    {
+        Menu();
+        InputQueue.Key(KeyCode.Escape);
+        Engine.RunFrames(2);
+        Assert.True(Shows("show MenuController/_exitWindow"));
+        Send("ExitWindow", "Exit");
+        Assert.True(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void TheCheatMenuAddsCoins()
+    {
+        Menu();
+        int coins = PlayerData.Instance.Coins;
+        Send("CheatsMainMenu", "AddCoins");
+        Assert.True(PlayerData.Instance.Coins > coins);
+    }
+}
