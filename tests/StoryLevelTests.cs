@@ -1,0 +1,38 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>A story level played from the menu: its units are tapped down until the kills are reached.</summary>
+public class StoryLevelTests : EngineTest
+{
+    [Fact]
+    public void TappingDownTheFirstLevelsUnitsWinsItSavesStarsAndCoinsAndOpensTheNextLevel()
+    {
+        Start("MainMenu");
+        Engine.RunFrames(10);
+        Send("DailyRewards", "Claim");
+        int coins = PlayerData.Instance.Coins;
+        Send("MainMenu", "StoryPlayButton");
+        Send("_levelViews[0]", "PlayLevel");
+        Engine.RunFrames(400);
+        Assert.True(Shows("scene CityWorld loaded"));
+        Send("NotificationWindow", "Close");
+
+        // The units stop and shoot on the two ground lanes, each side of the creature.
+        for (int round = 0; round < 200 && !Shows("Win: level 1"); round++)
+        {
+            foreach (int x in new[] { 136, 208, 280, 1000, 1072, 1144 })
+                foreach (int y in new[] { 72, 144 })
+                {
+                    InputQueue.Tap(new Vector2(x, y));
+                    Engine.RunFrames(2);
+                }
+            Engine.RunFrames(10);
+        }
+
+        Assert.True(Shows("_killingCountUi: 21"));
+        Assert.True(Shows("show UIManager/winScreen"));
+        Assert.Equal(3, PlayerData.Instance.GetCurrentLevels()[0].StarCount);
+        Assert.True(PlayerData.Instance.GetCurrentLevels()[1].IsOpen);
+        Assert.True(PlayerData.Instance.Coins > coins);
+    }
+}
