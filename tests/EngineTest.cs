@@ -9,6 +9,7 @@ public abstract class EngineTest
     protected EngineTest()
     {
         Engine.Reset();
+        UnityEngine.Random.InitState(1);
         PlayerPrefs.UseFile(null);
         PlayerPrefs.DeleteAll();
         NewPlayerData();
@@ -29,7 +30,12 @@ public abstract class EngineTest
 
     protected bool Shows(string line) => Printed.Exists(l => l.Contains(line));
 
-    /// <summary>What a restart does to the player's data: the next read builds it again from the prefs.</summary>
-    protected static void NewPlayerData() =>
-        typeof(PlayerData).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+    /// <summary>What a restart does to the game's models (player data, boosters, prices ...): the next read builds them again from the prefs.</summary>
+    protected static void NewPlayerData()
+    {
+        foreach (System.Type type in typeof(PlayerData).Assembly.GetTypes())
+            foreach (System.Reflection.FieldInfo f in type.GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+                if (f.FieldType == type && !f.IsInitOnly && !f.IsLiteral && f.Name.TrimStart('_').ToLowerInvariant() == "instance")
+                    f.SetValue(null, null);
+    }
 }

@@ -48,6 +48,27 @@ public class MenuJobsTests : EngineTest
     }
 
     [Fact]
+    public void ABoosterIsBoughtWithEnoughCoinsAndKeptAndWithTooFewTheNotEnoughCoinsPathRuns()
+    {
+        Menu();
+        Send("CheatsMainMenu", "UnlockBoosters");
+        Send("CheatsMainMenu", "UnlockBoosterPage");
+        Send("MainMenu", "StoryPlayButton");
+        Send("_levelViews[0]", "PlayLevel");
+        int coins = PlayerData.Instance.Coins;
+        BoosterData immortal = BoostersModel.Instance.GetBoosterData(Booster.Immortal);
+        Send("BoosterPage", "BuyImmortal");
+        Assert.Equal(coins - (int)immortal.BoosterPrice, PlayerData.Instance.Coins);
+        BoostersModel.Instance.ResetBoosterModel();
+        Assert.Equal(1u, BoostersModel.Instance.GetBoosterData(Booster.Immortal).CurentBoosterCount);
+
+        PlayerData.Instance.UseCoins(PlayerData.Instance.Coins);
+        Send("BoosterPage", "BuyClock");
+        Assert.Equal(0u, BoostersModel.Instance.GetBoosterData(Booster.Clock).CurentBoosterCount);
+        Assert.True(Shows("NotificationWindow(Clone)/_text: 106"));
+    }
+
+    [Fact]
     public void StorePacksGoToBillingWhichAnswersUnpaidSoNothingIsGranted()
     {
         Menu();
@@ -125,6 +146,19 @@ public class MenuJobsTests : EngineTest
         Send("MainMenu", "SurvivalUnlockButton");
         Send("NotificationWindow", "Ok");
         Assert.True(PlayerData.SurvivalLvlIsUnlock);
+        Assert.Equal(coins, PlayerData.Instance.Coins);
+    }
+
+    [Fact]
+    public void TheLeaderboardPrizeWindowPaysAPlacesPrizeOnce()
+    {
+        ObscuredPrefs.SetInt(ServerKeys.LeaderBoardScore.ToString(), 120);
+        Menu();
+        int coins = PlayerData.Instance.Coins;
+        Send("LeaderboardsRewardingWindow", "Claim");
+        Assert.True(PlayerData.Instance.Coins > coins);
+        coins = PlayerData.Instance.Coins;
+        Send("LeaderboardsRewardingWindow", "Claim");
         Assert.Equal(coins, PlayerData.Instance.Coins);
     }
 

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     internal static class SceneFiller
     {
-        const int MaxDepth = 3;
+        const int MaxDepth = 6;
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         static bool IsEngineType(Type t) => t.Assembly == typeof(SceneFiller).Assembly;
@@ -57,7 +57,7 @@ namespace UnityEngine
                 // What the index says of this field, under "Type.field": "[N]" for a list of N entries
                 // (the size the code shows), or a prefab's components for a prefab reference.
                 Resources.Index().TryGetValue(target.GetType().Name + "." + f.Name, out string shape);
-                int n = shape != null && shape.Trim().StartsWith("[") ? int.Parse(shape.Trim().Trim('[', ']')) : -1;
+                int n = shape != null && shape.Trim().StartsWith("[") ? int.Parse(shape.Trim().Substring(1, shape.Trim().IndexOf(']') - 1)) : -1;
                 if (n >= 0 && !(value is IList { Count: var count } && count == n))
                 {
                     value = f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), n) : Activator.CreateInstance(f.FieldType);
@@ -75,11 +75,26 @@ namespace UnityEngine
                     for (int i = 0; i < list.Count; i++)
                         if (list[i] == null || (list[i] is Object e && Object.IsDead(e)))
                             list[i] = Make(list[i]?.GetType() ?? ElementType(f.FieldType), f.Name + "[" + i + "]", owner, scene, depth, true);
+                    if (n >= 0) SetEntryValues(list, shape.Substring(shape.IndexOf(']') + 1));
                     continue;
                 }
                 if (value is Object o ? !Object.IsDead(o) : value != null) continue;
                 object made = Make(f.FieldType, f.Name, owner, scene, depth);
                 if (made != null) f.SetValue(target, made);
+            }
+        }
+
+        // "[N] Field: a, b, c" gives each entry's Field its value, in order, as the code names them.
+        static void SetEntryValues(IList list, string values)
+        {
+            int colon = values.IndexOf(':');
+            if (colon < 0) return;
+            string[] parts = values.Substring(colon + 1).Split(',');
+            for (int i = 0; i < list.Count && i < parts.Length; i++)
+            {
+                FieldInfo field = list[i].GetType().GetField(values.Substring(0, colon).Trim());
+                string text = parts[i].Trim();
+                field.SetValue(list[i], field.FieldType.IsEnum ? Enum.Parse(field.FieldType, text) : Convert.ChangeType(text, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 
