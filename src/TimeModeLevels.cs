@@ -4,8 +4,9 @@ using UnityEngine;
 // Stands for the time-mode level table, which the first commit does not hold. Levels run from 1 to
 // EnemyStats.END_LEVEL_TIMEMODE (TimeModeController wraps back to level 11 after level 20).
 // Every level is the same plain level: one wave, whose id is the level number, drawn with weight
-// 1, a reward multiplier of 1 and one kill to finish it. The fast-travel cards use the mode's own
-// kill and time steps from EnemyStats. No balance is written here.
+// 1 for each of its sub-waves, a reward multiplier of 1 and one kill to finish it. The
+// fast-travel cards use the mode's own kill and time steps from EnemyStats. No balance is written
+// here.
 public class TimeModeLevels
 {
     static TimeModeLevels instance;
@@ -48,8 +49,13 @@ public class TimeModeLevels
                 id = id,
                 wavesIDs = new int[] { id },
                 WaveRewardMultiplier = 1f,
+                // The same wave as each of three sub-waves: the clock runs through a level change,
+                // so TimeModeController spawns a sub-wave or two while it waits, and its
+                // ChangeBackground then reads the sub-wave at that count.
                 WavesToRandom = new List<RandomTimeWave>()
                 {
+                    new RandomTimeWave(new int[] { id }, new float[] { 1f }),
+                    new RandomTimeWave(new int[] { id }, new float[] { 1f }),
                     new RandomTimeWave(new int[] { id }, new float[] { 1f }),
                 },
                 NeedToKill = 1,

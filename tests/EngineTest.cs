@@ -30,12 +30,17 @@ public abstract class EngineTest
 
     protected bool Shows(string line) => Printed.Exists(l => l.Contains(line));
 
-    /// <summary>What a restart does to the game's models (player data, boosters, prices ...): the next read builds them again from the prefs.</summary>
+    /// <summary>What a restart does to the game's models (player data, boosters, prices ...) and to the handlers and objects its statics held: the next read builds the models again from the prefs.</summary>
     protected static void NewPlayerData()
     {
         foreach (System.Type type in typeof(PlayerData).Assembly.GetTypes())
             foreach (System.Reflection.FieldInfo f in type.GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
-                if (f.FieldType == type && !f.IsInitOnly && !f.IsLiteral && f.Name.TrimStart('_').ToLowerInvariant() == "instance")
+                if (!f.IsInitOnly && !f.IsLiteral && (f.FieldType == type && f.Name.TrimStart('_').ToLowerInvariant() == "instance"
+                    || typeof(System.Delegate).IsAssignableFrom(f.FieldType) || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)))
+                {
                     f.SetValue(null, null);
+                    // EnvironmentData keys its lazy creation on a flag of its own.
+                    type.GetField("isNull", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
+                }
     }
 }

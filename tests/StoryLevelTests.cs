@@ -4,18 +4,27 @@ using Xunit;
 /// <summary>A story level played from the menu: its units are tapped down until the kills are reached.</summary>
 public class StoryLevelTests : EngineTest
 {
-    [Fact]
-    public void TappingDownTheFirstLevelsUnitsWinsItSavesStarsAndCoinsAndOpensTheNextLevel()
+    void PlayFirstLevel()
     {
         Start("MainMenu");
         Engine.RunFrames(10);
         Send("DailyRewards", "Claim");
-        int coins = PlayerData.Instance.Coins;
         Send("MainMenu", "StoryPlayButton");
         Send("_levelViews[0]", "PlayLevel");
         Engine.RunFrames(400);
         Assert.True(Shows("scene CityWorld loaded"));
         Send("NotificationWindow", "Close");
+        // The tap tutorial pops up as the first unit comes and holds the game until it is closed.
+        Engine.RunFrames(200);
+        InputQueue.Key(KeyCode.Escape);
+        Engine.RunFrames(2);
+    }
+
+    [Fact]
+    public void TappingDownTheFirstLevelsUnitsWinsItSavesStarsAndCoinsAndOpensTheNextLevel()
+    {
+        PlayFirstLevel();
+        int coins = PlayerData.Instance.Coins;
 
         // The units stop and shoot on the two ground lanes, each side of the creature.
         for (int round = 0; round < 200 && !Shows("Win: level 1"); round++)
@@ -29,10 +38,23 @@ public class StoryLevelTests : EngineTest
             Engine.RunFrames(10);
         }
 
+        System.IO.File.WriteAllLines("/tmp/story_fail.txt", Printed);
         Assert.True(Shows("_killingCountUi: 21"));
         Assert.True(Shows("show UIManager/winScreen"));
         Assert.Equal(3, PlayerData.Instance.GetCurrentLevels()[0].StarCount);
         Assert.True(PlayerData.Instance.GetCurrentLevels()[1].IsOpen);
         Assert.True(PlayerData.Instance.Coins > coins);
+    }
+
+    [Fact]
+    public void UnitsLeftAloneWearTheCreatureDownAndTheLoseScreenShows()
+    {
+        PlayFirstLevel();
+        Engine.RunFrames(7000);
+        Assert.True(Shows("show UIManager/LastChanceScreen"));
+        Send("LastChanceMenu", "Close");
+        Engine.RunFrames(200);
+        Assert.True(Shows("show UIManager/loseScreen"));
+        Assert.False(PlayerData.Instance.GetCurrentLevels()[1].IsOpen);
     }
 }

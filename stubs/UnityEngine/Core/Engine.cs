@@ -40,7 +40,19 @@ namespace UnityEngine
 
         internal static void Print(string line) => Output(line);
 
-        internal static void Register(GameObject go) => objects.Add(go);
+        internal static void Register(GameObject go)
+        {
+            objects.Add(go);
+            Changed();
+        }
+
+        // Bumped by whatever changes which behaviours are live (objects, parents, active state,
+        // components, waking, destroying), so a frame's passes reuse one list until then.
+        static int version;
+        static int listedVersion = -1;
+        static List<MonoBehaviour> listed;
+
+        internal static void Changed() => version++;
 
         internal static List<GameObject> SceneObjects()
         {
@@ -49,13 +61,25 @@ namespace UnityEngine
         }
 
         internal static IEnumerable<T> Live<T>() where T : Component =>
-            SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().Where(c => !c.destroyed);
+            ActiveObjects().SelectMany(g => g.components).OfType<T>().Where(c => !c.destroyed);
 
-        static List<MonoBehaviour> ActiveBehaviours() => Live<MonoBehaviour>().Where(b => b.awoken).ToList();
+        static List<MonoBehaviour> ActiveBehaviours()
+        {
+            if (listedVersion == version) return listed;
+            var result = new List<MonoBehaviour>();
+            List<GameObject> active = ActiveObjects();
+            for (int i = 0; i < active.Count; i++)
+            {
+                List<Component> components = active[i].components;
+                for (int j = 0; j < components.Count; j++)
+                    if (components[j] is MonoBehaviour mb && !mb.destroyed && mb.awoken) result.Add(mb);
+            }
+            listedVersion = version;
+            return listed = result;
+        }
 
-        // ---- life cycle ----
-
-        internal static void Call(MonoBehaviour mb, string method)
+        // The behaviour's own message of that name taking no argument, or null.
+        static MethodInfo Message(MonoBehaviour mb, string method)
         {
             Type type = mb.GetType();
             if (!messageCache.TryGetValue((type, method), out MethodInfo m))
@@ -64,6 +88,42 @@ namespace UnityEngine
                 if (m != null && m.GetParameters().Length != 0) m = null;
                 messageCache[(type, method)] = m;
             }
+            return m;
+        }
+
+        static int activePass;
+        static int activeVersion = -1;
+        static List<GameObject> activeObjects;
+
+        // The scene's objects that are active in the hierarchy, in the order they came: each
+        // parent's state is worked out once a pass.
+
+        static List<GameObject> ActiveObjects()
+        {
+            if (activeVersion == version) return activeObjects;
+            objects.RemoveAll(g => g.destroyed);
+            int pass = ++activePass;
+            var result = new List<GameObject>(objects.Count);
+            for (int i = 0; i < objects.Count; i++)
+                if (IsActive(objects[i], pass)) result.Add(objects[i]);
+            activeVersion = version;
+            return activeObjects = result;
+        }
+
+        static bool IsActive(GameObject g, int pass)
+        {
+            if (g.activePass == pass) return g.activeInPass;
+            Transform parent = g.transform.parent;
+            g.activeInPass = !g.destroyed && !g.isPrefab && g.activeSelfFlag && (parent == null || IsActive(parent.gameObject, pass));
+            g.activePass = pass;
+            return g.activeInPass;
+        }
+
+        // ---- life cycle ----
+
+        internal static void Call(MonoBehaviour mb, string method)
+        {
+            MethodInfo m = Message(mb, method);
             if (m == null) return;
             try
             {
@@ -82,6 +142,7 @@ namespace UnityEngine
             if (!mb.awoken)
             {
                 mb.awoken = true;
+                Changed();
                 Call(mb, "Awake");
             }
             if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
@@ -144,7 +205,7 @@ namespace UnityEngine
                 Time.inFixedTimeStep = false;
             }
             RunAll("Update");
-            foreach (MonoBehaviour mb in ActiveBehaviours()) RunInvokes(mb);
+            foreach (MonoBehaviour mb in ActiveBehaviours()) if (mb.invokes.Count > 0) RunInvokes(mb);
             StepRoutines(Phase.Update);
             RunAll("LateUpdate");
             StepRoutines(Phase.EndOfFrame);
@@ -160,12 +221,13 @@ namespace UnityEngine
         static void RunAll(string method)
         {
             foreach (MonoBehaviour mb in ActiveBehaviours())
-                if (mb.started && mb.isActiveAndEnabled) Call(mb, method);
+                if (mb.started && Message(mb, method) != null && mb.isActiveAndEnabled) Call(mb, method);
         }
 
         static void StepRoutines(Phase phase)
         {
             foreach (MonoBehaviour mb in ActiveBehaviours())
+                if (mb.routines.Count > 0)
                 foreach (Coroutine c in mb.routines.ToArray())
                     if (!mb.destroyed && mb.gameObject.activeInHierarchy) c.Step(phase);
         }
@@ -199,6 +261,7 @@ namespace UnityEngine
 
         internal static void DestroyNow(Object obj)
         {
+            Changed();
             switch (obj)
             {
                 case GameObject go:
@@ -261,10 +324,11 @@ namespace UnityEngine
                 {
                     var go = new GameObject(type.Name);
                     go.AddComponent(type);
+                    Resources.AddSceneChildren(go, type.Name);
                     built.Add(go);
                 }
                 foreach (GameObject go in built)
-                    foreach (Component c in go.components.ToArray()) SceneFiller.Fill(c, built);
+                    foreach (Component c in go.GetComponentsInChildren<Component>(true)) SceneFiller.Fill(c, built);
             }
             finally { loading = false; }
             SceneBuilt(name, built.SelectMany(g => g.components).ToList());
@@ -314,6 +378,7 @@ namespace UnityEngine
         {
             var copy = new GameObject(original.name) { tag = original.tag, layer = original.layer, isPlaceholder = original.isPlaceholder };
             copy.activeSelfFlag = original.activeSelfFlag;
+            Changed();
             map[original] = copy;
             map[original.transform] = copy.transform;
             copy.transform.localPosition = original.transform.localPosition;
@@ -325,6 +390,7 @@ namespace UnityEngine
                 var cc = (Component)Activator.CreateInstance(c.GetType(), true);
                 cc.Attach(copy);
                 copy.components.Add(cc);
+                Changed();
                 if (c is Behaviour b) ((Behaviour)cc).enabled = b.enabled;
                 map[c] = cc;
             }
@@ -342,6 +408,7 @@ namespace UnityEngine
                 foreach (Component c in go.components) c.destroyed = true;
             }
             objects.Clear();
+            Changed();
             destroyQueue.Clear();
             pendingScene = null;
             fixedAccumulator = 0f;

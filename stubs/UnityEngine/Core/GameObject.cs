@@ -14,6 +14,9 @@ namespace UnityEngine
         internal bool isPrefab;
         // A blank object standing for one a scene would hold: GetComponent adds what is asked of it.
         internal bool isPlaceholder;
+        // The engine's note of this object's state in its current pass over the scene.
+        internal int activePass;
+        internal bool activeInPass;
         Transform ownTransform;
 
         public string tag = "Untagged";
@@ -52,6 +55,7 @@ namespace UnityEngine
             if (destroyed || activeSelfFlag == value) return;
             bool wasActive = activeInHierarchy;
             activeSelfFlag = value;
+            Engine.Changed();
             if (!isPrefab) Engine.Print((value ? "show " : "hide ") + transform.Path);
             if (wasActive != activeInHierarchy) Engine.ActiveChanged(this, activeInHierarchy);
         }
@@ -79,6 +83,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             components.Add(c);
+            Engine.Changed();
             added.Add(c);
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type required in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })

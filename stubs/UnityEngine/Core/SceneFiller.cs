@@ -44,6 +44,23 @@ namespace UnityEngine
             return setByCode[f] = set;
         }
 
+        static readonly Dictionary<FieldInfo, bool> setByGame = new Dictionary<FieldInfo, bool>();
+
+        /// <summary>A prefab cannot hold the scene's objects: a prefab's reference that any of the
+        /// game's code stores into (as a spawner sets its prefab up before cloning it) is left empty.</summary>
+        static bool SetByGame(FieldInfo f)
+        {
+            if (!typeof(Object).IsAssignableFrom(f.FieldType) || IsEngineType(f.FieldType)) return false;
+            if (setByGame.TryGetValue(f, out bool set)) return set;
+            byte[] token = BitConverter.GetBytes(f.MetadataToken);
+            set = f.DeclaringType.Assembly.GetTypes()
+                .SelectMany(t => t.GetMethods(Fields | BindingFlags.Static).Cast<MethodBase>().Concat(t.GetConstructors(Fields | BindingFlags.Static)))
+                .Where(m => m.Module == f.Module)
+                .Select(m => { try { return m.GetMethodBody()?.GetILAsByteArray(); } catch (Exception) { return null; } }).Where(il => il != null)
+                .Any(il => Enumerable.Range(0, Math.Max(0, il.Length - 4)).Any(i => il[i] == 0x7D && il[i + 1] == token[0] && il[i + 2] == token[1] && il[i + 3] == token[2] && il[i + 4] == token[3]));
+            return setByGame[f] = set;
+        }
+
         /// <summary>Fills the serialized fields of a scene's component that the scene would have set.</summary>
         internal static void Fill(Component c, List<GameObject> scene) => Fill(c, c.gameObject, scene, 0);
 
@@ -53,20 +70,36 @@ namespace UnityEngine
             foreach (FieldInfo f in AllFields(target.GetType()))
             {
                 if (!IsSerialized(f) || f.IsDefined(typeof(HideInInspector), true) || SetByCode(f)) continue;
+                if (owner.transform.root.gameObject.isPrefab && SetByGame(f)) continue;
                 object value = f.GetValue(target);
                 // What the index says of this field, under "Type.field": "[N]" for a list of N entries
-                // (the size the code shows), or a prefab's components for a prefab reference.
+                // (the size the code shows), "[N] Type Field: values" for an object holding N such
+                // children, "^N Type" for an object N levels below one carrying Type, or a prefab's
+                // components for a prefab reference.
                 Resources.Index().TryGetValue(target.GetType().Name + "." + f.Name, out string shape);
                 int n = shape != null && shape.Trim().StartsWith("[") ? int.Parse(shape.Trim().Substring(1, shape.Trim().IndexOf(']') - 1)) : -1;
+                if (n >= 0 && (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform)))
+                {
+                    // A holder whose children the code reads: "[N] Type Field: values" is an object
+                    // with N children, each carrying Type, whose Field takes the values in order.
+                    if (value is Object held && !Object.IsDead(held)) continue;
+                    GameObject holder = Placeholder(f.Name, owner);
+                    f.SetValue(target, f.FieldType == typeof(Transform) ? (object)holder.transform : holder);
+                    FillHolder(holder, n, shape.Substring(shape.IndexOf(']') + 1).Trim(), scene, depth);
+                    continue;
+                }
                 if (n >= 0 && !(value is IList { Count: var count } && count == n))
                 {
                     value = f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), n) : Activator.CreateInstance(f.FieldType);
                     if (!f.FieldType.IsArray) for (int i = 0; i < n; i++) ((IList)value).Add(null);
                     f.SetValue(target, value);
                 }
-                else if (shape != null && f.FieldType == typeof(GameObject) && Object.IsDead((Object)value))
+                else if (shape != null && !shape.Trim().StartsWith("^")
+                    && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)) && Object.IsDead((Object)value))
                 {
-                    f.SetValue(target, Resources.Load<GameObject>(target.GetType().Name + "." + f.Name));
+                    // A prefab reference: the prefab, or its root's component of the field's type.
+                    GameObject prefab = Resources.Load<GameObject>(target.GetType().Name + "." + f.Name);
+                    f.SetValue(target, f.FieldType == typeof(GameObject) ? prefab : (object)prefab.GetComponent(f.FieldType));
                     continue;
                 }
                 if (value is IList list && !(value is Array a && a.Rank > 1))
@@ -79,6 +112,21 @@ namespace UnityEngine
                     continue;
                 }
                 if (value is Object o ? !Object.IsDead(o) : value != null) continue;
+                // "^N Type": the object sits N levels below one carrying Type, as the code climbs to
+                // it (^0: the scene object itself carries Type, as the code relies on).
+                if (shape != null && shape.Trim().StartsWith("^"))
+                {
+                    string[] words = shape.Trim().Substring(1).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    int levels = int.Parse(words[0]);
+                    Type carried = Resources.FindType(words[1]) ?? Resources.FindType("UnityEngine." + words[1]);
+                    GameObject at = Placeholder(levels == 0 ? f.Name : f.Name + "^" + levels, owner);
+                    if (carried != null) Fill(at.AddComponent(carried), at, scene, depth + 1);
+                    for (int up = levels - 1; up >= 1; up--) at = Placeholder(f.Name + "^" + up, at);
+                    object below = levels == 0 ? (f.FieldType == typeof(GameObject) ? at : f.FieldType == typeof(Transform) ? at.transform : (object)at.GetComponent(f.FieldType))
+                        : Make(f.FieldType, f.Name, at, scene, depth);
+                    if (below != null) f.SetValue(target, below);
+                    continue;
+                }
                 object made = Make(f.FieldType, f.Name, owner, scene, depth);
                 if (made != null) f.SetValue(target, made);
             }
@@ -96,6 +144,24 @@ namespace UnityEngine
                 string text = parts[i].Trim();
                 field.SetValue(list[i], field.FieldType.IsEnum ? Enum.Parse(field.FieldType, text) : Convert.ChangeType(text, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
             }
+        }
+
+        // "Type Field: values" under a holder: its N children "name[i]", each with a filled Type.
+        static void FillHolder(GameObject holder, int n, string entry, List<GameObject> scene, int depth)
+        {
+            int space = entry.IndexOf(' ');
+            string typeName = space < 0 ? entry : entry.Substring(0, space);
+            Type type = Resources.FindType(typeName) ?? Resources.FindType("UnityEngine." + typeName);
+            if (type == null) { Engine.Print("holder " + holder.name + ": " + typeName + " is not built"); return; }
+            var entries = new List<Component>();
+            for (int i = 0; i < n; i++)
+            {
+                GameObject child = Placeholder(holder.name + "[" + i + "]", holder);
+                entries.Add(child.AddComponent(type));
+                foreach (Component c in child.components.ToArray())
+                    Fill(c, child, scene, depth + 1);
+            }
+            if (space >= 0) SetEntryValues(entries, entry.Substring(space + 1));
         }
 
         static Type ElementType(Type listType) => listType.IsArray ? listType.GetElementType() : listType.GetGenericArguments()[0];

@@ -56,6 +56,7 @@ namespace UnityEngine
             bool wasActive = gameObject.activeInHierarchy;
             parentTransform?.children.Remove(this);
             parentTransform = newParent;
+            Engine.Changed();
             newParent?.children.Add(this);
             if (worldPositionStays)
             {

@@ -29,7 +29,8 @@ namespace UnityEngine
         float endAt = -1f;
         bool looping;
 
-        public AnimationClip clip { get; set; }
+        // A scene's animation holds its default clip; missing art is a blank one.
+        public AnimationClip clip { get; set; } = new AnimationClip();
         public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
 

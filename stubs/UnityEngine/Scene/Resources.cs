@@ -76,6 +76,13 @@ namespace UnityEngine
             }
             string[] parts = entry.Split('|');
             AddComponents(root, parts[0]);
+            AddChildren(root, parts, false);
+            SceneFiller.FillPrefab(root);
+            return root;
+        }
+
+        static void AddChildren(GameObject root, string[] parts, bool inScene)
+        {
             foreach (string part in parts.Skip(1))
             {
                 int colon = part.IndexOf(':');
@@ -85,15 +92,24 @@ namespace UnityEngine
                     Transform child = at.Find(childName);
                     if (child == null)
                     {
-                        child = new GameObject(childName, false).transform;
+                        child = new GameObject(childName, inScene).transform;
                         child.SetParent(at, false);
                     }
                     at = child;
                 }
                 if (colon >= 0) AddComponents(at.gameObject, part.Substring(colon + 1));
             }
-            SceneFiller.FillPrefab(root);
-            return root;
+        }
+
+        /// <summary>
+        /// A scene root whose children the code looks up by name: the index line under the root's
+        /// type name, "Type = | Child: Component | Child/Grandchild: Component", gives the scene's
+        /// root those children (before the scene is filled).
+        /// </summary>
+        internal static void AddSceneChildren(GameObject root, string typeName)
+        {
+            if (Index().TryGetValue(typeName, out string entry) && entry.Trim().StartsWith("|"))
+                AddChildren(root, entry.Split('|'), true);
         }
 
         public static Object Load(string path) => Load<GameObject>(path);

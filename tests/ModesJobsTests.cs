@@ -1,0 +1,292 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+using PlayFab;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The survival and time modes, the first level's tutorials, a boss's dialogue, the leaderboard
+/// after a run, the in-game cheat menu and the trailer and test-spawner scenes, each run from the
+/// scene the host starts with the messages their buttons send.
+/// </summary>
+public class ModesJobsTests : EngineTest
+{
+    GameController gc;
+
+    /// <summary>The menu with its day's reward taken, on a fresh server and the saved fast travels.</summary>
+    void Menu()
+    {
+        PlayFabClientAPI.Clear();
+        PlayerData.Instance.ResetPlayerData();
+        Start("MainMenu");
+        Engine.RunFrames(10);
+        Send("DailyRewards", "Claim");
+        Engine.RunFrames(10);
+    }
+
+    /// <summary>
+    /// Picks the city card of a mode and starts the round with a touch. The cards' intro is art
+    /// the project lacks (its length is the time a card can be pressed): it is given two seconds.
+    /// </summary>
+    void StartRun(string playButton, bool survival)
+    {
+        Send("MainMenu", playButton);
+        Send("SelectWorldPage", "CityWorld");
+        Engine.RunFrames(60);
+        gc = Object.FindObjectOfType<GameController>();
+        Animation intro = (survival ? gc.SurvivalFastTravelButtonsHolder : gc.TimeFastTravelButtonsHolder).GetComponent<Animation>();
+        intro.clip = new AnimationClip { length = 2f };
+        intro.Play();
+        InputQueue.Tap(new Vector2(640, 700));
+        Engine.RunFrames(2);
+    }
+
+    /// <summary>Taps the two ground lanes each side of the creature, where the units stop.</summary>
+    void TapLanes(int rounds)
+    {
+        for (int round = 0; round < rounds; round++)
+        {
+            foreach (int x in new[] { 136, 208, 280, 1000, 1072, 1144 })
+                foreach (int y in new[] { 72, 144 })
+                {
+                    InputQueue.Tap(new Vector2(x, y));
+                    Engine.RunFrames(2);
+                }
+            Engine.RunFrames(10);
+        }
+    }
+
+    void PlayFirstLevel()
+    {
+        Menu();
+        Send("MainMenu", "StoryPlayButton");
+        Send("_levelViews[0]", "PlayLevel");
+        Engine.RunFrames(400);
+        Send("NotificationWindow", "Close");
+    }
+
+    [Fact]
+    public void ASurvivalRunJumpsByAnOpenCardFollowsItsWavesAndEndsWithItsRecordAndRewardSaved()
+    {
+        PlayerData.SurvivalFirstFastTravelIsUnlock = true;
+        Menu();
+        Send("CheatsMainMenu", "UnlockSurvival");
+        StartRun("SurvivalPlayButton", true);
+        SkipWaveCard[] cards = gc.SurvivalFastTravelButtonsHolder.GetComponentsInChildren<SkipWaveCard>();
+        Assert.False(cards[1].Button.SimulateClick());
+
+        // Without acorns the open card asks for them and the run stays at wave 1.
+        Assert.True(cards[0].Button.SimulateClick());
+        Assert.True(Shows("NotificationWindow(Clone)/_text: 591"));
+        Assert.Equal(1, gc.SurvivalModeController.CurrentWave);
+        Send("NotificationWindow", "Close");
+        PlayerData.Instance.AddEnergyRestore(1);
+        Assert.True(cards[0].Button.SimulateClick());
+        Assert.Equal(0, PlayerData.Instance.EnergyRestore);
+
+        TapLanes(40);
+        Assert.True(Shows("WaveCountUi: 11"));
+        Assert.True(Shows("WaveCountUi: 13"));
+        int coins = PlayerData.Instance.Coins, wave = gc.SurvivalModeController.CurrentWave;
+        for (int i = 0; i < 20 && !Shows("show UIManager/LastChanceScreen"); i++) Engine.RunFrames(500);
+        Send("LastChanceMenu", "Close");
+        Engine.RunFrames(10);
+
+        NewPlayerData();
+        Assert.Equal(wave * 100000 + gc.Killed, PlayerData.Instance.LeaderBoardScore);
+        Assert.Equal(wave * 100000 + gc.Killed, PlayerData.Instance.MaxSurvivalScore);
+        Assert.True(PlayerData.Instance.Coins > coins);
+    }
+
+    [Fact]
+    public void ATimeRunStartsAt90SecondsTakesTimeFromCardsAndPickupsAndEndsWithItsRecordAndRewardSaved()
+    {
+        PlayerData.TimeFirstFastTravelIsUnlock = true;
+        Menu();
+        Send("CheatsMainMenu", "AddCoins");
+        Send("CheatsMainMenu", "AddCoins");
+        Send("MainMenu", "TimeModeUnlockButton");
+        Send("NotificationWindow", "Ok");
+        StartRun("TimePlayButton", false);
+        Assert.True(Shows("text GameController/TimeText: 90"));
+        TimeSkip[] cards = gc.TimeFastTravelButtonsHolder.GetComponentsInChildren<TimeSkip>();
+        Assert.True(Shows("_timeFastTravelButtonsHolder[1]/closeText: 561"));
+
+        // Without acorns the open card asks for coins; with one it adds its time.
+        Assert.True(cards[0].Button.SimulateClick());
+        Assert.True(Shows("NotificationWindow(Clone)/_text: 106"));
+        Send("NotificationWindow", "Close");
+        PlayerData.Instance.AddEnergyRestore(1);
+        Assert.True(cards[0].Button.SimulateClick());
+        Assert.Equal(110f, gc.inGameTimer.Timer);
+        // When the intro ends, the first time run explains the time steps.
+        Engine.RunFrames(150);
+        Send("NotificationWindow", "Ok");
+
+        // Kills count down to the next time step; an add-time pickup (a magic unit's drop, spawned
+        // here as GameController.SpawnActionBooster does) adds its seconds when picked up.
+        TapLanes(10);
+        Assert.True(Shows("counterReverse: (179)"));
+        float clock = gc.inGameTimer.Timer;
+        gc.actionBooster.boosterType = Booster.AddTimeBig;
+        gc.actionBooster.gameController = gc;
+        Object.Instantiate(gc.actionBooster).PickUpBooster();
+        Assert.Equal(clock + 20f, gc.inGameTimer.Timer);
+
+        for (int i = 0; i < 60 && !Shows("TimeScore :"); i++) TapLanes(5);
+        Engine.RunFrames(300);
+        int coins = PlayerData.Instance.Coins;
+        Send("LeaderboardInGame", "NextBtn");
+        NewPlayerData();
+        Assert.Equal(gc.Killed, PlayerData.Instance.TimeLeaderBoardScore);
+        // The plain waves bring one unit at a time, short of the kills that open the second card.
+        Assert.True(gc.Killed > 0 && gc.Killed < TimeModeLevels.MobsForSkip[1]);
+        Assert.False(PlayerData.TimeFastTravels[1]);
+        Assert.True(PlayerData.Instance.Coins > coins);
+    }
+
+    [Fact]
+    public void TheFirstLevelsTutorialsShowInTurnAndNotAgain()
+    {
+        PlayFirstLevel();
+        Engine.RunFrames(200);
+        var popups = Object.FindObjectOfType<TutorialPopupController>();
+        Assert.Equal(1, popups.CurrentPopup.PopupId);
+        Assert.Equal(0f, Time.timeScale);
+        InputQueue.Key(KeyCode.Escape);
+        Engine.RunFrames(2);
+        Assert.Null(popups.CurrentPopup);
+        Assert.Equal(1f, Time.timeScale);
+
+        // The pistoler's tutorial waits behind the enemy tutorial button.
+        Send("TutorialPopupController", "PressTutorialBtn");
+        Assert.Equal(7, popups.CurrentPopup.PopupId);
+        InputQueue.Key(KeyCode.Escape);
+        Engine.RunFrames(2);
+        Assert.True(ObscuredPrefs.GetBool("TapTutorial") && ObscuredPrefs.GetBool("PistolerTutorial"));
+
+        Engine.Reset();
+        Printed.Clear();
+        PlayFirstLevel();
+        Engine.RunFrames(400);
+        Assert.False(Shows("popup index"));
+    }
+
+    [Fact]
+    public void ABossesDialogueShowsLineByLineAndTheGameGoesOnAfterIt()
+    {
+        PlayFirstLevel();
+        Engine.RunFrames(200);
+        InputQueue.Key(KeyCode.Escape);
+        Engine.RunFrames(2);
+
+        // A Dino, as it comes, asks for its dialogue; the plain waves bring no boss, so it is asked here.
+        Send("NarrativeController", "ChecktShowNarrativeForBoss", "Dino");
+        Assert.True(Shows("movie dino_intro_01.mp4"));
+        foreach (string line in new[] { "353", "354", "355", "356", "357", "358", "359" })
+        {
+            Assert.True(Shows("NotificationWindow(Clone)/_text: " + line));
+            Assert.Equal(0f, Time.timeScale);
+            Send("NotificationWindow", "Ok");
+        }
+        Assert.True(Shows("NotificationWindow(Clone)/_okButtonText: 352"));
+        Send("NotificationWindow", "Ok");
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TheLeaderboardAfterARunShowsTheSubmittedScoreOnItsTabsAndItsPrizes()
+    {
+        Menu();
+        PlayFabClientAPI.SetStatistic("Rival", "Rival", PlayerData.Instance.GetLeaderboardName(LeaderboardType.MonthlyTime), 500);
+        Send("CheatsMainMenu", "AddCoins");
+        Send("CheatsMainMenu", "AddCoins");
+        Send("MainMenu", "TimeModeUnlockButton");
+        Send("NotificationWindow", "Ok");
+        PlayerData.Instance.TimeBonusShowed = true;
+        StartRun("TimePlayButton", false);
+        TapLanes(20);
+        // The time mode's own keys take the clock down 20 seconds a press, to end the run sooner.
+        for (int i = 0; i < 5; i++) { InputQueue.Key(KeyCode.V); Engine.RunFrames(2); }
+        Engine.RunFrames(400);
+        int kills = gc.Killed;
+        Assert.True(kills > 0);
+        Assert.True(Shows("show UIManager/leaderboardInGame"));
+        Assert.True(Shows("template(Clone)/killsText: " + kills));
+
+        Printed.Clear();
+        Send("LeaderboardInGame", "MonthlyButton");
+        Engine.RunFrames(5);
+        Assert.True(Shows("template(Clone)/nameText: Rival"));
+        Assert.True(Shows("template(Clone)/rankText: 2"));
+        // The tab already shown is not fetched again.
+        Printed.Clear();
+        Send("LeaderboardInGame", "MonthlyButton");
+        Engine.RunFrames(5);
+        Assert.False(Shows("template(Clone)"));
+        Send("LeaderboardInGame", "RewardButton");
+        Assert.True(Shows("hide UIManager/leaderboardRewards/dailyRewards"));
+        Assert.True(Shows("leaderboardRewards/cells[0]/rewardOneAmount: 5000"));
+        Assert.True(Shows("leaderboardRewards/cells[3]/rewardOneAmount: 25000"));
+        Send("LeaderboardsRewardsInGame", "BackBtn");
+
+        Printed.Clear();
+        Send("LeaderboardInGame", "AlltimeButton");
+        Engine.RunFrames(5);
+        Assert.True(Shows("hide UIManager/leaderboardInGame/rewards"));
+        Assert.True(Shows("template(Clone)/killsText: " + kills));
+    }
+
+    [Fact]
+    public void TheInGameCheatMenusHandlersDoWhatTheyName()
+    {
+        Menu();
+        Send("CheatsMainMenu", "UnlockSurvival");
+        StartRun("SurvivalPlayButton", true);
+        Send("CheatsInGame", "Open");
+        Assert.Equal(0f, Time.timeScale);
+        int health = gc.GoopaloCurrentHealth;
+        Send("CheatsInGame", "AddHeals");
+        Assert.Equal(health + 5000, gc.GoopaloCurrentHealth);
+        Send("CheatsInGame", "AddArmor");
+        Assert.Equal(50, gc.GoopaloCurrentArmor);
+        Send("CheatsInGame", "AddSurvivalWaveX10");
+        Send("CheatsInGame", "AddSurvivalWave");
+        Assert.Equal(12, gc.SurvivalModeController.CurrentWave);
+        Assert.True(Shows("WaveCountUi: 12"));
+        Send("CheatsInGame", "DelSurvivalWave");
+        Send("CheatsInGame", "DelSurvivalWaveX10");
+        Assert.Equal(1, gc.SurvivalModeController.levelID);
+        Send("CheatsInGame", "ShowConsole");
+        Assert.True(Shows("Reporter: log viewer shown"));
+        Send("CheatsInGame", "Close");
+        Assert.True(Shows("hide CheatsInGame/_cheatMenu"));
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TheTrailersTweensPlayAndTheTestSpawnerKeepsItsPistolsOnPaths()
+    {
+        Start("Trailer");
+        Engine.RunFrames(60);
+        Basics basics = Object.FindObjectOfType<Basics>();
+        Transform target = Object.FindObjectOfType<Sequences>().target;
+        Assert.True((new Vector3(-2, 2, 0) - basics.cubeA.position).magnitude < 0.01f);
+        Assert.True((new Vector3(-2, 2, 0) - basics.cubeB.position).magnitude < 0.01f);
+        Assert.True(Mathf.Abs(target.position.y - 2f) < 0.01f);
+        Engine.RunFrames(60);
+        Assert.True(basics.cubeA.position.magnitude < 0.15f);
+        Assert.True((new Vector3(4, 2, 0) - target.position).magnitude < 0.01f);
+        Assert.True(Mathf.Abs(target.localScale.y - 0.2f) < 0.01f);
+
+        Start("big_bg");
+        Engine.RunFrames(3);
+        Assert.Equal(3, Object.FindObjectsOfType<Pistoler>().Length);
+        Assert.True(Shows("path: 0 Length:1"));
+        for (int i = 0; i < 5; i++) Send("MoveCamera", "unit_spawn", "pistol");
+        Engine.RunFrames(3);
+        Assert.Equal(3, Object.FindObjectsOfType<Pistoler>().Length);
+        Send("MoveCamera", "unit_death", "pistol");
+        Engine.RunFrames(1);
+        Assert.Equal(4, Object.FindObjectsOfType<Pistoler>().Length);
+    }
+}
