@@ -113,13 +113,20 @@ public class MenuJobsTests : EngineTest
     }
 
     [Fact]
-    public void EnergyIsRestoredByARewardedVideo()
+    public void EnergyIsRestoredByARewardedVideoOrAStoredCharge()
     {
         PlayerData.Instance.UseEnergy(PlayerData.Instance.Energy);
         Menu();
         Send("MainMenu", "OpenEnergyWindow");
         Send("EnergyRestoreMenu", "WatchVideo");
         Assert.Equal(1, PlayerData.Instance.Energy);
+
+        PlayerData.Instance.AddEnergyRestore(1);
+        int charges = PlayerData.Instance.EnergyRestore;
+        Send("MainMenu", "OpenEnergyWindow");
+        Send("EnergyRestoreMenu", "RestoreEnergy");
+        Assert.Equal(5, PlayerData.Instance.Energy);
+        Assert.Equal(charges - 1, PlayerData.Instance.EnergyRestore);
     }
 
     [Fact]
