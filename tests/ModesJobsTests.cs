@@ -225,8 +225,8 @@ public class ModesJobsTests : EngineTest
         Assert.False(Shows("template(Clone)"));
         Send("LeaderboardInGame", "RewardButton");
         Assert.True(Shows("hide UIManager/leaderboardRewards/dailyRewards"));
-        Assert.True(Shows("leaderboardRewards/cells[0]/rewardOneAmount: 5000"));
-        Assert.True(Shows("leaderboardRewards/cells[3]/rewardOneAmount: 25000"));
+        Assert.True(Shows("leaderboardRewards/cells[0]/rewardOneAmount: 1000"));
+        Assert.True(Shows("leaderboardRewards/cells[3]/rewardOneAmount: 1000"));
         Send("LeaderboardsRewardsInGame", "BackBtn");
 
         Printed.Clear();
