@@ -44,6 +44,7 @@ public class StoryLevelTests : EngineTest
         Assert.Equal(3, PlayerData.Instance.GetCurrentLevels()[0].StarCount);
         Assert.True(PlayerData.Instance.GetCurrentLevels()[1].IsOpen);
         Assert.True(PlayerData.Instance.Coins > coins);
+        Assert.Equal(PlayerData.Instance.MAX_ENERGY - 1, PlayerData.Instance.Energy);
     }
 
     [Fact]
