@@ -27,38 +27,29 @@ namespace UnityEngine
             !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !typeof(Delegate).IsAssignableFrom(f.FieldType);
 
         static readonly Dictionary<FieldInfo, bool> setByCode = new Dictionary<FieldInfo, bool>();
+        static readonly Dictionary<FieldInfo, bool> setByGame = new Dictionary<FieldInfo, bool>();
 
         /// <summary>A reference the class's own code stores into is state it keeps at run time, which a
-        /// scene leaves empty: found by the field's token after a stfld in the class's methods.</summary>
-        static bool SetByCode(FieldInfo f)
-        {
-            if (!typeof(Object).IsAssignableFrom(f.FieldType)) return false;
-            if (setByCode.TryGetValue(f, out bool set)) return set;
-            byte[] token = BitConverter.GetBytes(f.MetadataToken);
-            var types = new List<Type> { f.DeclaringType };
-            types.AddRange(f.DeclaringType.GetNestedTypes(BindingFlags.NonPublic | BindingFlags.Public));
-            set = types.SelectMany(t => t.GetMethods(Fields | BindingFlags.Static).Cast<MethodBase>()
-                    .Concat(t.GetConstructors(Fields | BindingFlags.Static)))
-                .Select(m => m.GetMethodBody()?.GetILAsByteArray()).Where(il => il != null)
-                .Any(il => Enumerable.Range(0, Math.Max(0, il.Length - 4)).Any(i => il[i] == 0x7D && il[i + 1] == token[0] && il[i + 2] == token[1] && il[i + 3] == token[2] && il[i + 4] == token[3]));
-            return setByCode[f] = set;
-        }
-
-        static readonly Dictionary<FieldInfo, bool> setByGame = new Dictionary<FieldInfo, bool>();
+        /// scene leaves empty.</summary>
+        static bool SetByCode(FieldInfo f) =>
+            typeof(Object).IsAssignableFrom(f.FieldType) && Stored(setByCode, f,
+                f.DeclaringType.GetNestedTypes(BindingFlags.NonPublic | BindingFlags.Public).Append(f.DeclaringType));
 
         /// <summary>A prefab cannot hold the scene's objects: a prefab's reference that any of the
         /// game's code stores into (as a spawner sets its prefab up before cloning it) is left empty.</summary>
-        static bool SetByGame(FieldInfo f)
+        static bool SetByGame(FieldInfo f) =>
+            typeof(Object).IsAssignableFrom(f.FieldType) && !IsEngineType(f.FieldType) && Stored(setByGame, f, f.DeclaringType.Assembly.GetTypes());
+
+        // Whether a method of these types stores into the field: its token after a stfld in the IL.
+        static bool Stored(Dictionary<FieldInfo, bool> cache, FieldInfo f, IEnumerable<Type> types)
         {
-            if (!typeof(Object).IsAssignableFrom(f.FieldType) || IsEngineType(f.FieldType)) return false;
-            if (setByGame.TryGetValue(f, out bool set)) return set;
+            if (cache.TryGetValue(f, out bool set)) return set;
             byte[] token = BitConverter.GetBytes(f.MetadataToken);
-            set = f.DeclaringType.Assembly.GetTypes()
-                .SelectMany(t => t.GetMethods(Fields | BindingFlags.Static).Cast<MethodBase>().Concat(t.GetConstructors(Fields | BindingFlags.Static)))
+            set = types.SelectMany(t => t.GetMethods(Fields | BindingFlags.Static).Cast<MethodBase>().Concat(t.GetConstructors(Fields | BindingFlags.Static)))
                 .Where(m => m.Module == f.Module)
                 .Select(m => { try { return m.GetMethodBody()?.GetILAsByteArray(); } catch (Exception) { return null; } }).Where(il => il != null)
                 .Any(il => Enumerable.Range(0, Math.Max(0, il.Length - 4)).Any(i => il[i] == 0x7D && il[i + 1] == token[0] && il[i + 2] == token[1] && il[i + 3] == token[2] && il[i + 4] == token[3]));
-            return setByGame[f] = set;
+            return cache[f] = set;
         }
 
         /// <summary>Fills the serialized fields of a scene's component that the scene would have set.</summary>
