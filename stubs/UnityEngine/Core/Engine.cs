@@ -324,11 +324,12 @@ namespace UnityEngine
                 {
                     var go = new GameObject(type.Name);
                     go.AddComponent(type);
-                    Resources.AddSceneChildren(go, type.Name);
                     built.Add(go);
+                    Resources.AddSceneChildren(go, type.Name, built);
                 }
-                foreach (GameObject go in built)
-                    foreach (Component c in go.GetComponentsInChildren<Component>(true)) SceneFiller.Fill(c, built);
+                // The scene objects the index names ("@Name") join the list as they are made.
+                for (int i = 0; i < built.Count; i++)
+                    foreach (Component c in built[i].GetComponentsInChildren<Component>(true)) SceneFiller.Fill(c, built);
             }
             finally { loading = false; }
             SceneBuilt(name, built.SelectMany(g => g.components).ToList());

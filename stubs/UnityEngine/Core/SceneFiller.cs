@@ -68,6 +68,15 @@ namespace UnityEngine
                 // children, "^N Type" for an object N levels below one carrying Type, or a prefab's
                 // components for a prefab reference.
                 Resources.Index().TryGetValue(target.GetType().Name + "." + f.Name, out string shape);
+                // "@Name/Child": the scene object the index names, shared; "* form": an object of its own.
+                if (shape != null && (shape.Trim().StartsWith("@") || shape.Trim().StartsWith("*")) && (value is Object v ? Object.IsDead(v) : value == null))
+                {
+                    GameObject at = shape.Trim().StartsWith("@") ? Resources.Named(shape, scene) : Resources.Own(f.Name, owner, shape.Trim().Substring(1), scene);
+                    if (at != null && shape.Trim().StartsWith("*"))
+                        foreach (Component c in at.GetComponentsInChildren<Component>(true)) Fill(c, c.gameObject, scene, depth + 1);
+                    f.SetValue(target, Resources.As(at, f.FieldType));
+                    continue;
+                }
                 int n = shape != null && shape.Trim().StartsWith("[") ? int.Parse(shape.Trim().Substring(1, shape.Trim().IndexOf(']') - 1)) : -1;
                 if (n >= 0 && (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform)))
                 {

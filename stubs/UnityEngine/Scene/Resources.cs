@@ -1,6 +1,9 @@
 // Stands in for UnityEngine.Resources: prefabs are built from the plain text index the game ships
 // (Resources/index.txt beside the program): "path = Component, Component | Child: Component | Child/Grandchild: Component".
-// A list may also hold what the prefab sets: "layer=NAME" and "Type.member=value" (as Rigidbody2D.isKinematic=true).
+// A list may also hold what the prefab sets: "layer=NAME", "tag=NAME", "active=false", "position=X Y [Z]" and
+// "Type.member=value" (as Rigidbody2D.isKinematic=true; a vector as "X Y", an enum by name, an object as "@Name/Child",
+// or as "/Child/Path" below the root of the object the entry builds).
+// "@Name = ..." is a scene object that fields point at by "@Name" or "@Name/Child/Path": made once a scene.
 // A path the index does not hold gives a blank placeholder prefab, as missing art does.
 using System;
 using System.Collections.Generic;
@@ -33,11 +36,14 @@ namespace UnityEngine
         internal static Type FindType(string name) =>
             AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name, false)).FirstOrDefault(t => t != null);
 
-        static void AddComponents(GameObject go, string list)
+        static void AddComponents(GameObject go, string list, List<(GameObject, string)> references)
         {
             foreach (string name in list.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0))
             {
-                if (name.Contains('=')) { Set(go, name); continue; }
+                // A reference waits until the whole object is built, so it may name a later child.
+                if (name.Contains("=@") || name.Contains("=/")) references.Add((go, name));
+                else if (name.Contains('=')) Set(go, name, null);
+                if (name.Contains('=')) continue;
                 Type type = FindType(name) ?? FindType("UnityEngine." + name);
                 if (type == null) Engine.Print("resource component " + name + " is not built");
                 else go.AddComponent(type);
@@ -48,11 +54,14 @@ namespace UnityEngine
         /// A value the prefab holds: "layer=NAME" puts the object on that layer, "Type.member=value"
         /// sets a member of the object's component of that type (as Rigidbody2D.isKinematic=true).
         /// </summary>
-        static void Set(GameObject go, string setting)
+        static void Set(GameObject go, string setting, List<GameObject> scene)
         {
             int eq = setting.IndexOf('=');
             string key = setting.Substring(0, eq).Trim(), text = setting.Substring(eq + 1).Trim();
             if (key == "layer") { go.layer = LayerMask.NameToLayer(text); return; }
+            if (key == "tag") { go.tag = text; return; }
+            if (key == "active") { go.activeSelfFlag = bool.Parse(text); return; }
+            if (key == "position") { go.transform.localPosition = (Vector3)Parse(text, typeof(Vector3), scene, null); return; }
             int dot = key.LastIndexOf('.');
             Component c = dot < 0 ? null : go.GetComponents<Component>().FirstOrDefault(k => k.GetType().Name == key.Substring(0, dot));
             var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
@@ -60,8 +69,68 @@ namespace UnityEngine
             var field = c?.GetType().GetField(key.Substring(dot + 1), flags);
             Type valueType = property?.PropertyType ?? field?.FieldType;
             if (valueType == null) { Engine.Print("resource setting " + setting + " has nothing to set"); return; }
-            object value = Convert.ChangeType(text, valueType, System.Globalization.CultureInfo.InvariantCulture);
+            object value = Parse(text, valueType, scene, go.transform.root.gameObject);
             if (property != null) property.SetValue(c, value); else field.SetValue(c, value);
+        }
+
+        static object Parse(string text, Type type, List<GameObject> scene, GameObject root)
+        {
+            if (text.StartsWith("@")) return As(Named(text, scene), type);
+            if (text.StartsWith("/")) return As(root.transform.Find(text.Substring(1))?.gameObject, type);
+            if (type.IsEnum) return Enum.Parse(type, text);
+            if (type != typeof(Vector2) && type != typeof(Vector3))
+                return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+            float[] v = text.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            var vector = new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0f);
+            return type == typeof(Vector2) ? (object)(Vector2)vector : vector;
+        }
+
+        /// <summary>The object as a field of that type holds it: itself, its transform or its component.</summary>
+        internal static object As(GameObject go, Type type)
+        {
+            if (go == null || type == typeof(GameObject) || type == typeof(Object)) return go;
+            if (type == typeof(Transform)) return go.transform;
+            Component c = go.GetComponent(type);
+            if (c == null) Engine.Print("scene object " + go.name + " carries no " + type.Name);
+            return c;
+        }
+
+        static readonly Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
+
+        /// <summary>
+        /// "@Name" or "@Name/Child/Path": the scene object the index describes under "@Name", made once
+        /// a scene (a root of the scene, added to its list) and shared by every field that names it.
+        /// </summary>
+        internal static GameObject Named(string reference, List<GameObject> scene)
+        {
+            string[] path = reference.Trim().Substring(1).Split('/', 2);
+            if (!named.TryGetValue(path[0], out GameObject root) || Object.IsDead(root))
+            {
+                named[path[0]] = root = new GameObject(path[0]);
+                Index().TryGetValue("@" + path[0], out string entry);
+                Shape(root, entry ?? "", true, scene);
+                scene?.Add(root);
+            }
+            return path.Length == 1 ? root : root.transform.Find(path[1])?.gameObject;
+        }
+
+        /// <summary>"* form" on a field: an object of its own, below the field's owner, in the prefab form.</summary>
+        internal static GameObject Own(string name, GameObject owner, string entry, List<GameObject> scene)
+        {
+            var go = new GameObject(name, !owner.transform.root.gameObject.isPrefab);
+            go.transform.SetParent(owner.transform, false);
+            Shape(go, entry, !owner.transform.root.gameObject.isPrefab, scene);
+            return go;
+        }
+
+        // Gives an object the components, values and children of an index entry.
+        static void Shape(GameObject root, string entry, bool inScene, List<GameObject> scene)
+        {
+            var references = new List<(GameObject, string)>();
+            string[] parts = entry.Split('|');
+            AddComponents(root, parts[0], references);
+            AddChildren(root, parts, inScene, references);
+            foreach (var (go, setting) in references) Set(go, setting, scene);
         }
 
         static GameObject Build(string path)
@@ -74,14 +143,12 @@ namespace UnityEngine
                 root.isPlaceholder = true;
                 return root;
             }
-            string[] parts = entry.Split('|');
-            AddComponents(root, parts[0]);
-            AddChildren(root, parts, false);
+            Shape(root, entry, false, null);
             SceneFiller.FillPrefab(root);
             return root;
         }
 
-        static void AddChildren(GameObject root, string[] parts, bool inScene)
+        static void AddChildren(GameObject root, string[] parts, bool inScene, List<(GameObject, string)> references)
         {
             foreach (string part in parts.Skip(1))
             {
@@ -97,19 +164,18 @@ namespace UnityEngine
                     }
                     at = child;
                 }
-                if (colon >= 0) AddComponents(at.gameObject, part.Substring(colon + 1));
+                if (colon >= 0) AddComponents(at.gameObject, part.Substring(colon + 1), references);
             }
         }
 
         /// <summary>
-        /// A scene root whose children the code looks up by name: the index line under the root's
-        /// type name, "Type = | Child: Component | Child/Grandchild: Component", gives the scene's
-        /// root those children (before the scene is filled).
+        /// A scene root that holds more than its type: the index line under the root's type name,
+        /// "Type = Component, value | Child: Component | Child/Grandchild: Component", gives the scene's
+        /// root those components, values and children (before the scene is filled).
         /// </summary>
-        internal static void AddSceneChildren(GameObject root, string typeName)
+        internal static void AddSceneChildren(GameObject root, string typeName, List<GameObject> scene)
         {
-            if (Index().TryGetValue(typeName, out string entry) && entry.Trim().StartsWith("|"))
-                AddChildren(root, entry.Split('|'), true);
+            if (Index().TryGetValue(typeName, out string entry)) Shape(root, entry, true, scene);
         }
 
         public static Object Load(string path) => Load<GameObject>(path);
