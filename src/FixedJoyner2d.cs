@@ -6,8 +6,7 @@ using UnityEngine;
 /// </summary>
 public class FixedJoyner2d : MonoBehaviour
 {
-    // Added on catch, never set by the scene.
-    [SerializeField, HideInInspector]
+    [SerializeField]
     private TargetJoint2D target;
     private GameObject attachedObject;
     private UnitControl unitControll;

@@ -378,7 +378,7 @@ public class SpaceZeppelin : UnitControl {
 			// callback runs either way.
 			if (GameController.ShootRangeIn(SpawnFromLeft, base.gameObject.transform.position.x))
 			{
-				SoundManager.PlaySFX(SoundManager.LoadFromGroup("MKSAttack"), looping: false, 0f, float.MaxValue, float.MaxValue);
+				SoundManager.PlaySFX(SoundManager.LoadFromGroup("MKSAttack"), loop: false, 0f, float.MaxValue, float.MaxValue);
 				LanchLazerSheaf();
 			}
 			if (OnComplite != null)

@@ -55,21 +55,21 @@ public static class SoundManager
         return source;
     }
 
-    public static AudioSource PlaySFX(AudioClip clip, bool looping = false, float delay = 0f, float volume = float.MaxValue, float pitch = float.MaxValue,
+    public static AudioSource PlaySFX(AudioClip clip, bool loop = false, float delay = 0f, float volume = float.MaxValue, float pitch = float.MaxValue,
         Vector3 location = default, System.Action runOnEndFunction = null, System.Enum duckingSetting = null,
-        float duckVolume = 0f, float duckPitch = 1f, bool oneCopyPerFrame = true) => Play(null, clip, looping);
+        float duckVolume = 0f, float duckPitch = 1f, bool oneCopyPerFrame = true) => Play(null, clip, loop);
 
-    public static AudioSource PlaySFX(string clipName, bool looping = false, float delay = 0f, float volume = float.MaxValue, float pitch = float.MaxValue,
+    public static AudioSource PlaySFX(string clipName, bool loop = false, float delay = 0f, float volume = float.MaxValue, float pitch = float.MaxValue,
         Vector3 location = default, System.Action runOnEndFunction = null, System.Enum duckingSetting = null,
-        float duckVolume = 0f, float duckPitch = 1f) => Play(null, LoadFromGroup(clipName), looping);
+        float duckVolume = 0f, float duckPitch = 1f) => Play(null, LoadFromGroup(clipName), loop);
 
-    public static AudioSource PlaySFX(GameObject addTo, AudioClip clip, bool looping = false, float delay = 0f, float volume = float.MaxValue,
+    public static AudioSource PlaySFX(GameObject addTo, AudioClip clip, bool loop = false, float delay = 0f, float volume = float.MaxValue,
         float pitch = float.MaxValue, System.Action runOnEndFunction = null, System.Enum duckingSetting = null,
-        float duckVolume = 0f, float duckPitch = 1f) => Play(addTo, clip, looping);
+        float duckVolume = 0f, float duckPitch = 1f) => Play(addTo, clip, loop);
 
-    public static AudioSource PlaySFX(GameObject addTo, string clipName, bool looping = false, float delay = 0f, float volume = float.MaxValue,
+    public static AudioSource PlaySFX(GameObject addTo, string clipName, bool loop = false, float delay = 0f, float volume = float.MaxValue,
         float pitch = float.MaxValue, System.Action runOnEndFunction = null, System.Enum duckingSetting = null,
-        float duckVolume = 0f, float duckPitch = 1f) => Play(addTo, LoadFromGroup(clipName), looping);
+        float duckVolume = 0f, float duckPitch = 1f) => Play(addTo, LoadFromGroup(clipName), loop);
 
     public static AudioSource PlaySFXLoop(GameObject addTo, AudioClip clip, bool tillDestroy = true, float volume = float.MaxValue,
         float pitch = float.MaxValue, float maxDuration = 0f, System.Action runOnEndFunction = null,
