@@ -780,6 +780,66 @@ public class CoversCmd : ICommand
     }
 }
 
+public class TapTutorialCmd : ICommand
+{
+    TutorialReceiver receiver;
+
+    public TapTutorialCmd(TutorialReceiver r)
+    {
+        receiver = r;
+    }
+
+    public void Execute()
+    {
+        receiver.ShowTap();
+    }
+}
+
+public class SwipeTutorialCmd : ICommand
+{
+    TutorialReceiver receiver;
+
+    public SwipeTutorialCmd(TutorialReceiver r)
+    {
+        receiver = r;
+    }
+
+    public void Execute()
+    {
+        receiver.ShowSwipe();
+    }
+}
+
+public class CaptureTutorialCmd : ICommand
+{
+    TutorialReceiver receiver;
+
+    public CaptureTutorialCmd(TutorialReceiver r)
+    {
+        receiver = r;
+    }
+
+    public void Execute()
+    {
+        receiver.ShowCapture();
+    }
+}
+
+public class DodgeTutorialCmd : ICommand
+{
+    TutorialReceiver receiver;
+
+    public DodgeTutorialCmd(TutorialReceiver r)
+    {
+        receiver = r;
+    }
+
+    public void Execute()
+    {
+        receiver.ShowDodge();
+    }
+}
+
 /// <summary>
 /// Tracks the basic tutorial step. The step is saved in ObscuredPrefs under
 /// "CurrentTutorialProgress" so it survives between sessions, and one hint popup is shown per
