@@ -73,8 +73,10 @@ public class MenuJobsTests : EngineTest
     {
         Menu();
         int coins = PlayerData.Instance.Coins;
+        Send("MainMenu", "ToStore");
         Send("StorePage", "Buy", "coins_small");
         Engine.RunFrames(3);
+        Assert.True(Shows("Purchase failed: coins_small PaymentDeclined"));
         Assert.Equal(coins, PlayerData.Instance.Coins);
     }
 
@@ -89,7 +91,8 @@ public class MenuJobsTests : EngineTest
 
         Printed.Clear();
         Send("MainMenu", "DailyRewards");
-        Assert.False(Shows("Counter = "));
+        Assert.True(Shows("show MenuController/dailyRewards"));
+        Assert.False(Shows("show MenuController/dailyRewards/cells[1]/_claimButtons"));
     }
 
     [Fact]
@@ -164,8 +167,16 @@ public class MenuJobsTests : EngineTest
         int coins = PlayerData.Instance.Coins;
         Send("LeaderboardsRewardingWindow", "Claim");
         Assert.True(PlayerData.Instance.Coins > coins);
+
+        // The next start the same day, with a new score: no prize window comes.
         coins = PlayerData.Instance.Coins;
-        Send("LeaderboardsRewardingWindow", "Claim");
+        ObscuredPrefs.SetInt(ServerKeys.LeaderBoardScore.ToString(), 130);
+        Engine.Reset();
+        NewPlayerData();
+        Printed.Clear();
+        Menu(false);
+        Assert.True(Shows("show MenuController/mainMenu"));
+        Assert.False(Shows("show MenuController/leaderboardsRewardingWindow"));
         Assert.Equal(coins, PlayerData.Instance.Coins);
     }
 

@@ -38,7 +38,6 @@ public class StoryLevelTests : EngineTest
             Engine.RunFrames(10);
         }
 
-        System.IO.File.WriteAllLines("/tmp/story_fail.txt", Printed);
         Assert.True(Shows("_killingCountUi: 21"));
         Assert.True(Shows("show UIManager/winScreen"));
         Assert.Equal(3, PlayerData.Instance.GetCurrentLevels()[0].StarCount);

@@ -20,8 +20,8 @@ namespace AppodealAds.Unity.Api
         private static IRewardedVideoAdListener _listener;
 
         /// <summary>
-        /// Registers the listener that show calls. src/ does not call this yet: the game's own
-        /// AppodealWorker (not yet written) would register a RewardedVideoCallbacks here.
+        /// Registers the listener that show calls: the game's AppodealWorker registers its
+        /// RewardedVideoCallbacks here when it is first made.
         /// </summary>
         public static void setRewardedVideoCallbacks(IRewardedVideoAdListener listener)
         {
