@@ -149,6 +149,12 @@ namespace UnityEngine
         // "Type Field: values" under a holder: its N children "name[i]", each with a filled Type.
         static void FillHolder(GameObject holder, int n, string entry, List<GameObject> scene, int depth)
         {
+            // "* form": N children, each built in the prefab form.
+            if (entry.StartsWith("*"))
+                for (int i = 0; i < n; i++)
+                    foreach (Component c in Resources.Own(holder.name + "[" + i + "]", holder, entry.Substring(1), scene).GetComponentsInChildren<Component>(true))
+                        Fill(c, c.gameObject, scene, depth + 1);
+            if (entry.StartsWith("*")) return;
             int space = entry.IndexOf(' ');
             string typeName = space < 0 ? entry : entry.Substring(0, space);
             Type type = Resources.FindType(typeName) ?? Resources.FindType("UnityEngine." + typeName);
