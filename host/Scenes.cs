@@ -10,7 +10,7 @@ public static class Scenes
     // The root components each scene carries; the stand-in's loader fills the references the scene would have set.
     static readonly Dictionary<string, string[]> Roots = new Dictionary<string, string[]>
     {
-        ["MainMenu"] = new[] { "MenuController", "CheatsMainMenu", "FacebookShare", "PrivatePolicy" },
+        ["MainMenu"] = new[] { "MenuController", "CheatsMainMenu", "FacebookShare", "PrivatePolicy", "ScreenShoot" },
         ["Interim"] = new[] { "LoadScreenWindow" },
         ["CityWorld"] = new[] { "Camera", "GameController", "UIManager", "PhysCamera", "EscapeButtonController", "CheatsInGame" },
         ["big_bg"] = new[] { "MoveCamera" },

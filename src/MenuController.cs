@@ -42,6 +42,12 @@ public class MenuController : MonoBehaviour, IGoogleAnalytics
     public DailyRewards dailyRewards;
     public EnergyRestoreMenu energyRestoreMenu;
     public LeaderboardsRewardingWindow leaderboardsRewardingWindow;
+    public ProfilePage profilePage;
+    public AchievementsPage achievementsPage;
+    public LeaderboardPage leaderboardPage;
+    public LanguageSwitcherPage languageSwitcherPage;
+    public CreditsPage creditsPage;
+    public TipsPage tipsPage;
 
     public NotificationWindowController notificationController;
     public GoogleAnalyticsV4 googleAnalytics;
@@ -156,7 +162,8 @@ public class MenuController : MonoBehaviour, IGoogleAnalytics
             return new MenuPage[]
             {
                 mainMenu, selectWorldPage, selectLevelPage, boosterPage, storePage, settingsPage, lottery,
-                dailyRewards, energyRestoreMenu, leaderboardsRewardingWindow
+                dailyRewards, energyRestoreMenu, leaderboardsRewardingWindow, profilePage, achievementsPage, leaderboardPage,
+                languageSwitcherPage, creditsPage, tipsPage
             };
         }
     }
@@ -252,6 +259,18 @@ public class MenuController : MonoBehaviour, IGoogleAnalytics
                 return lottery;
             case MenuType.dailyRewards:
                 return dailyRewards;
+            case MenuType.profile:
+                return profilePage;
+            case MenuType.Achivments:
+                return achievementsPage;
+            case MenuType.leaderboard:
+                return leaderboardPage;
+            case MenuType.languageSwitcher:
+                return languageSwitcherPage;
+            case MenuType.credits:
+                return creditsPage;
+            case MenuType.tips:
+                return tipsPage;
             default:
                 return null;
         }

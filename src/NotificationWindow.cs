@@ -268,7 +268,7 @@ public class NotificationWindow : MonoBehaviour, IShowAnim
         // from it.
         PlayerData.Instance.AddCoins(amount);
         shareBool = true;
-        Debug.Log(WinScreen.Instance.share);
+        Debug.Log(WinScreen.Instance?.share);
         facebookShare.SetActive(false);
     }
 

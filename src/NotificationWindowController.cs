@@ -194,7 +194,7 @@ public class NotificationWindowController : MonoBehaviour, ICloseWindow
         SetCoinSprite(new Vector3(0.71f, -2.22f, -1f / 100), new Vector3(.35f, .35f, 1f), true).
         SetPrice(achievement.Reward.ToString(), new Vector3(1.07f, -2.24f, -1f / 50),new Vector3(0.6f, 0.6f, 1f), new Color(1, 0.61960787f, 0.09019608f), TextAnchor.MiddleRight, true).
         SetWindow(new Vector3(0, 0, -3f), new Vector3(1.5f, 1.5f, 1.5f)).
-        MakeShareButtonActive(300);
+        MakeShareButtonActive(300).SetAchiveBool(true);
     }
 
     /// <summary>
