@@ -13,6 +13,9 @@ public class MenuJobsTests : EngineTest
         Engine.RunFrames(10);
         if (takeDailyReward) Send("DailyRewards", "Claim");
         Engine.RunFrames(10);
+        // A first start's free lottery tickets are announced over the menu: the notice is closed.
+        Send("NotificationWindow", "Close");
+        Engine.RunFrames(30);
     }
 
     [Fact]

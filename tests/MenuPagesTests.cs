@@ -11,6 +11,9 @@ public class MenuPagesTests : EngineTest
         Engine.RunFrames(10);
         Send("DailyRewards", "Claim");
         Engine.RunFrames(10);
+        // A first start's free lottery tickets are announced over the menu: the notice is closed.
+        Send("NotificationWindow", "Close");
+        Engine.RunFrames(30);
     }
 
     /// <summary>What a restart does: the scene and the game's models built again from the saved prefs.</summary>

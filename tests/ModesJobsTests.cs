@@ -21,6 +21,9 @@ public class ModesJobsTests : EngineTest
         Engine.RunFrames(10);
         Send("DailyRewards", "Claim");
         Engine.RunFrames(10);
+        // A first start's free lottery tickets are announced over the menu: the notice is closed.
+        Send("NotificationWindow", "Close");
+        Engine.RunFrames(30);
     }
 
     /// <summary>

@@ -57,4 +57,49 @@ public class StoryLevelTests : EngineTest
         Assert.True(Shows("show UIManager/loseScreen"));
         Assert.False(PlayerData.Instance.GetCurrentLevels()[1].IsOpen);
     }
+
+    [Fact]
+    public void ASwipeFromAUnitCatchesItCarriesItAndThrowsItDeadToTheGround()
+    {
+        PlayFirstLevel();
+        Engine.RunFrames(60);
+        UnitControl unit = Object.FindObjectOfType<UnitControl>();
+        Vector3 at = Camera.main.WorldToScreenPoint(unit.transform.position);
+        InputQueue.Swipe(new Vector2(at.x, at.y), new Vector2(at.x - 60, at.y - 40));
+        Engine.RunFrames(6);
+        // The hand reached it: the swipe's hit killed it, and the hand carries it.
+        Assert.True(Shows("_killingCountUi: 21"));
+        Assert.True(unit.StoneModeActive);
+        Engine.RunFrames(30);
+        Assert.False(unit.StoneModeActive);
+        Assert.Equal("Grounded", unit.gameObject.tag);
+    }
+
+    [Theory]
+    [InlineData(9)]
+    [InlineData(19)]
+    public void ASpaceAndAWaterLevelAreWonByTappingTheirUnits(int level)
+    {
+        Start("MainMenu");
+        Engine.RunFrames(10);
+        Send("DailyRewards", "Claim");
+        Send("CheatsMainMenu", "UnlockLvls");
+        Engine.RunFrames(20);
+        Send("MainMenu", "StoryPlayButton");
+        Send("_levelViews[" + (level - 1) + "]", "PlayLevel");
+        Engine.RunFrames(400);
+        Send("NotificationWindow", "Close");
+        for (int round = 0; round < 1000 && !Shows("Win: level " + level); round++)
+        {
+            foreach (UnitControl unit in Object.FindObjectsOfType<UnitControl>())
+            {
+                Vector3 at = Camera.main.WorldToScreenPoint(unit.transform.position);
+                InputQueue.Tap(new Vector2(at.x, at.y));
+                Engine.RunFrames(2);
+            }
+            Engine.RunFrames(10);
+        }
+        Assert.True(Shows("show UIManager/winScreen"));
+        Assert.True(PlayerData.Instance.GetCurrentLevels()[level].IsOpen);
+    }
 }

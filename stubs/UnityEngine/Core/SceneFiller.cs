@@ -104,11 +104,19 @@ namespace UnityEngine
                 }
                 if (value is IList list && !(value is Array a && a.Rank > 1))
                 {
-                    // A list the scene sized but whose entries it would have set: each empty entry is filled.
+                    // A list the scene sized but whose entries it would have set: each empty entry is filled
+                    // ("[N] * form": each an object of its own in the prefab form).
+                    string form = n >= 0 && shape.Substring(shape.IndexOf(']') + 1).Trim().StartsWith("*") ? shape.Substring(shape.IndexOf('*') + 1) : null;
                     for (int i = 0; i < list.Count; i++)
-                        if (list[i] == null || (list[i] is Object e && Object.IsDead(e)))
+                        if (form != null && (list[i] == null || (list[i] is Object e0 && Object.IsDead(e0))))
+                        {
+                            GameObject own = Resources.Own(f.Name + "[" + i + "]", owner, form, scene);
+                            foreach (Component c in own.GetComponentsInChildren<Component>(true)) Fill(c, c.gameObject, scene, depth + 1);
+                            list[i] = Resources.As(own, ElementType(f.FieldType));
+                        }
+                        else if (list[i] == null || (list[i] is Object e && Object.IsDead(e)))
                             list[i] = Make(list[i]?.GetType() ?? ElementType(f.FieldType), f.Name + "[" + i + "]", owner, scene, depth, true);
-                    if (n >= 0) SetEntryValues(list, shape.Substring(shape.IndexOf(']') + 1));
+                    if (n >= 0 && form == null) SetEntryValues(list, shape.Substring(shape.IndexOf(']') + 1));
                     continue;
                 }
                 if (value is Object o ? !Object.IsDead(o) : value != null) continue;
@@ -140,7 +148,7 @@ namespace UnityEngine
             string[] parts = values.Substring(colon + 1).Split(',');
             for (int i = 0; i < list.Count && i < parts.Length; i++)
             {
-                FieldInfo field = list[i].GetType().GetField(values.Substring(0, colon).Trim());
+                FieldInfo field = list[i].GetType().GetField(values.Substring(0, colon).Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 string text = parts[i].Trim();
                 field.SetValue(list[i], field.FieldType.IsEnum ? Enum.Parse(field.FieldType, text) : Convert.ChangeType(text, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
             }

@@ -1,7 +1,7 @@
 // Stands in for UnityEngine.Resources: prefabs are built from the plain text index the game ships
 // (Resources/index.txt beside the program): "path = Component, Component | Child: Component | Child/Grandchild: Component".
 // A list may also hold what the prefab sets: "layer=NAME", "tag=NAME", "active=false", "position=X Y [Z]" and
-// "Type.member=value" (as Rigidbody2D.isKinematic=true; a vector as "X Y", an enum by name, an object as "@Name/Child",
+// "Type.member=value" (as Rigidbody2D.isKinematic=true, or Animation.clip.length=2 through what it holds; a vector as "X Y", an enum by name, an object as "@Name/Child",
 // or as "/Child/Path" below the root of the object the entry builds).
 // "@Name = ..." is a scene object that fields point at by "@Name" or "@Name/Child/Path": made once a scene.
 // A path the index does not hold gives a blank placeholder prefab, as missing art does.
@@ -62,11 +62,14 @@ namespace UnityEngine
             if (key == "tag") { go.tag = text; return; }
             if (key == "active") { go.activeSelfFlag = bool.Parse(text); return; }
             if (key == "position") { go.transform.localPosition = (Vector3)Parse(text, typeof(Vector3), scene, null); return; }
-            int dot = key.LastIndexOf('.');
-            Component c = dot < 0 ? null : go.GetComponents<Component>().FirstOrDefault(k => k.GetType().Name == key.Substring(0, dot));
+            // "Type.member.member=value" sets a member of what the component holds (Animation.clip.length=2).
+            string[] names = key.Split('.');
+            object c = go.GetComponents<Component>().FirstOrDefault(k => k.GetType().Name == names[0]);
             var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-            var property = c?.GetType().GetProperty(key.Substring(dot + 1), flags);
-            var field = c?.GetType().GetField(key.Substring(dot + 1), flags);
+            for (int i = 1; i < names.Length - 1 && c != null; i++)
+                c = c.GetType().GetProperty(names[i], flags)?.GetValue(c) ?? c.GetType().GetField(names[i], flags)?.GetValue(c);
+            var property = names.Length < 2 ? null : c?.GetType().GetProperty(names[names.Length - 1], flags);
+            var field = names.Length < 2 ? null : c?.GetType().GetField(names[names.Length - 1], flags);
             Type valueType = property?.PropertyType ?? field?.FieldType;
             if (valueType == null) { Engine.Print("resource setting " + setting + " has nothing to set"); return; }
             object value = Parse(text, valueType, scene, go.transform.root.gameObject);
