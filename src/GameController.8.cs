@@ -362,8 +362,8 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 
     /// <summary>
     /// Shows the result of a won round. A story level saves its stars (the best so far) and score,
-    /// opens the next level and pays the coins for the stars earned; a time round goes through
-    /// EndOfTimeMode.
+    /// opens the next level and what its progress unlocks and pays the coins for the stars earned;
+    /// a time round goes through EndOfTimeMode.
     /// </summary>
     public IEnumerator Win()
     {
@@ -377,6 +377,11 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
         LevelModel level = _playerData.CurrentLevel;
         int stars = CountStars();
         int coins = CoinsForStars(stars);
+        // A chapter ends on a level with a boss wave: its first win makes the chapter's reward due.
+        if (storyLevelData.bossWaveId != -1 && level.StarCount == 0)
+        {
+            _playerData.IsChapterRewardShowed = false;
+        }
         if (stars > level.StarCount)
         {
             level.StarCount = stars;
@@ -386,6 +391,15 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
             level.LevelScore = score;
         }
         level.OpenNextLevel();
+        // Progress opens the booster page from its level, each booster on its LvlToUnlock level,
+        // time mode after level 8 and survival after level 30.
+        BoostersModel.Instance.BoostersIsOpen |= level.LevelNumber >= BoostersModel.Instance.BoosterMenuUnlocklvl;
+        foreach (BoosterData booster in BoostersModel.Instance.BoosterDatas.Values)
+        {
+            booster.IsUnlock |= booster.LvlToUnlock == level.LevelNumber;
+        }
+        _playerData.TimeModeLvlIsUnlock |= level.LevelNumber >= 8;
+        PlayerData.SurvivalLvlIsUnlock |= level.LevelNumber >= 30;
         _playerData.AddCoins(coins);
         _playerData.UseEnergy(1);
         _playerData.GameCount++;
@@ -486,19 +500,23 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
     }
 
     /// <summary>
-    /// The coins a survival run pays: its kills times the reward multiplier of the level reached.
+    /// The coins a survival run pays: its kills, combo kills and super kills by the mode's
+    /// coefficients, times the reward multiplier of the level reached.
     /// </summary>
     public int GetSurvivalReward()
     {
-        return Mathf.RoundToInt(Killed * SurvivalModeController.currentLevelData.WaveRewardMultiplier);
+        PricesModel prices = PricesModel.Instance;
+        return Mathf.RoundToInt((Killed * prices.SurvivalKilledCoef + killedWithCombo * prices.SurvivalComboCoef + killedWithSuper * prices.SurvivalSuperCoef) * SurvivalModeController.currentLevelData.WaveRewardMultiplier);
     }
 
     /// <summary>
-    /// The coins a time run pays: its kills times the reward multiplier of the level reached.
+    /// The coins a time run pays: its kills, combo kills and super kills by the mode's
+    /// coefficients, times the reward multiplier of the level reached.
     /// </summary>
     public int GetTimeModeReward()
     {
-        return Mathf.RoundToInt(Killed * TimeModeController.currentLevelData.WaveRewardMultiplier);
+        PricesModel prices = PricesModel.Instance;
+        return Mathf.RoundToInt((Killed * prices.TimeModeKilledCoef + killedWithCombo * prices.TimeModeComboCoef + killedWithSuper * prices.TimeModeSuperCoef) * TimeModeController.currentLevelData.WaveRewardMultiplier);
     }
 
     /// <summary>

@@ -120,6 +120,16 @@ public class LastChanceMenu : BaseInGameScreen
         Success(false);
     }
 
+    private void OnEnable()
+    {
+        AppodealWorker.Instance.rewardedVideoEvent += HandleShowResult;
+    }
+
+    private void OnDisable()
+    {
+        AppodealWorker.Instance.rewardedVideoEvent -= HandleShowResult;
+    }
+
     void Update()
     {
         if (isCounting)

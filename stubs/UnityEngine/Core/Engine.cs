@@ -158,6 +158,7 @@ namespace UnityEngine
             if (loading) return;
             foreach (Component c in go.components.ToArray())
             {
+                if (active && c is Animation anim && anim.enabled && anim.playAutomatically) anim.Play();
                 if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
                 if (active) Wake(mb);
                 else if (mb.awoken)

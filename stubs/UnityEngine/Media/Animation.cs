@@ -1,5 +1,7 @@
 // Stands in for Unity's legacy Animation and for audio: a non-looping clip completes after its length
-// (or on the next frame where it has none); nothing is drawn or heard.
+// (or on the next frame where it has none); nothing is drawn or heard. A played state's time runs with
+// the frames from Play until Stop rewinds it (a clip's end rewinds nothing here), and an Animation that
+// plays automatically plays its default clip when its object is activated.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,8 +18,15 @@ namespace UnityEngine
 
     public class AnimationState
     {
+        internal float startedAt = -1f;
+        float timeAtStart;
+
         public string name { get; internal set; }
-        public float time { get; set; }
+        public float time
+        {
+            get => startedAt < 0f ? timeAtStart : timeAtStart + (Time.time - startedAt) * speed;
+            set { timeAtStart = value; if (startedAt >= 0f) startedAt = Time.time; }
+        }
         public float speed { get; set; } = 1f;
         public float length { get; internal set; }
         public AnimationClip clip { get; internal set; }
@@ -26,6 +35,7 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        AnimationState playing;
         float endAt = -1f;
         bool looping;
 
@@ -53,6 +63,8 @@ namespace UnityEngine
         public bool Play(string animation)
         {
             AnimationState state = this[animation];
+            Stop();
+            (playing = state).startedAt = Time.time;
             looping = (state.clip != null && state.clip.wrapMode == WrapMode.Loop) || wrapMode == WrapMode.Loop;
             endAt = Time.time + System.Math.Max(state.length / (state.speed == 0f ? 1f : System.Math.Abs(state.speed)), Time.FrameSeconds);
             return true;
@@ -62,9 +74,17 @@ namespace UnityEngine
 
         public bool Play(string animation, PlayMode mode) => Play(animation);
 
-        public void Stop() => endAt = -1f;
+        // Stopping rewinds the state, as Unity's does.
+        public void Stop()
+        {
+            endAt = -1f;
+            if (playing == null) return;
+            playing.startedAt = -1f;
+            playing.time = 0f;
+            playing = null;
+        }
 
-        public void Stop(string name) => endAt = -1f;
+        public void Stop(string name) => Stop();
 
         public void Rewind() { }
 
