@@ -12,7 +12,7 @@ public static class Scenes
     {
         ["MainMenu"] = new[] { "MenuController", "CheatsMainMenu", "FacebookShare", "PrivatePolicy", "ScreenShoot" },
         ["Interim"] = new[] { "LoadScreenWindow" },
-        ["CityWorld"] = new[] { "Camera", "GameController", "UIManager", "PhysCamera", "EscapeButtonController", "CheatsInGame", "Ground" },
+        ["CityWorld"] = new[] { "Camera", "GameController", "UIManager", "PhysCamera", "EscapeButtonController", "CheatsInGame", "Ground", "ScreenShoot" },
         ["big_bg"] = new[] { "MoveCamera" },
         // The trailer scene: the game never loads it itself.
         ["Trailer"] = new[] { "Basics", "Sequences" },
