@@ -605,29 +605,29 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
         if (unitType == UnitType.SpaceShip)
         {
             _spaceShips.Add(UnitId, (SpaceShip) unitControl);
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true, false, false);
         }
         else if (unitType == UnitType.MeteoriteSmall)
         {
             _meteoritesSmall.Add(UnitId, (MeteoriteSmall) unitControl);
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true, false, false);
         }
         else if (unitType == UnitType.MeteoriteMedium)
         {
             _meteoritesMedium.Add(UnitId, (MeteoriteMedium) unitControl);
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true, false, false);
         }
         else if (unitType == UnitType.MeteoriteBig)
         {
             _meteoritesBig.Add(UnitId, (MeteoriteBig) unitControl);
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true, false, false);
         }
         else if (unitType == UnitType.MeteoriteBoss)
         {
             _meteoriteBosses.Add(UnitId, (MeteoriteBoss) unitControl);
             // The boss meteorite also switches on shiningPrefab.
             shiningPrefab.SetActive(true);
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true, false, false);
         }
         else if (unitType == UnitType.Tesla)
         {
@@ -641,7 +641,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
             Debug.Log("add this tesla pls");
             _teslas.Add(UnitId, (Tesla) unitControl);
             Debug.Log("count tesla" + _teslas.Count);
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true, false, false);
         }
         else if (unitType == UnitType.SpaceSwordsman)
         {
@@ -667,20 +667,20 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
         else if (unitType == UnitType.SpaceZeppelin)
         {
             _spaceZeppelins.Add(UnitId, (SpaceZeppelin) unitControl);
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true, false, false);
         }
         else if (unitType == UnitType.SpaceCow)
         {
             unitControl.EnemyType = EnemyType.Civilian;
             _cows.Add(UnitId, (Cow) unitControl);
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true, false, false);
         }
         else if (unitType == UnitType.SpaceMissile)
         {
             // Exploding units are not civilian, so they still count toward spawnedCount.
             unitControl.EnemyType = EnemyType.ExplodingUnits;
             _spaceMissile.Add(UnitId, (SpaceMissile) unitControl);
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true, false, false);
         }
         else if (unitType == UnitType.SpaceTrindun)
         {
@@ -692,7 +692,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
             // reason as in the classic visitor branch.
             int currId = UnitId;
             this.TrindunInvite(isLeft,()=>{
-                unitControl.init_gc(this, currId, waypoints, isLeft, isUp);
+                unitControl.init_gc(this, currId, waypoints, isLeft, isUp, true, false, false);
             });
         }
         else

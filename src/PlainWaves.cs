@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Builds the plain wave the stand-in wave tables (StoryModeWaves, SurvivalModeWaves,
@@ -31,28 +32,86 @@ public static class PlainWaves
         };
     }
 
+    /// <summary>
+    /// A space wave brings one type of the space spawner, in turn by wave id (id % 12): the soldiers,
+    /// the ship, the zeppelin, the missile, the three meteorites, and the civilians (cow, trindun),
+    /// each beside a soldier, as a wave of civilians alone counts as empty. The space boss waves
+    /// bring their boss instead.
+    /// </summary>
     public static SpaceWave Space(int id)
     {
-        return new SpaceWave()
+        var wave = new SpaceWave()
         {
             id = id,
             WorldType = WorldType.SpaceWorld,
             EnemyLvl = EnemyLevel,
             waveComplexity = Complexity,
-            SpacePistoler = 1,
         };
+        if (SpaceBosses.TryGetValue(id, out UnitType boss))
+        {
+            wave.MeteoriteBoss = boss == UnitType.MeteoriteBoss ? 1 : 0;
+            wave.Tesla = boss == UnitType.Tesla ? 1 : 0;
+            return wave;
+        }
+        switch (id % 12)
+        {
+            case 0: wave.SpacePistoler = 1; break;
+            case 1: wave.SpaceRifleman = 1; break;
+            case 2: wave.SpaceSwordsman = 1; break;
+            case 3: wave.SpaceTntMan = 1; break;
+            case 4: wave.SpaceMissile = 1; break;
+            case 5: wave.MeteoriteMedium = 1; break;
+            case 6: wave.MeteoriteBig = 1; break;
+            case 7: wave.SpaceShip = 1; break;
+            case 8: wave.SpaceZeppelin = 1; break;
+            case 9: wave.MeteoriteSmall = 1; break;
+            case 10: wave.Cow = 1; wave.SpacePistoler = 1; break;
+            default: wave.SpaceTrindun = 1; wave.SpacePistoler = 1; break;
+        }
+        return wave;
     }
 
+    /// <summary>
+    /// The boss each space boss wave (the bossWaveId of a space story level) brings: the space bosses
+    /// of the code, in turn (level 18: 100005, 60: 100009, 90: 100007, 120: 100008).
+    /// </summary>
+    static readonly Dictionary<int, UnitType> SpaceBosses = new Dictionary<int, UnitType>()
+    {
+        { 100005, UnitType.Tesla },
+        { 100009, UnitType.MeteoriteBoss },
+        { 100007, UnitType.Tesla },
+        { 100008, UnitType.MeteoriteBoss },
+    };
+
+    /// <summary>
+    /// A water wave brings one type of the water spawner, in turn by wave id (id % 11): the
+    /// soldiers, the small and big ships, the submarine and its boss, a piranha troop of two to four,
+    /// and the civilians (cow, trindun), each beside a soldier.
+    /// </summary>
     public static WaterWave Water(int id)
     {
-        return new WaterWave()
+        var wave = new WaterWave()
         {
             id = id,
             WorldType = WorldType.WaterWorld,
             EnemyLvl = EnemyLevel,
             waveComplexity = Complexity,
-            WaterPistoler = 1,
         };
+        switch (id % 11)
+        {
+            case 0: wave.SmallShip = 1; break;
+            case 1: wave.PiranhaTroop = 1; wave.PiranhaTroopCount = new Vector2(2, 5); break;
+            case 2: wave.WaterPistoler = 1; break;
+            case 3: wave.Submarine = 1; break;
+            case 4: wave.WaterRifleman = 1; break;
+            case 5: wave.WaterSwordsman = 1; break;
+            case 6: wave.WaterTntMan = 1; break;
+            case 7: wave.BigShip = 1; break;
+            case 8: wave.SubmarineBoss = 1; break;
+            case 9: wave.Cow = 1; wave.WaterPistoler = 1; break;
+            default: wave.Trindun = 1; wave.WaterPistoler = 1; break;
+        }
+        return wave;
     }
 
     /// <summary>

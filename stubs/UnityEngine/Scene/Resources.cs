@@ -1,6 +1,6 @@
 // Stands in for UnityEngine.Resources: prefabs are built from the plain text index the game ships
 // (Resources/index.txt beside the program): "path = Component, Component | Child: Component | Child/Grandchild: Component".
-// A list may also hold what the prefab sets: "layer=NAME", "tag=NAME", "active=false", "position=X Y [Z]" and
+// A list may also hold what the prefab sets: "layer=NAME", "tag=NAME", "active=false", "position=X Y [Z]", "parent=@Name" and
 // "Type.member=value" (as Rigidbody2D.isKinematic=true; a vector as "X Y", an enum by name, an object as "@Name/Child",
 // or as "/Child/Path" below the root of the object the entry builds).
 // "@Name = ..." is a scene object that fields point at by "@Name" or "@Name/Child/Path": made once a scene.
@@ -61,6 +61,7 @@ namespace UnityEngine
             if (key == "layer") { go.layer = LayerMask.NameToLayer(text); return; }
             if (key == "tag") { go.tag = text; return; }
             if (key == "active") { go.activeSelfFlag = bool.Parse(text); return; }
+            if (key == "parent") { go.transform.SetParent(Named(text, scene).transform, false); return; }
             if (key == "position") { go.transform.localPosition = (Vector3)Parse(text, typeof(Vector3), scene, null); return; }
             int dot = key.LastIndexOf('.');
             Component c = dot < 0 ? null : go.GetComponents<Component>().FirstOrDefault(k => k.GetType().Name == key.Substring(0, dot));
