@@ -21,6 +21,8 @@ public class SpaceWaterUnitsTests : EngineTest
         Engine.RunFrames(30);
         Send("MainMenu", "StoryPlayButton");
         Send("_levelViews[" + (level - 1) + "]", "PlayLevel");
+        // Once a won level has opened the boosters, a level button leads to the booster page first.
+        Send("BoosterPage", "Play");
         Engine.RunFrames(400);
         Send("NotificationWindow", "Close");
         gc = Object.FindObjectOfType<GameController>();
@@ -66,7 +68,7 @@ public class SpaceWaterUnitsTests : EngineTest
     }
 
     [Fact]
-    public void AWaterAndASpaceLevelsWavesBringShipsATroopGroundAndAirUnitsThatHurtTheCreatureAndDieToTaps()
+    public void AWaterAndASpaceLevelsWavesBringShipsATroopGroundAndAirUnitsThatDieToTapsAndTheLevelsAreWon()
     {
         // Level 19's waves bring a trindun beside a soldier, the small ship, a piranha troop, the
         // soldier and the submarine; each is seen dead by taps.
@@ -77,8 +79,9 @@ public class SpaceWaterUnitsTests : EngineTest
             "show GameController/ToShake/WaterPistoler/WaterPistoler/EnemyStateDead",
         };
         PlayLevel(19);
-        TapHostiles(1500, () => water.All(Shows));
+        TapHostiles(3000, () => water.All(Shows) && Shows("Win: level 19"));
         Assert.All(water, line => Assert.True(Shows(line), line));
+        Assert.True(Shows("Win: level 19"));
 
         // Level 9's bring the space ship and the zeppelin, which fly, and a soldier.
         string[] space =
@@ -91,7 +94,8 @@ public class SpaceWaterUnitsTests : EngineTest
         Engine.Reset();
         Printed.Clear();
         PlayLevel(9);
-        TapHostiles(1500, () => space.All(Shows));
+        TapHostiles(3000, () => space.All(Shows) && Shows("Win: level 9"));
         Assert.All(space, line => Assert.True(Shows(line), line));
+        Assert.True(Shows("Win: level 9"));
     }
 }

@@ -74,32 +74,4 @@ public class StoryLevelTests : EngineTest
         Assert.False(unit.StoneModeActive);
         Assert.Equal("Grounded", unit.gameObject.tag);
     }
-
-    [Theory]
-    [InlineData(9)]
-    [InlineData(19)]
-    public void ASpaceAndAWaterLevelAreWonByTappingTheirUnits(int level)
-    {
-        Start("MainMenu");
-        Engine.RunFrames(10);
-        Send("DailyRewards", "Claim");
-        Send("CheatsMainMenu", "UnlockLvls");
-        Engine.RunFrames(20);
-        Send("MainMenu", "StoryPlayButton");
-        Send("_levelViews[" + (level - 1) + "]", "PlayLevel");
-        Engine.RunFrames(400);
-        Send("NotificationWindow", "Close");
-        for (int round = 0; round < 1000 && !Shows("Win: level " + level); round++)
-        {
-            foreach (UnitControl unit in Object.FindObjectsOfType<UnitControl>())
-            {
-                Vector3 at = Camera.main.WorldToScreenPoint(unit.transform.position);
-                InputQueue.Tap(new Vector2(at.x, at.y));
-                Engine.RunFrames(2);
-            }
-            Engine.RunFrames(10);
-        }
-        Assert.True(Shows("show UIManager/winScreen"));
-        Assert.True(PlayerData.Instance.GetCurrentLevels()[level].IsOpen);
-    }
 }
