@@ -323,8 +323,9 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 
            
                 
-            // Tanks and air units use the shorter init_gc overload, with no helmet argument.
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            // Tanks and air units wear no helmet; autoInitialize is passed so the call binds to the
+            // overload that takes the spawn side.
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true);
         }
         else if (unitType == UnitType.HeavyTank)
         {
@@ -342,7 +343,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
            
                 
 
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true);
         }
         else if (unitType == UnitType.Zeppelin)
         {
@@ -359,7 +360,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 
            
                 
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true);
         }
         else if (unitType == UnitType.Plane)
         {
@@ -376,7 +377,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 
            
                 
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true);
         }
         else if (unitType == UnitType.Copter)
         {
@@ -393,7 +394,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 
            
                 
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true);
         }
         else if (unitType == UnitType.HeavyCopter)
         {
@@ -410,7 +411,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 
            
                 
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true);
         }
         else if (unitType == UnitType.Missle)
         {
@@ -427,7 +428,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 
            
                 
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true);
         }
         else if (unitType == UnitType.Bee)
         {
@@ -471,7 +472,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                 unitc.Stats = (stats);
                 _bees.Add(UnitId, (Assets.Scripts.Phys.Bee) unitc);
 
-                unitc.init_gc(this, UnitId, waypoints, isLeft, isUp);
+                unitc.init_gc(this, UnitId, waypoints, isLeft, isUp, true);
                 CreatedObjects.Add(UnitId, unitc.gameObject);
                 // This is the only branch that advances UnitId; every other branch relies on the
                 // caller to supply a fresh value before the next spawn. Reusing a value would add
@@ -480,7 +481,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
             }
             // The troop is initialised only after all bees are attached, and always with isLeft
             // true and isUp false, whatever the caller passed.
-            unitControl.init_gc(this, troopId, waypoints,true,false);
+            unitControl.init_gc(this, troopId, waypoints,true,false, true);
             // The shared tail is skipped: the bees are already in CreatedObjects under their own
             // ids, and the troop was counted above and is kept under troopId.
             return;
@@ -531,7 +532,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
             CurrentTrindunInvite.GetComponent<tk2dSpriteAnimator>().AnimationCompleted =
             (a,b) =>
             {
-                unitControl.init_gc(this, currId, waypoints, isLeft, isUp);
+                unitControl.init_gc(this, currId, waypoints, isLeft, isUp, true);
                 CurrentTrindunInvite.gameObject.SetActive(false);
             };
         }
@@ -545,7 +546,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
             unitControl.EnemyType = EnemyType.Civilian;
             _cows.Add(UnitId, (Cow) unitControl);
 
-            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp);
+            unitControl.init_gc(this, UnitId, waypoints, isLeft, isUp, true);
         }
         // obj stays null when no branch matched the type, and then nothing is registered.
         if (obj == null || obj.name == "BeesTroop(Clone)")

@@ -144,6 +144,9 @@ public class Katyusha : UnitControl
 	/// </summary>
 	private IEnumerator SpawnRockets()
 	{
+		// The first side rocket waits a frame, so it takes its UnitId after the spawner has
+		// registered the Katyusha under the current one.
+		yield return null;
 		while (true)
 		{
 			if (Health > 0f)

@@ -1,10 +1,14 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Builds the plain wave the stand-in wave tables (StoryModeWaves, SurvivalModeWaves,
-/// TimeModeWaves) use for every id, since the game's own wave data is missing: one pistoler of the
-/// wave's world at enemy level 1, complexity 1, the default delay and spawn sides. Each call makes
-/// a new wave, so no two table entries share an object.
+/// TimeModeWaves) use for every id, since the game's own wave data is missing: one unit of the
+/// wave's world at enemy level 1, complexity 1, the default delay and spawn sides. A city wave
+/// brings one type, taken in turn by its id from the types the city spawner holds (a civilian
+/// comes beside two pistolers, a copter and a bee troop with the counts and units their code
+/// reads); a city boss wave brings its boss. Each call makes a new wave, so no two table entries
+/// share an object.
 /// </summary>
 public static class PlainWaves
 {
@@ -19,16 +23,76 @@ public static class PlainWaves
     public const int EnemyLevel = 1;
     public const float Complexity = 1f;
 
+    /// <summary>
+    /// The city boss waves (the bossWaveIds of the city story levels, in level order) and the
+    /// boss each brings, in the order of the Boss enum. PygmyGod is left without a boss wave of
+    /// its own: its plain form, PygmyDemon, comes in the plain waves.
+    /// </summary>
+    public static readonly Dictionary<int, UnitType> CityBosses = new Dictionary<int, UnitType>
+    {
+        { 100001, UnitType.Biker },
+        { 100002, UnitType.Sniper },
+        { 100003, UnitType.Dino },
+        { 100004, UnitType.Katyusha },
+        { 100006, UnitType.Crab },
+    };
+
+    /// <summary>
+    /// The city types a plain wave brings, one a wave id in turn: wave id 1 brings the first.
+    /// </summary>
+    public static readonly UnitType[] CityTypes =
+    {
+        UnitType.Pistoler, UnitType.Rifleman, UnitType.Swordsman, UnitType.TNTMan, UnitType.Wolf,
+        UnitType.Rider, UnitType.LightTank, UnitType.HeavyTank, UnitType.Zeppelin, UnitType.Plane,
+        UnitType.Copter, UnitType.HeavyCopter, UnitType.Missle, UnitType.Bee, UnitType.Trindun,
+        UnitType.Cow, UnitType.Pygmy, UnitType.PygmyDemon, UnitType.CrabSmall,
+    };
+
+    /// <summary>The units a copter drops, each as likely.</summary>
+    static readonly AirbornUnits[] Airborne = { AirbornUnits.Swordsman, AirbornUnits.TntMan, AirbornUnits.Pistoler, AirbornUnits.Rifleman };
+    static readonly float[] AirborneWeights = { 5f, 5f, 5f, 5f };
+
     public static ClassicWave City(int id)
     {
-        return new ClassicWave()
+        var wave = new ClassicWave()
         {
             id = id,
             WorldType = WorldType.CityWorld,
             EnemyLvl = EnemyLevel,
             waveComplexity = Complexity,
-            pistoler = 1,
         };
+        UnitType type = CityBosses.TryGetValue(id, out UnitType boss) ? boss : CityTypes[(id - 1 + CityTypes.Length) % CityTypes.Length];
+        switch (type)
+        {
+            case UnitType.Pistoler: wave.pistoler = 1; break;
+            case UnitType.Rifleman: wave.Rifleman = 1; break;
+            case UnitType.Swordsman: wave.swordsman = 1; break;
+            case UnitType.TNTMan: wave.tntman = 1; break;
+            case UnitType.Wolf: wave.wolf = 1; break;
+            case UnitType.Rider: wave.rider = 1; break;
+            case UnitType.LightTank: wave.lighttank = 1; break;
+            case UnitType.HeavyTank: wave.HeavyTank = 1; break;
+            case UnitType.Zeppelin: wave.Zeppelin = 1; break;
+            case UnitType.Plane: wave.plane = 1; break;
+            // A copter drops two or three of the four airborne units, 0.5 to 1 s apart.
+            case UnitType.Copter: wave.Copters = new Copters(1, new Vector2(2, 4), new Vector2(0.5f, 1f), Airborne, AirborneWeights); break;
+            case UnitType.HeavyCopter: wave.HeavyCopters = new HeavyCopters(1, new Vector2(2, 4), Airborne, AirborneWeights); break;
+            case UnitType.Missle: wave.missle = 1; break;
+            // A troop of three to five bees.
+            case UnitType.Bee: wave.BeesTroop = 1; wave.BeesTroopCount = new Vector2(3, 6); break;
+            // A civilian is no kill: it comes beside two pistolers, so the wave is not empty.
+            case UnitType.Trindun: wave.civillian = 1; wave.pistoler = 2; break;
+            case UnitType.Cow: wave.Cow = 1; wave.pistoler = 2; break;
+            case UnitType.Pygmy: wave.Pygmy = 1; break;
+            case UnitType.PygmyDemon: wave.PygmyDemon = 1; break;
+            case UnitType.CrabSmall: wave.CrabSmall = 1; break;
+            case UnitType.Biker: wave.Biker = 1; break;
+            case UnitType.Sniper: wave.Sniper = 1; break;
+            case UnitType.Dino: wave.Dino = 1; break;
+            case UnitType.Katyusha: wave.Katyusha = 1; break;
+            case UnitType.Crab: wave.Crab = 1; break;
+        }
+        return wave;
     }
 
     public static SpaceWave Space(int id)

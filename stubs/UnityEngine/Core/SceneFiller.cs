@@ -132,7 +132,8 @@ namespace UnityEngine
             }
         }
 
-        // "[N] Field: a, b, c" gives each entry's Field its value, in order, as the code names them.
+        // "[N] Field: a, b, c" gives each entry's Field its value, in order, as the code names them;
+        // "[N] position: X Y, X Y" places each entry's object where the scene holds it.
         static void SetEntryValues(IList list, string values)
         {
             int colon = values.IndexOf(':');
@@ -142,6 +143,11 @@ namespace UnityEngine
             {
                 FieldInfo field = list[i].GetType().GetField(values.Substring(0, colon).Trim());
                 string text = parts[i].Trim();
+                if (field == null && list[i] is Component entry)
+                {
+                    entry.transform.localPosition = (Vector3)Resources.Parse(text, typeof(Vector3), null, null);
+                    continue;
+                }
                 field.SetValue(list[i], field.FieldType.IsEnum ? Enum.Parse(field.FieldType, text) : Convert.ChangeType(text, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
             }
         }

@@ -73,7 +73,7 @@ namespace UnityEngine
             if (property != null) property.SetValue(c, value); else field.SetValue(c, value);
         }
 
-        static object Parse(string text, Type type, List<GameObject> scene, GameObject root)
+        internal static object Parse(string text, Type type, List<GameObject> scene, GameObject root)
         {
             if (text.StartsWith("@")) return As(Named(text, scene), type);
             if (text.StartsWith("/")) return As(root.transform.Find(text.Substring(1))?.gameObject, type);
