@@ -179,7 +179,7 @@ public class ModesJobsTests : EngineTest
         InputQueue.Key(KeyCode.Escape);
         Engine.RunFrames(2);
 
-        // A Dino, as it comes, asks for its dialogue; the plain waves bring no boss, so it is asked here.
+        // A Dino, as it comes, asks for its dialogue (level 45's boss wave brings one); it is asked here.
         Send("NarrativeController", "ChecktShowNarrativeForBoss", "Dino");
         Assert.True(Shows("movie dino_intro_01.mp4"));
         foreach (string line in new[] { "353", "354", "355", "356", "357", "358", "359" })

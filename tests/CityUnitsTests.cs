@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The city units as the plain waves bring them: a story level opened with the menu's level
+/// unlock cheat and played from the menu, its units tapped down on the lanes they come by.
+/// </summary>
+public class CityUnitsTests : EngineTest
+{
+    void PlayLevel(int level)
+    {
+        Start("MainMenu");
+        Engine.RunFrames(10);
+        Send("CheatsMainMenu", "UnlockLvls");
+        Engine.RunFrames(10);
+        Send("DailyRewards", "Claim");
+        Send("MainMenu", "StoryPlayButton");
+        Send("_levelViews[" + (level - 1) + "]", "PlayLevel");
+        Engine.RunFrames(400);
+    }
+
+    /// <summary>
+    /// Taps each live hostile unit where it stands (a civilian is spared), as a player taps what
+    /// comes; a dialogue or popup that holds the game is read on first.
+    /// </summary>
+    void TapRound()
+    {
+        for (int i = 0; i < 20 && Time.timeScale == 0f; i++)
+        {
+            Send("NotificationWindow", "Ok");
+            if (Time.timeScale == 0f) InputQueue.Key(KeyCode.Escape);
+            Engine.RunFrames(2);
+        }
+        foreach (UnitControl unit in Object.FindObjectsOfType<UnitControl>().Where(u => u.IsAlive && u.EnemyType != EnemyType.Civilian && u.gameObject.activeInHierarchy))
+        {
+            Vector3 at = Camera.main.WorldToScreenPoint(unit.transform.position);
+            InputQueue.Tap(new Vector2(at.x, at.y));
+            Engine.RunFrames(2);
+        }
+        Engine.RunFrames(10);
+    }
+
+    [Fact]
+    public void TheFirstBossLevelEndsWithTheBikersFightAndItsDialoguesAndItsDefeatWinsTheLevel()
+    {
+        PlayLevel(8);
+        // The in-game cheat menu's heal keeps the creature standing through the level.
+        Send("CheatsInGame", "AddHeals");
+        for (int round = 0; round < 1500 && !Shows("show UIManager/winScreen"); round++)
+            TapRound();
+
+        // The level's kills bring the boss wave: the biker's intro shows as it comes, its attack
+        // hurts the creature, its defeat dialogue shows when it falls, and then the level is won.
+        Assert.True(Shows("movie biker_intro_01.mp4"));
+        Assert.True(Shows("NotificationWindow(Clone)/_text: 420"));
+        Assert.True(Shows("DamageText/text: -20"));
+        Assert.True(Shows("NotificationWindow(Clone)/_text: 360"));
+        Assert.True(Shows("show UIManager/winScreen"));
+        Assert.True(PlayerData.Instance.GetCurrentLevels()[8].IsOpen);
+    }
+
+    [Fact]
+    public void ALevelsWavesBringAGroundUnitAnAirUnitAndATroopThatComeAndFallToTaps()
+    {
+        // Level 4's waves bring a missile, a bee troop, pistolers beside a trindun and a cow, and pygmies.
+        PlayLevel(4);
+        Send("CheatsInGame", "AddHeals");
+        var at = new Dictionary<UnitControl, Vector3>();
+        var moved = new HashSet<string>();
+        var killed = new HashSet<string>();
+        for (int round = 0; round < 400 && !(killed.Contains("Missile") && killed.Contains("Bee") && killed.Contains("Pistoler")); round++)
+        {
+            foreach (UnitControl unit in Object.FindObjectsOfType<UnitControl>())
+            {
+                if (!unit.IsAlive) killed.Add(unit.GetType().Name);
+                else if (at.TryGetValue(unit, out Vector3 was) && was != unit.transform.position) moved.Add(unit.GetType().Name);
+                at[unit] = unit.transform.position;
+            }
+            TapRound();
+        }
+
+        Assert.Contains("Pistoler", moved);
+        Assert.Contains("BeesTroop", moved);
+        Assert.Contains("Missile", killed);
+        Assert.Contains("Bee", killed);
+        Assert.Contains("Pistoler", killed);
+    }
+}
