@@ -21,27 +21,6 @@ public class CityUnitsTests : EngineTest
         Engine.RunFrames(400);
     }
 
-    /// <summary>
-    /// Taps each live hostile unit where it stands (a civilian is spared), as a player taps what
-    /// comes; a dialogue or popup that holds the game is read on first.
-    /// </summary>
-    void TapRound()
-    {
-        for (int i = 0; i < 20 && Time.timeScale == 0f; i++)
-        {
-            Send("NotificationWindow", "Ok");
-            if (Time.timeScale == 0f) InputQueue.Key(KeyCode.Escape);
-            Engine.RunFrames(2);
-        }
-        foreach (UnitControl unit in Object.FindObjectsOfType<UnitControl>().Where(u => u.IsAlive && u.EnemyType != EnemyType.Civilian && u.gameObject.activeInHierarchy))
-        {
-            Vector3 at = Camera.main.WorldToScreenPoint(unit.transform.position);
-            InputQueue.Tap(new Vector2(at.x, at.y));
-            Engine.RunFrames(2);
-        }
-        Engine.RunFrames(10);
-    }
-
     [Fact]
     public void TheFirstBossLevelEndsWithTheBikersFightAndItsDialoguesAndItsDefeatWinsTheLevel()
     {

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +30,27 @@ public abstract class EngineTest
     protected static void Send(string target, string method, string arg = null) => Scenes.Send(target, method, arg);
 
     protected bool Shows(string line) => Printed.Exists(l => l.Contains(line));
+
+    /// <summary>
+    /// Taps each live hostile unit where it stands (a civilian is spared), as a player taps what
+    /// comes; a dialogue or popup that holds the game is read on first.
+    /// </summary>
+    protected void TapRound()
+    {
+        for (int i = 0; i < 20 && Time.timeScale == 0f; i++)
+        {
+            Send("NotificationWindow", "Ok");
+            if (Time.timeScale == 0f) InputQueue.Key(KeyCode.Escape);
+            Engine.RunFrames(2);
+        }
+        foreach (UnitControl unit in UnityEngine.Object.FindObjectsOfType<UnitControl>().Where(u => u.IsAlive && u.EnemyType != EnemyType.Civilian && u.gameObject.activeInHierarchy))
+        {
+            Vector3 at = Camera.main.WorldToScreenPoint(unit.transform.position);
+            InputQueue.Tap(new Vector2(at.x, at.y));
+            Engine.RunFrames(2);
+        }
+        Engine.RunFrames(10);
+    }
 
     /// <summary>What a restart does to the game's models (player data, boosters, prices ...) and to the handlers and objects its statics held: the next read builds the models again from the prefs.</summary>
     protected static void NewPlayerData()

@@ -27,19 +27,10 @@ public class ProgressTests : EngineTest
         Engine.RunFrames(2);
     }
 
-    /// <summary>Taps the two ground lanes each side of the creature, where the units stop, until the line shows.</summary>
-    void TapLanesUntil(string line)
+    /// <summary>Taps the units where they stand, as a player does, until the line shows.</summary>
+    void TapUntil(string line)
     {
-        for (int round = 0; round < 400 && !Shows(line); round++)
-        {
-            foreach (int x in new[] { 136, 208, 280, 1000, 1072, 1144 })
-                foreach (int y in new[] { 72, 144 })
-                {
-                    InputQueue.Tap(new Vector2(x, y));
-                    Engine.RunFrames(2);
-                }
-            Engine.RunFrames(10);
-        }
+        for (int round = 0; round < 2000 && !Shows(line); round++) TapRound();
     }
 
     void WaitForLastChance()
@@ -85,7 +76,9 @@ public class ProgressTests : EngineTest
         Send("CheatsMainMenu", "UnlockLvls");
         Engine.RunFrames(10);
         PlayLevel(2);
-        TapLanesUntil("Win: level 3");
+        // The in-game cheat menu's heal keeps the creature standing through the level's units.
+        Send("CheatsInGame", "AddHeals");
+        TapUntil("Win: level 3");
         Send("WinScreen", "MainMenu");
         Engine.RunFrames(10);
         Assert.False(PlayerData.Instance.TimeModeLvlIsUnlock);
@@ -101,7 +94,8 @@ public class ProgressTests : EngineTest
 
         Printed.Clear();
         PlayLevel(7);
-        TapLanesUntil("Win: level 8");
+        Send("CheatsInGame", "AddHeals");
+        TapUntil("Win: level 8");
         Send("WinScreen", "MainMenu");
         Engine.RunFrames(10);
         Assert.True(Shows("hide MenuController/mainMenu/_timeModeLockComponents"));

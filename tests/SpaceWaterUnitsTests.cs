@@ -53,6 +53,8 @@ public class SpaceWaterUnitsTests : EngineTest
     public void TheSpaceBossLevelEndsWithTeslasFightItsDialoguesBeforeAndAfterAndTheWin()
     {
         PlayLevel(18);
+        // The in-game cheat menu's heal keeps the creature standing through the boss's fire.
+        Send("CheatsInGame", "AddHeals");
         TapHostiles(3000, () => Shows("Win: level 18") || Shows("show UIManager/loseScreen"));
         Engine.RunFrames(300);
 
