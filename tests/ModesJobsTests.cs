@@ -27,18 +27,15 @@ public class ModesJobsTests : EngineTest
     }
 
     /// <summary>
-    /// Picks the city card of a mode and starts the round with a touch. The cards' intro is art
-    /// the project lacks (its length is the time a card can be pressed): it is given two seconds.
+    /// Picks the city card of a mode and starts the round with a touch: the fast-travel cards show
+    /// for their intro (two seconds), while they can be pressed.
     /// </summary>
-    void StartRun(string playButton, bool survival)
+    void StartRun(string playButton)
     {
         Send("MainMenu", playButton);
         Send("SelectWorldPage", "CityWorld");
         Engine.RunFrames(60);
         gc = Object.FindObjectOfType<GameController>();
-        Animation intro = (survival ? gc.SurvivalFastTravelButtonsHolder : gc.TimeFastTravelButtonsHolder).GetComponent<Animation>();
-        intro.clip = new AnimationClip { length = 2f };
-        intro.Play();
         InputQueue.Tap(new Vector2(640, 700));
         Engine.RunFrames(2);
     }
@@ -73,17 +70,18 @@ public class ModesJobsTests : EngineTest
         PlayerData.SurvivalFirstFastTravelIsUnlock = true;
         Menu();
         Send("CheatsMainMenu", "UnlockSurvival");
-        StartRun("SurvivalPlayButton", true);
-        SkipWaveCard[] cards = gc.SurvivalFastTravelButtonsHolder.GetComponentsInChildren<SkipWaveCard>();
-        Assert.False(cards[1].Button.SimulateClick());
+        StartRun("SurvivalPlayButton");
+        // The locked card refuses a press.
+        Send("SecondFastTravel", "SimulateClick");
+        Assert.False(Shows("NotificationWindow(Clone)/_text: 591"));
 
         // Without acorns the open card asks for them and the run stays at wave 1.
-        Assert.True(cards[0].Button.SimulateClick());
+        Send("FirstFastTravel", "SimulateClick");
         Assert.True(Shows("NotificationWindow(Clone)/_text: 591"));
         Assert.Equal(1, gc.SurvivalModeController.CurrentWave);
         Send("NotificationWindow", "Close");
         PlayerData.Instance.AddEnergyRestore(1);
-        Assert.True(cards[0].Button.SimulateClick());
+        Send("FirstFastTravel", "SimulateClick");
         Assert.Equal(0, PlayerData.Instance.EnergyRestore);
 
         TapLanes(40);
@@ -109,31 +107,40 @@ public class ModesJobsTests : EngineTest
         Send("CheatsMainMenu", "AddCoins");
         Send("MainMenu", "TimeModeUnlockButton");
         Send("NotificationWindow", "Ok");
-        StartRun("TimePlayButton", false);
+        // The saved magic-unit booster at its full six charges: one unit in about eight is magic.
+        BoosterData magic = BoostersModel.Instance.GetBoosterData(Booster.BoostersChanceUp);
+        magic.IsUnlock = true;
+        magic.CurrentMaxBoosterCount = 6;
+        magic.CurentBoosterCount = 6;
+        StartRun("TimePlayButton");
         Assert.True(Shows("text GameController/TimeText: 90"));
-        TimeSkip[] cards = gc.TimeFastTravelButtonsHolder.GetComponentsInChildren<TimeSkip>();
         Assert.True(Shows("_timeFastTravelButtonsHolder[1]/closeText: 561"));
 
         // Without acorns the open card asks for coins; with one it adds its time.
-        Assert.True(cards[0].Button.SimulateClick());
+        Send("TimeFirstFastTravel", "SimulateClick");
         Assert.True(Shows("NotificationWindow(Clone)/_text: 106"));
         Send("NotificationWindow", "Close");
         PlayerData.Instance.AddEnergyRestore(1);
-        Assert.True(cards[0].Button.SimulateClick());
+        Send("TimeFirstFastTravel", "SimulateClick");
         Assert.Equal(110f, gc.inGameTimer.Timer);
         // When the intro ends, the first time run explains the time steps.
         Engine.RunFrames(150);
         Send("NotificationWindow", "Ok");
 
-        // Kills count down to the next time step; an add-time pickup (a magic unit's drop, spawned
-        // here as GameController.SpawnActionBooster does) adds its seconds when picked up.
-        TapLanes(10);
+        // Kills count down to the next time step; a magic unit drops a pickup as it dies (the first
+        // one's tutorial pauses the game until closed). The run is kept going with the mode's C key
+        // until an add-time pickup shows, which adds its seconds when pressed.
+        for (int i = 0; i < 1000 && !Shows("actionBooster(Clone)/waves: +"); i++)
+        {
+            TapLanes(1);
+            if (gc.inGameTimer.Timer < 30) InputQueue.Key(KeyCode.C);
+            if (Time.timeScale == 0f) InputQueue.Key(KeyCode.Escape);
+        }
         Assert.True(Shows("counterReverse: (179)"));
+        string seconds = Printed.FindLast(l => l.Contains("actionBooster(Clone)/waves: +")).Split('+')[1];
         float clock = gc.inGameTimer.Timer;
-        gc.actionBooster.boosterType = Booster.AddTimeBig;
-        gc.actionBooster.gameController = gc;
-        Object.Instantiate(gc.actionBooster).PickUpBooster();
-        Assert.Equal(clock + 20f, gc.inGameTimer.Timer);
+        Send("ActionBooster", "SimulateClick");
+        Assert.Equal(clock + float.Parse(seconds), gc.inGameTimer.Timer);
 
         for (int i = 0; i < 60 && !Shows("TimeScore :"); i++) TapLanes(5);
         Engine.RunFrames(300);
@@ -206,7 +213,7 @@ public class ModesJobsTests : EngineTest
         Send("MainMenu", "TimeModeUnlockButton");
         Send("NotificationWindow", "Ok");
         PlayerData.Instance.TimeBonusShowed = true;
-        StartRun("TimePlayButton", false);
+        StartRun("TimePlayButton");
         TapLanes(20);
         // The time mode's own keys take the clock down 20 seconds a press, to end the run sooner.
         for (int i = 0; i < 5; i++) { InputQueue.Key(KeyCode.V); Engine.RunFrames(2); }
@@ -244,7 +251,7 @@ public class ModesJobsTests : EngineTest
     {
         Menu();
         Send("CheatsMainMenu", "UnlockSurvival");
-        StartRun("SurvivalPlayButton", true);
+        StartRun("SurvivalPlayButton");
         Send("CheatsInGame", "Open");
         Assert.Equal(0f, Time.timeScale);
         int health = gc.GoopaloCurrentHealth;

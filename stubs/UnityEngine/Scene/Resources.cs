@@ -2,7 +2,7 @@
 // (Resources/index.txt beside the program): "path = Component, Component | Child: Component | Child/Grandchild: Component".
 // A list may also hold what the prefab sets: "layer=NAME", "tag=NAME", "active=false", "position=X Y [Z]" and
 // "Type.member=value" (as Rigidbody2D.isKinematic=true, or Animation.clip.length=2 through what it holds; a vector as "X Y", an enum by name, an object as "@Name/Child",
-// or as "/Child/Path" below the root of the object the entry builds).
+// or as "/Child/Path" below the root of the object the entry builds, "/" that root itself).
 // "@Name = ..." is a scene object that fields point at by "@Name" or "@Name/Child/Path": made once a scene.
 // A path the index does not hold gives a blank placeholder prefab, as missing art does.
 using System;
@@ -79,7 +79,7 @@ namespace UnityEngine
         static object Parse(string text, Type type, List<GameObject> scene, GameObject root)
         {
             if (text.StartsWith("@")) return As(Named(text, scene), type);
-            if (text.StartsWith("/")) return As(root.transform.Find(text.Substring(1))?.gameObject, type);
+            if (text.StartsWith("/")) return As(text == "/" ? root : root.transform.Find(text.Substring(1))?.gameObject, type);
             if (type.IsEnum) return Enum.Parse(type, text);
             if (type != typeof(Vector2) && type != typeof(Vector3))
                 return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
