@@ -147,9 +147,10 @@ public static class PlainWaves
     };
 
     /// <summary>
-    /// A water wave brings one type of the water spawner, in turn by wave id (id % 11): the
+    /// A water wave brings one type of the water spawner, in turn by wave id (id % 14): the
     /// soldiers, the small and big ships, the submarine and its boss, a piranha troop of two to four,
-    /// and the civilians (cow, trindun), each beside a soldier.
+    /// the civilians (cow, trindun), each beside a soldier, and the air units it shares with the city
+    /// (plane, missile, heavy copter).
     /// </summary>
     public static WaterWave Water(int id)
     {
@@ -160,19 +161,22 @@ public static class PlainWaves
             EnemyLvl = EnemyLevel,
             waveComplexity = Complexity,
         };
-        switch (id % 11)
+        switch (id % 14)
         {
-            case 0: wave.SmallShip = 1; break;
-            case 1: wave.PiranhaTroop = 1; wave.PiranhaTroopCount = new Vector2(2, 5); break;
-            case 2: wave.WaterPistoler = 1; break;
-            case 3: wave.Submarine = 1; break;
-            case 4: wave.WaterRifleman = 1; break;
-            case 5: wave.WaterSwordsman = 1; break;
-            case 6: wave.WaterTntMan = 1; break;
-            case 7: wave.BigShip = 1; break;
-            case 8: wave.SubmarineBoss = 1; break;
-            case 9: wave.Cow = 1; wave.WaterPistoler = 1; break;
-            default: wave.Trindun = 1; wave.WaterPistoler = 1; break;
+            case 0: wave.Cow = 1; wave.WaterPistoler = 1; break;
+            case 1: wave.plane = 1; break;
+            case 2: wave.missle = 1; break;
+            case 3: wave.HeavyCopters = new HeavyCopters(1, new Vector2(2, 4), Airborne, AirborneWeights); break;
+            case 4: wave.Trindun = 1; wave.WaterPistoler = 1; break;
+            case 5: wave.SmallShip = 1; break;
+            case 6: wave.PiranhaTroop = 1; wave.PiranhaTroopCount = new Vector2(2, 5); break;
+            case 7: wave.WaterPistoler = 1; break;
+            case 8: wave.Submarine = 1; break;
+            case 9: wave.WaterRifleman = 1; break;
+            case 10: wave.WaterSwordsman = 1; break;
+            case 11: wave.WaterTntMan = 1; break;
+            case 12: wave.BigShip = 1; break;
+            default: wave.SubmarineBoss = 1; break;
         }
         return wave;
     }
