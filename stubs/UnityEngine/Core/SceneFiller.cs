@@ -71,9 +71,7 @@ namespace UnityEngine
                 // "@Name/Child": the scene object the index names, shared; "* form": an object of its own.
                 if (shape != null && (shape.Trim().StartsWith("@") || shape.Trim().StartsWith("*")) && (value is Object v ? Object.IsDead(v) : value == null))
                 {
-                    GameObject at = shape.Trim().StartsWith("@") ? Resources.Named(shape, scene) : Resources.Own(f.Name, owner, shape.Trim().Substring(1), scene);
-                    if (at != null && shape.Trim().StartsWith("*"))
-                        foreach (Component c in at.GetComponentsInChildren<Component>(true)) Fill(c, c.gameObject, scene, depth + 1);
+                    GameObject at = shape.Trim().StartsWith("@") ? Resources.Named(shape, scene) : Own(f.Name, owner, shape.Trim().Substring(1), scene, depth);
                     f.SetValue(target, Resources.As(at, f.FieldType));
                     continue;
                 }
@@ -108,14 +106,9 @@ namespace UnityEngine
                     // ("[N] * form": each an object of its own in the prefab form).
                     string form = n >= 0 && shape.Substring(shape.IndexOf(']') + 1).Trim().StartsWith("*") ? shape.Substring(shape.IndexOf('*') + 1) : null;
                     for (int i = 0; i < list.Count; i++)
-                        if (form != null && (list[i] == null || (list[i] is Object e0 && Object.IsDead(e0))))
-                        {
-                            GameObject own = Resources.Own(f.Name + "[" + i + "]", owner, form, scene);
-                            foreach (Component c in own.GetComponentsInChildren<Component>(true)) Fill(c, c.gameObject, scene, depth + 1);
-                            list[i] = Resources.As(own, ElementType(f.FieldType));
-                        }
-                        else if (list[i] == null || (list[i] is Object e && Object.IsDead(e)))
-                            list[i] = Make(list[i]?.GetType() ?? ElementType(f.FieldType), f.Name + "[" + i + "]", owner, scene, depth, true);
+                        if (list[i] == null || (list[i] is Object e && Object.IsDead(e)))
+                            list[i] = form != null ? Resources.As(Own(f.Name + "[" + i + "]", owner, form, scene, depth), ElementType(f.FieldType))
+                                : Make(list[i]?.GetType() ?? ElementType(f.FieldType), f.Name + "[" + i + "]", owner, scene, depth, true);
                     if (n >= 0 && form == null) SetEntryValues(list, shape.Substring(shape.IndexOf(']') + 1));
                     continue;
                 }
@@ -165,10 +158,10 @@ namespace UnityEngine
         {
             // "* form": N children, each built in the prefab form.
             if (entry.StartsWith("*"))
-                for (int i = 0; i < n; i++)
-                    foreach (Component c in Resources.Own(holder.name + "[" + i + "]", holder, entry.Substring(1), scene).GetComponentsInChildren<Component>(true))
-                        Fill(c, c.gameObject, scene, depth + 1);
-            if (entry.StartsWith("*")) return;
+            {
+                for (int i = 0; i < n; i++) Own(holder.name + "[" + i + "]", holder, entry.Substring(1), scene, depth);
+                return;
+            }
             int space = entry.IndexOf(' ');
             string typeName = space < 0 ? entry : entry.Substring(0, space);
             Type type = Resources.FindType(typeName) ?? Resources.FindType("UnityEngine." + typeName);
@@ -182,6 +175,14 @@ namespace UnityEngine
                     Fill(c, child, scene, depth + 1);
             }
             if (space >= 0) SetEntryValues(entries, entry.Substring(space + 1));
+        }
+
+        // An object of its own below the owner, in the prefab form, with its components filled.
+        static GameObject Own(string name, GameObject owner, string form, List<GameObject> scene, int depth)
+        {
+            GameObject own = Resources.Own(name, owner, form, scene);
+            foreach (Component c in own.GetComponentsInChildren<Component>(true)) Fill(c, c.gameObject, scene, depth + 1);
+            return own;
         }
 
         static Type ElementType(Type listType) => listType.IsArray ? listType.GetElementType() : listType.GetGenericArguments()[0];

@@ -40,10 +40,13 @@ namespace UnityEngine
         {
             foreach (string name in list.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0))
             {
-                // A reference waits until the whole object is built, so it may name a later child.
-                if (name.Contains("=@") || name.Contains("=/")) references.Add((go, name));
-                else if (name.Contains('=')) Set(go, name, null);
-                if (name.Contains('=')) continue;
+                if (name.Contains('='))
+                {
+                    // A reference waits until the whole object is built, so it may name a later child.
+                    if (name.Contains("=@") || name.Contains("=/")) references.Add((go, name));
+                    else Set(go, name, null);
+                    continue;
+                }
                 Type type = FindType(name) ?? FindType("UnityEngine." + name);
                 if (type == null) Engine.Print("resource component " + name + " is not built");
                 else go.AddComponent(type);
