@@ -9,24 +9,10 @@ using Xunit;
 /// </summary>
 public class CityUnitsTests : EngineTest
 {
-    void PlayLevel(int level)
-    {
-        Start("MainMenu");
-        Engine.RunFrames(10);
-        Send("CheatsMainMenu", "UnlockLvls");
-        Engine.RunFrames(10);
-        Send("DailyRewards", "Claim");
-        Send("MainMenu", "StoryPlayButton");
-        Send("_levelViews[" + (level - 1) + "]", "PlayLevel");
-        Engine.RunFrames(400);
-    }
-
     [Fact]
     public void TheFirstBossLevelEndsWithTheBikersFightAndItsDialoguesAndItsDefeatWinsTheLevel()
     {
-        PlayLevel(8);
-        // The in-game cheat menu's heal keeps the creature standing through the level.
-        Send("CheatsInGame", "AddHeals");
+        PlayUnlockedLevel(8);
         for (int round = 0; round < 1500 && !Shows("show UIManager/winScreen"); round++)
             TapRound();
 
@@ -44,8 +30,7 @@ public class CityUnitsTests : EngineTest
     public void ALevelsWavesBringAGroundUnitAnAirUnitAndATroopThatComeAndFallToTaps()
     {
         // Level 4's waves bring a missile, a bee troop, pistolers beside a trindun and a cow, and pygmies.
-        PlayLevel(4);
-        Send("CheatsInGame", "AddHeals");
+        PlayUnlockedLevel(4);
         var at = new Dictionary<UnitControl, Vector3>();
         var moved = new HashSet<string>();
         var killed = new HashSet<string>();

@@ -31,6 +31,36 @@ public abstract class EngineTest
 
     protected bool Shows(string line) => Printed.Exists(l => l.Contains(line));
 
+    /// <summary>Opens the menu; a first start shows the day's reward over it, which is taken first.</summary>
+    protected void OpenMenu(bool takeDailyReward = true)
+    {
+        Start("MainMenu");
+        Engine.RunFrames(10);
+        if (takeDailyReward) Send("DailyRewards", "Claim");
+        Engine.RunFrames(10);
+        // A first start's free lottery tickets are announced over the menu: the notice is closed.
+        Send("NotificationWindow", "Close");
+        Engine.RunFrames(30);
+    }
+
+    /// <summary>The menu's level unlock cheat, then the story map's level button, as a player opens a level.</summary>
+    protected void PlayUnlockedLevel(int level)
+    {
+        Start("MainMenu");
+        Engine.RunFrames(10);
+        Send("DailyRewards", "Claim");
+        Send("CheatsMainMenu", "UnlockLvls");
+        Engine.RunFrames(30);
+        Send("MainMenu", "StoryPlayButton");
+        Send("_levelViews[" + (level - 1) + "]", "PlayLevel");
+        // Once a won level has opened the boosters, a level button leads to the booster page first.
+        Send("BoosterPage", "Play");
+        Engine.RunFrames(400);
+        Send("NotificationWindow", "Close");
+        // The in-game cheat menu's heal keeps the creature standing through the level's fire.
+        Send("CheatsInGame", "AddHeals");
+    }
+
     /// <summary>
     /// Taps each live hostile unit where it stands (a civilian is spared), as a player taps what
     /// comes; a dialogue or popup that holds the game is read on first.

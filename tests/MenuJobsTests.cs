@@ -6,23 +6,11 @@ using Xunit;
 /// <summary>The main menu's jobs, run from scene MainMenu as the host starts it, with the handlers its buttons send.</summary>
 public class MenuJobsTests : EngineTest
 {
-    /// <summary>Opens the menu; a first start shows the day's reward over it, which is taken first.</summary>
-    void Menu(bool takeDailyReward = true)
-    {
-        Start("MainMenu");
-        Engine.RunFrames(10);
-        if (takeDailyReward) Send("DailyRewards", "Claim");
-        Engine.RunFrames(10);
-        // A first start's free lottery tickets are announced over the menu: the notice is closed.
-        Send("NotificationWindow", "Close");
-        Engine.RunFrames(30);
-    }
-
     [Fact]
     public void TheMenuShowsCoinsTicketsEnergyAndTheLockedModes()
     {
         PlayerData.Instance.AddCoins(250);
-        Menu(false);
+        OpenMenu(false);
         Assert.True(Shows("_coins/money: 250"));
         Assert.True(Shows("_energyText: 5/5"));
         Assert.True(Shows("mainMenu/lotteryAmountText:"));
@@ -32,7 +20,7 @@ public class MenuJobsTests : EngineTest
     [Fact]
     public void ALevelOnTheMapLoadsInterimThenCityWorldAndWithoutEnergyOpensTheEnergyWindow()
     {
-        Menu();
+        OpenMenu();
         Send("MainMenu", "StoryPlayButton");
         Send("_levelViews[0]", "PlayLevel");
         Engine.RunFrames(3);
@@ -42,7 +30,7 @@ public class MenuJobsTests : EngineTest
         Engine.Reset();
         Printed.Clear();
         Assert.True(PlayerData.Instance.UseEnergy(PlayerData.Instance.Energy));
-        Menu();
+        OpenMenu();
         Send("MainMenu", "StoryPlayButton");
         Send("_levelViews[0]", "PlayLevel");
         Engine.RunFrames(3);
@@ -53,7 +41,7 @@ public class MenuJobsTests : EngineTest
     [Fact]
     public void ABoosterIsBoughtWithEnoughCoinsAndKeptAndWithTooFewTheNotEnoughCoinsPathRuns()
     {
-        Menu();
+        OpenMenu();
         Send("CheatsMainMenu", "UnlockBoosters");
         Send("CheatsMainMenu", "UnlockBoosterPage");
         Send("MainMenu", "StoryPlayButton");
@@ -74,7 +62,7 @@ public class MenuJobsTests : EngineTest
     [Fact]
     public void StorePacksGoToBillingWhichAnswersUnpaidSoNothingIsGranted()
     {
-        Menu();
+        OpenMenu();
         int coins = PlayerData.Instance.Coins;
         Send("MainMenu", "ToStore");
         Send("StorePage", "Buy", "coins_small");
@@ -86,7 +74,7 @@ public class MenuJobsTests : EngineTest
     [Fact]
     public void TheDailyRewardIsClaimedOnceADayAndTheCalendarMovesOn()
     {
-        Menu(false);
+        OpenMenu(false);
         Send("DailyRewards", "Claim");
         Assert.Equal(500, PlayerData.Instance.Coins);
         Assert.Equal(1, PlayerData.Instance.DailyRewardsProgress);
@@ -101,7 +89,7 @@ public class MenuJobsTests : EngineTest
     [Fact]
     public void ALotterySpinWithATicketPaysTheDrawnRewardAndWithoutOneThereIsNoSpin()
     {
-        Menu();
+        OpenMenu();
         Send("MainMenu", "Lottery");
         int tickets = PlayerData.Instance.Lottery, coins = PlayerData.Instance.Coins;
         Assert.True(tickets > 0);
@@ -122,7 +110,7 @@ public class MenuJobsTests : EngineTest
     public void EnergyIsRestoredByARewardedVideoOrAStoredCharge()
     {
         PlayerData.Instance.UseEnergy(PlayerData.Instance.Energy);
-        Menu();
+        OpenMenu();
         Send("MainMenu", "OpenEnergyWindow");
         Send("EnergyRestoreMenu", "WatchVideo");
         Assert.Equal(1, PlayerData.Instance.Energy);
@@ -138,7 +126,7 @@ public class MenuJobsTests : EngineTest
     [Fact]
     public void ASettingsChoiceIsKept()
     {
-        Menu();
+        OpenMenu();
         Send("MainMenu", "Settings");
         Send("SettingsPage", "Sound");
         Assert.Equal(SoundManager.IsMusicMuted() ? 0 : 1, ObscuredPrefs.GetInt("soundSettings"));
@@ -147,7 +135,7 @@ public class MenuJobsTests : EngineTest
     [Fact]
     public void SurvivalUnlocksWithEnoughCoinsAndNotWithTooFew()
     {
-        Menu();
+        OpenMenu();
         Send("MainMenu", "SurvivalUnlockButton");
         Send("NotificationWindow", "Ok");
         Assert.False(PlayerData.SurvivalLvlIsUnlock);
@@ -166,7 +154,7 @@ public class MenuJobsTests : EngineTest
     public void TheLeaderboardPrizeWindowPaysAPlacesPrizeOnce()
     {
         ObscuredPrefs.SetInt(ServerKeys.LeaderBoardScore.ToString(), 120);
-        Menu();
+        OpenMenu();
         int coins = PlayerData.Instance.Coins;
         Send("LeaderboardsRewardingWindow", "Claim");
         Assert.True(PlayerData.Instance.Coins > coins);
@@ -177,7 +165,7 @@ public class MenuJobsTests : EngineTest
         Engine.Reset();
         NewPlayerData();
         Printed.Clear();
-        Menu(false);
+        OpenMenu(false);
         Assert.True(Shows("show MenuController/mainMenu"));
         Assert.False(Shows("show MenuController/leaderboardsRewardingWindow"));
         Assert.Equal(coins, PlayerData.Instance.Coins);
@@ -186,7 +174,7 @@ public class MenuJobsTests : EngineTest
     [Fact]
     public void TheFacebookSharePaysItsRewardOnce()
     {
-        Menu();
+        OpenMenu();
         int acorns = PlayerData.Instance.EnergyRestore;
         Send("FacebookShare", "Share");
         Assert.True(PlayerData.Instance.IsFacebookShared);
@@ -197,7 +185,7 @@ public class MenuJobsTests : EngineTest
     [Fact]
     public void EscapeOpensTheExitWindowAndItsQuitEndsTheRun()
     {
-        Menu();
+        OpenMenu();
         InputQueue.Key(KeyCode.Escape);
         Engine.RunFrames(2);
         Assert.True(Shows("show MenuController/_exitWindow"));
@@ -208,7 +196,7 @@ public class MenuJobsTests : EngineTest
     [Fact]
     public void TheCheatMenuAddsCoins()
     {
-        Menu();
+        OpenMenu();
         int coins = PlayerData.Instance.Coins;
         Send("CheatsMainMenu", "AddCoins");
         Assert.True(PlayerData.Instance.Coins > coins);

@@ -5,31 +5,20 @@ using Xunit;
 /// <summary>The main menu's profile, achievements, leaderboard and language pages, opened by the buttons the menu and the settings send.</summary>
 public class MenuPagesTests : EngineTest
 {
-    void Menu()
-    {
-        Start("MainMenu");
-        Engine.RunFrames(10);
-        Send("DailyRewards", "Claim");
-        Engine.RunFrames(10);
-        // A first start's free lottery tickets are announced over the menu: the notice is closed.
-        Send("NotificationWindow", "Close");
-        Engine.RunFrames(30);
-    }
-
     /// <summary>What a restart does: the scene and the game's models built again from the saved prefs.</summary>
     void Restart()
     {
         Engine.Reset();
         NewPlayerData();
         Printed.Clear();
-        Menu();
+        OpenMenu();
     }
 
     [Fact]
     public void ASkinIsBoughtWithItsPriceOrRefusedChosenAndKeptAndTheFreeSkinTakenOnce()
     {
         PlayerData.FreeSkinIsUnlocked = true;
-        Menu();
+        OpenMenu();
         Send("MainMenu", "Profile");
         int coins = PlayerData.Instance.Coins;
         Send("ProfilePage", "Skin", "china");
@@ -53,7 +42,7 @@ public class MenuPagesTests : EngineTest
     public void AReachedAchievementIsClaimedOnceThroughItsWindowAndItsShareIsPaidOnce()
     {
         PlayerData.Instance.ComboScore = 10;
-        Menu();
+        OpenMenu();
         Send("MainMenu", "Achievements");
         int coins = PlayerData.Instance.Coins;
         Send("AchievementsPage", "Claim", "x10combo");
@@ -80,7 +69,7 @@ public class MenuPagesTests : EngineTest
         PlayFabClientAPI.SetStatistic("Rival", "Rival", PlayerData.Instance.GetLeaderboardName(LeaderboardType.DailySurvival), 300045);
         PlayFabClientAPI.SetStatistic("NoWave", "NoWave", PlayerData.Instance.GetLeaderboardName(LeaderboardType.DailySurvival), 45);
         PlayFabClientAPI.SetStatistic("Timer", "Timer", PlayerData.Instance.GetLeaderboardName(LeaderboardType.MonthlyTime), 70);
-        Menu();
+        OpenMenu();
         Send("MainMenu", "Leaderboards");
         Engine.RunFrames(5);
         Assert.True(Shows("template(Clone)/nameText: Rival"));
@@ -101,7 +90,7 @@ public class MenuPagesTests : EngineTest
     [Fact]
     public void TheChosenLanguageIsKeptAcrossARestartAndTheSettingsFollowIt()
     {
-        Menu();
+        OpenMenu();
         Send("MainMenu", "Settings");
         Send("SettingsPage", "Lang");
         Assert.True(Shows("languageSwitcherPage/_languages: English\\nFrench"));

@@ -17,13 +17,7 @@ public class ModesJobsTests : EngineTest
     {
         PlayFabClientAPI.Clear();
         PlayerData.Instance.ResetPlayerData();
-        Start("MainMenu");
-        Engine.RunFrames(10);
-        Send("DailyRewards", "Claim");
-        Engine.RunFrames(10);
-        // A first start's free lottery tickets are announced over the menu: the notice is closed.
-        Send("NotificationWindow", "Close");
-        Engine.RunFrames(30);
+        OpenMenu();
     }
 
     /// <summary>

@@ -7,13 +7,6 @@ using Xunit;
 /// </summary>
 public class ProgressTests : EngineTest
 {
-    void Menu()
-    {
-        Start("MainMenu");
-        Engine.RunFrames(10);
-        Send("DailyRewards", "Claim");
-    }
-
     /// <summary>Plays the story level at that index of the map, closing the tutorial that pops up.</summary>
     void PlayLevel(int index)
     {
@@ -43,7 +36,7 @@ public class ProgressTests : EngineTest
     [Fact]
     public void AnAcornRevivesTheCreatureAndTheNextWaveComes()
     {
-        Menu();
+        OpenMenu();
         PlayLevel(0);
         WaitForLastChance();
         // The first last chance explains the acorn and gives one to spend.
@@ -58,7 +51,7 @@ public class ProgressTests : EngineTest
     public void AVideoRevivesTheCreatureSpendsAChargeAndTheNextWaveComes()
     {
         PlayerData.Instance.AcornWakeUpTutorial = true;
-        Menu();
+        OpenMenu();
         PlayLevel(0);
         WaitForLastChance();
         Send("LastChanceMenu", "AddsButton");
@@ -72,7 +65,7 @@ public class ProgressTests : EngineTest
     [Fact]
     public void WinningLevelsThreeAndEightOpensTheBoosterPageABoosterTimeModeAndTheChaptersRewardOnce()
     {
-        Menu();
+        OpenMenu();
         Send("CheatsMainMenu", "UnlockLvls");
         Engine.RunFrames(10);
         PlayLevel(2);
@@ -119,7 +112,7 @@ public class ProgressTests : EngineTest
     [Fact]
     public void ASurvivalRunPaysKillsComboKillsAndSuperKillsByTheModesCoefficients()
     {
-        Menu();
+        OpenMenu();
         Send("CheatsMainMenu", "UnlockSurvival");
         Send("MainMenu", "SurvivalPlayButton");
         Send("SelectWorldPage", "CityWorld");

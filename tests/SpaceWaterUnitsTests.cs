@@ -9,52 +9,16 @@ using Xunit;
 /// </summary>
 public class SpaceWaterUnitsTests : EngineTest
 {
-    GameController gc;
-
-    /// <summary>The menu's level unlock cheat, then the story map's level button, as a player opens a level.</summary>
-    void PlayLevel(int level)
-    {
-        Start("MainMenu");
-        Engine.RunFrames(10);
-        Send("DailyRewards", "Claim");
-        Send("CheatsMainMenu", "UnlockLvls");
-        Engine.RunFrames(30);
-        Send("MainMenu", "StoryPlayButton");
-        Send("_levelViews[" + (level - 1) + "]", "PlayLevel");
-        // Once a won level has opened the boosters, a level button leads to the booster page first.
-        Send("BoosterPage", "Play");
-        Engine.RunFrames(400);
-        Send("NotificationWindow", "Close");
-        gc = Object.FindObjectOfType<GameController>();
-    }
-
-    /// <summary>
-    /// Closes a tutorial tip or dialogue the moment it shows, and taps each hostile unit where it
-    /// stands on the screen; civilians are left alone.
-    /// </summary>
+    /// <summary>Taps the hostile units where they stand, a round at a time, until done.</summary>
     void TapHostiles(int rounds, System.Func<bool> done)
     {
-        for (int round = 0; round < rounds && !done(); round++)
-        {
-            if (UIManager.Instance.CurrentOpenedWindow is LastChanceMenu) Send("LastChanceMenu", "AddsButton");
-            else if (UIManager.Instance.CurrentOpenedWindow != null) InputQueue.Key(KeyCode.Escape);
-            if (Object.FindObjectOfType<NotificationWindow>() != null) Send("NotificationWindow", "Ok");
-            foreach (UnitControl unit in gc.SpawnedUnits.Values.Where(u => u != null && u.EnemyType != EnemyType.Civilian).ToList())
-            {
-                Vector3 at = Camera.main.WorldToScreenPoint(unit.transform.position);
-                InputQueue.Tap(new Vector2(at.x, at.y));
-                Engine.RunFrames(2);
-            }
-            Engine.RunFrames(2);
-        }
+        for (int round = 0; round < rounds && !done(); round++) TapRound();
     }
 
     [Fact]
     public void TheSpaceBossLevelEndsWithTeslasFightItsDialoguesBeforeAndAfterAndTheWin()
     {
-        PlayLevel(18);
-        // The in-game cheat menu's heal keeps the creature standing through the boss's fire.
-        Send("CheatsInGame", "AddHeals");
+        PlayUnlockedLevel(18);
         TapHostiles(3000, () => Shows("Win: level 18") || Shows("show UIManager/loseScreen"));
         Engine.RunFrames(300);
 
@@ -80,7 +44,7 @@ public class SpaceWaterUnitsTests : EngineTest
             "show GameController/NotToShake/PiranhaTroop/PiranhaTroop/Piranha/EnemyStateDead",
             "show GameController/ToShake/WaterPistoler/WaterPistoler/EnemyStateDead",
         };
-        PlayLevel(19);
+        PlayUnlockedLevel(19);
         TapHostiles(3000, () => water.All(Shows) && Shows("Win: level 19"));
         Assert.All(water, line => Assert.True(Shows(line), line));
         Assert.True(Shows("Win: level 19"));
@@ -95,7 +59,7 @@ public class SpaceWaterUnitsTests : EngineTest
         NewPlayerData();
         Engine.Reset();
         Printed.Clear();
-        PlayLevel(9);
+        PlayUnlockedLevel(9);
         TapHostiles(3000, () => space.All(Shows) && Shows("Win: level 9"));
         Assert.All(space, line => Assert.True(Shows(line), line));
         Assert.True(Shows("Win: level 9"));
