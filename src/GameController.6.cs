@@ -408,6 +408,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
         _playerData.AdsDelayCounter -= 1;
         lastChanceUseCount = 0;
         roundFinished = false;
+        trindunHealth = EnemyStats.Instance.TrindunHeals;
 
         // Defaults are written only on first run, keyed on soundSettings alone.
         if (!ObscuredPrefs.HasKey("soundSettings"))

@@ -104,7 +104,9 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
             {
                 return;
             }
-            _killingCountUi.text = Mathf.Max(0, needToKill).ToString();
+            // A story count stops at 0: a blast may kill more units than are left.
+            needToKill = Mathf.Max(0, value);
+            _killingCountUi.text = needToKill.ToString();
             // A death ends the round first; the revive checks for the win itself.
             if (before > 0 && needToKill <= 0 && !roundFinished)
             {

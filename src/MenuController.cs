@@ -48,6 +48,8 @@ public class MenuController : MonoBehaviour, IGoogleAnalytics
     public LanguageSwitcherPage languageSwitcherPage;
     public CreditsPage creditsPage;
     public TipsPage tipsPage;
+    public FirstTimeOffer firstTimeOffer;
+    public HotOffer hotOffer;
 
     public NotificationWindowController notificationController;
     public GoogleAnalyticsV4 googleAnalytics;
@@ -355,12 +357,25 @@ public class MenuController : MonoBehaviour, IGoogleAnalytics
     }
 
     /// <summary>
-    /// Escape closes the exit window or an open popup first, then goes back a page; on the main
-    /// menu it asks whether to leave the game.
+    /// Escape closes an open notification window, offer page, the exit window or the energy page
+    /// first, then goes back a page; on the main menu it asks whether to leave the game.
     /// </summary>
     private void GoBack()
     {
-        if (_exitWindow.gameObject.activeSelf)
+        NotificationWindow notification = notificationController.currentNotificationWindow;
+        if (notification != null && notification.gameObject.activeSelf)
+        {
+            notification.Close();
+        }
+        else if (firstTimeOffer.gameObject.activeSelf)
+        {
+            firstTimeOffer.Close();
+        }
+        else if (hotOffer.gameObject.activeSelf)
+        {
+            hotOffer.Close();
+        }
+        else if (_exitWindow.gameObject.activeSelf)
         {
             _exitWindow.gameObject.SetActive(false);
         }
@@ -546,7 +561,7 @@ public class MenuController : MonoBehaviour, IGoogleAnalytics
     /// </summary>
     public void ShowMoneyInfo()
     {
-        notificationController.CreateNotificationWindow(() => Debug.Log("CLOSE!"), () =>
+        notificationController.CreateNotificationWindow(() => PlayerData.Instance.IsNotEnoughCoins = false, () =>
         {
             storeCoinsMenu = true;
             NextMenu(MenuType.store);

@@ -169,10 +169,10 @@ public class MeteoriteBoss : UnitControl
 		{
 			yield return new WaitWhile(() => isFreez);
 		}
-		// Moves in the parent's local space along its own -right, which GenerateAngle aimed at the
+		// Moves in world space along the parent's own -right, which GenerateAngle aimed at the
 		// target.
 		Vector3 direction = -UnitParent.transform.right;
-		UnitParent.transform.Translate(direction.normalized * moveSpeed * Time.deltaTime);
+		UnitParent.transform.Translate(direction.normalized * moveSpeed * Time.deltaTime, Space.World);
 		yield return null;
 		StartCoroutine(StartMove());
 	}

@@ -193,7 +193,7 @@ public class MeteoriteMedium : UnitControl
 			yield return new WaitWhile(() => isFreez);
 		}
 		Vector3 direction = -UnitParent.transform.right;
-		UnitParent.transform.Translate(direction.normalized * moveSpeed * Time.deltaTime);
+		UnitParent.transform.Translate(direction.normalized * moveSpeed * Time.deltaTime, Space.World);
 		yield return null;
 		StartCoroutine(StartMove());
 	}

@@ -25,8 +25,8 @@ public static class PlainWaves
 
     /// <summary>
     /// The city boss waves (the bossWaveIds of the city story levels, in level order) and the
-    /// boss each brings, in the order of the Boss enum. PygmyGod is left without a boss wave of
-    /// its own: its plain form, PygmyDemon, comes in the plain waves.
+    /// boss each brings, in the order of the Boss enum. PygmyGod, the sixth city boss, has no boss
+    /// wave left: it comes in the last wave of level 119, the last city level.
     /// </summary>
     public static readonly Dictionary<int, UnitType> CityBosses = new Dictionary<int, UnitType>
     {
@@ -35,6 +35,7 @@ public static class PlainWaves
         { 100003, UnitType.Dino },
         { 100004, UnitType.Katyusha },
         { 100006, UnitType.Crab },
+        { 864, UnitType.PygmyGod },
     };
 
     /// <summary>
@@ -91,6 +92,7 @@ public static class PlainWaves
             case UnitType.Dino: wave.Dino = 1; break;
             case UnitType.Katyusha: wave.Katyusha = 1; break;
             case UnitType.Crab: wave.Crab = 1; break;
+            case UnitType.PygmyGod: wave.PygmyGod = 1; break;
         }
         return wave;
     }
@@ -113,7 +115,8 @@ public static class PlainWaves
         if (SpaceBosses.TryGetValue(id, out UnitType boss))
         {
             wave.MeteoriteBoss = boss == UnitType.MeteoriteBoss ? 1 : 0;
-            wave.Tesla = boss == UnitType.Tesla ? 1 : 0;
+            // Level 90's Tesla wave brings its second phase, which SpawnWave raises for a count of 2.
+            wave.Tesla = boss != UnitType.Tesla ? 0 : id == 100007 ? 2 : 1;
             return wave;
         }
         switch (id % 12)

@@ -69,16 +69,17 @@ public class SurvivalModeLevels
     /// <summary>
     /// A level the table does not hold (the controller briefly asks for level 21 before it wraps
     /// to 11) is logged and answered with level 1, as EnemyStats.GetStats does for a missing
-    /// enemy level.
+    /// enemy level. Each call hands out an entry of its own, as the controller writes into it.
     /// </summary>
     public static SurvivalLevelData GetLevelData(int id)
     {
-        if (Instance.levels.ContainsKey(id))
+        Dictionary<int, SurvivalLevelData> levels = new SurvivalModeLevels().levels;
+        if (levels.ContainsKey(id))
         {
-            return Instance.levels[id];
+            return levels[id];
         }
         Debug.LogWarning("Survival levels did`n contain " + id + " lvl");
-        return Instance.levels[1];
+        return levels[1];
     }
 
     /// <summary>

@@ -263,6 +263,7 @@ public class UIManager : MonoBehaviour
         }
         NuclearButtonOff();
         gameController.UseNuclearSkill();
+        ShowCount(Booster.Nuclear);
     }
 
     public void FuryButtonClick()
@@ -270,6 +271,7 @@ public class UIManager : MonoBehaviour
         if (!CanUse(Booster.Fury)) return;
         FuryButtonOff();
         gameController.UseFurySkill();
+        ShowCount(Booster.Fury);
     }
 
     public void ImmortalButtonClick()
@@ -277,6 +279,7 @@ public class UIManager : MonoBehaviour
         if (!CanUse(Booster.Immortal)) return;
         ImmortalButtonOff();
         gameController.UseImmortalSkill();
+        ShowCount(Booster.Immortal);
     }
 
     public void ClockButtonClick()
@@ -284,6 +287,7 @@ public class UIManager : MonoBehaviour
         if (!CanUse(Booster.Clock)) return;
         ClockButtonOff();
         gameController.UseFreezSkill();
+        ShowCount(Booster.Clock);
     }
 
     public void PauseButtonClick()
@@ -308,13 +312,21 @@ public class UIManager : MonoBehaviour
     }
 
     /// <summary>
+    /// Shows the charges left on the booster's button.
+    /// </summary>
+    private void ShowCount(Booster booster)
+    {
+        GetUiButtonBy(booster).SetCount(BoostersModel.Instance.GetBoosterData(booster).CurentBoosterCount);
+    }
+
+    /// <summary>
     /// Shows the charge count on the button and switches it on after delay seconds, or off when no
     /// charge is left.
     /// </summary>
     private void SetButton(Booster booster, float delay)
     {
         UiButton button = GetUiButtonBy(booster);
-        button.SetCount(BoostersModel.Instance.GetBoosterData(booster).CurentBoosterCount);
+        ShowCount(booster);
         if (HasCharges(booster))
         {
             button.On(delay);

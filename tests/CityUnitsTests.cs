@@ -50,5 +50,7 @@ public class CityUnitsTests : EngineTest
         Assert.Contains("Missile", killed);
         Assert.Contains("Bee", killed);
         Assert.Contains("Pistoler", killed);
+        // The trindun comes with the health a revive refills it to.
+        Assert.True(Shows("GameController/TrindunHealth: " + EnemyStats.Instance.TrindunHeals));
     }
 }

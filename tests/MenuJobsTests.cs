@@ -39,7 +39,7 @@ public class MenuJobsTests : EngineTest
     }
 
     [Fact]
-    public void ABoosterIsBoughtWithEnoughCoinsAndKeptAndWithTooFewTheNotEnoughCoinsPathRuns()
+    public void ABoosterIsBoughtWithEnoughCoinsAndKeptAndWithTooFewTheNotEnoughCoinsPathRunsAndItsChargeIsUsedInTheLevel()
     {
         OpenMenu();
         Send("CheatsMainMenu", "UnlockBoosters");
@@ -57,6 +57,20 @@ public class MenuJobsTests : EngineTest
         Send("BoosterPage", "BuyClock");
         Assert.Equal(0u, BoostersModel.Instance.GetBoosterData(Booster.Clock).CurentBoosterCount);
         Assert.True(Shows("NotificationWindow(Clone)/_text: 106"));
+
+        // In the level, the bought charge is used and its button shows none left.
+        Send("NotificationWindow", "Close");
+        Send("BoosterPage", "Play");
+        Engine.RunFrames(400);
+        Send("NotificationWindow", "Close");
+        Engine.RunFrames(200);
+        InputQueue.Key(KeyCode.Escape);
+        Engine.RunFrames(100);
+        Assert.Equal("text UIManager/immortalButton/_countText: 1", Printed.FindLast(l => l.Contains("immortalButton/_countText")));
+        Send("UIManager", "ImmortalButtonClick");
+        Engine.RunFrames(10);
+        Assert.Equal(0u, BoostersModel.Instance.GetBoosterData(Booster.Immortal).CurentBoosterCount);
+        Assert.Equal("text UIManager/immortalButton/_countText: 0", Printed.FindLast(l => l.Contains("immortalButton/_countText")));
     }
 
     [Fact]
@@ -183,9 +197,20 @@ public class MenuJobsTests : EngineTest
     }
 
     [Fact]
-    public void EscapeOpensTheExitWindowAndItsQuitEndsTheRun()
+    public void EscapeClosesTheNoticeAndTheOfferFirstThenOpensTheExitWindowAndItsQuitEndsTheRun()
     {
-        OpenMenu();
+        Start("MainMenu");
+        Engine.RunFrames(10);
+        Send("DailyRewards", "Claim");
+        Engine.RunFrames(10);
+        // A first start's free-ticket notice is up, and the first-time offer shows once it closes.
+        InputQueue.Key(KeyCode.Escape);
+        Engine.RunFrames(10);
+        Assert.True(Shows("show FirstTimeOffer"));
+        InputQueue.Key(KeyCode.Escape);
+        Engine.RunFrames(10);
+        Assert.True(Shows("hide FirstTimeOffer"));
+        Assert.False(Shows("show MenuController/_exitWindow"));
         InputQueue.Key(KeyCode.Escape);
         Engine.RunFrames(2);
         Assert.True(Shows("show MenuController/_exitWindow"));

@@ -24,6 +24,12 @@ public class MenuPagesTests : EngineTest
         Send("ProfilePage", "Skin", "china");
         Assert.Equal(coins, PlayerData.Instance.Coins);
         Assert.True(Shows("NotificationWindow(Clone)/_text: 106"));
+        // Closed, the coin notice leaves no mark: short of acorns, the store opens on the acorns.
+        Send("NotificationWindow", "Close");
+        Engine.RunFrames(10);
+        Send("ProfilePage", "Skin", "godzila");
+        Assert.StartsWith("hide", Printed.FindLast(l => l.EndsWith("storePage/_coinsShelf")));
+        Send("StorePage", "Close");
         Send("ProfilePage", "Skin", "vysh");
         Assert.Equal(coins, PlayerData.Instance.Coins);
         Assert.False(PlayerData.Instance.FreeSkinTime);
@@ -94,12 +100,12 @@ public class MenuPagesTests : EngineTest
         Send("MainMenu", "Settings");
         Send("SettingsPage", "Lang");
         Assert.True(Shows("languageSwitcherPage/_languages: English\\nFrench"));
-        Send("LanguageSwitcherPage", "Choose", "French");
+        Send("LanguageSwitcherPage", "Choose", "Russian");
 
         Restart();
         Send("MainMenu", "Settings");
-        Assert.Equal("French", Object.FindObjectOfType<MenuController>().settingsPage.lang.CurrentSprite.name);
+        Assert.Equal("Russian", Object.FindObjectOfType<MenuController>().settingsPage.lang.CurrentSprite.name);
         Send("SettingsPage", "Lang");
-        Assert.True(Shows("languageSwitcherPage/_chosen: French"));
+        Assert.True(Shows("languageSwitcherPage/_chosen: Russian"));
     }
 }

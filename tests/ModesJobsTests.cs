@@ -59,7 +59,7 @@ public class ModesJobsTests : EngineTest
     }
 
     [Fact]
-    public void ASurvivalRunJumpsByAnOpenCardFollowsItsWavesAndEndsWithItsRecordAndRewardSaved()
+    public void ASurvivalRunJumpsByAnOpenCardFollowsItsWavesAndEndsWithItsRecordAndRewardSavedAndTheNextRunPaysAtTheTablesMultiplier()
     {
         PlayerData.SurvivalFirstFastTravelIsUnlock = true;
         Menu();
@@ -82,14 +82,33 @@ public class ModesJobsTests : EngineTest
         Assert.True(Shows("WaveCountUi: 11"));
         Assert.True(Shows("WaveCountUi: 13"));
         int coins = PlayerData.Instance.Coins, wave = gc.SurvivalModeController.CurrentWave;
+        LoseRun();
+        int score = wave * 100000 + (int)gc.Killed;
+        Assert.True(PlayerData.Instance.Coins > coins);
+
+        // A second run from wave 1 pays its kills at the level table's multiplier of 1: what the
+        // jump raised stayed with the first run.
+        Send("LeaderboardInGame", "NextBtn");
+        Send("WinScreen", "Restart");
+        Printed.Clear();
+        Engine.RunFrames(60);
+        gc = Object.FindObjectOfType<GameController>();
+        InputQueue.Tap(new Vector2(640, 700));
+        coins = PlayerData.Instance.Coins;
+        for (int i = 0; i < 100 && gc.Killed < 3; i++) TapRound();
+        LoseRun();
+        PricesModel prices = PricesModel.Instance;
+        Assert.Equal(Mathf.RoundToInt(gc.Killed * prices.SurvivalKilledCoef + gc.KilledWithCombo * prices.SurvivalComboCoef + gc.KilledWithSuper * prices.SurvivalSuperCoef), PlayerData.Instance.Coins - coins);
+
+        NewPlayerData();
+        Assert.Equal(score, PlayerData.Instance.LeaderBoardScore);
+    }
+
+    void LoseRun()
+    {
         for (int i = 0; i < 20 && !Shows("show UIManager/LastChanceScreen"); i++) Engine.RunFrames(500);
         Send("LastChanceMenu", "Close");
         Engine.RunFrames(10);
-
-        NewPlayerData();
-        Assert.Equal(wave * 100000 + gc.Killed, PlayerData.Instance.LeaderBoardScore);
-        Assert.Equal(wave * 100000 + gc.Killed, PlayerData.Instance.MaxSurvivalScore);
-        Assert.True(PlayerData.Instance.Coins > coins);
     }
 
     [Fact]

@@ -61,17 +61,28 @@ public class StoryLevelTests : EngineTest
     [Fact]
     public void ASwipeFromAUnitCatchesItCarriesItAndThrowsItDeadToTheGround()
     {
-        PlayFirstLevel();
-        Engine.RunFrames(60);
-        UnitControl unit = Object.FindObjectOfType<UnitControl>();
-        Vector3 at = Camera.main.WorldToScreenPoint(unit.transform.position);
+        // Level 2 brings a TNT man first, with the swipe and capture tutorials, read on with Escape.
+        PlayUnlockedLevel(2);
+        UnitControl unit = null;
+        Vector3 at = Vector3.zero;
+        for (int i = 0; i < 100 && (unit == null || Time.timeScale == 0f || at.x < 100 || at.x > 1180); i++)
+        {
+            if (Time.timeScale == 0f) InputQueue.Key(KeyCode.Escape);
+            Engine.RunFrames(10);
+            unit = Object.FindObjectOfType<TntMan>();
+            if (unit != null) at = Camera.main.WorldToScreenPoint(unit.transform.position);
+        }
+        GameController gc = Object.FindObjectOfType<GameController>();
+        int left = gc.NeedToKill;
         InputQueue.Swipe(new Vector2(at.x, at.y), new Vector2(at.x - 60, at.y - 40));
         Engine.RunFrames(6);
         // The hand reached it: the swipe's hit killed it, and the hand carries it.
-        Assert.True(Shows("_killingCountUi: 21"));
+        Assert.Equal(left - 1, gc.NeedToKill);
         Assert.True(unit.StoneModeActive);
+        Printed.Clear();
         Engine.RunFrames(30);
         Assert.False(unit.StoneModeActive);
-        Assert.Equal("Grounded", unit.gameObject.tag);
+        // Thrown dead to the ground, a TNT man goes off there.
+        Assert.True(Shows("hide GameController/ToShake/TNTMan/TntMan/AliveTk2DAnimator"));
     }
 }

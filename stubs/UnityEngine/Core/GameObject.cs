@@ -190,7 +190,7 @@ namespace UnityEngine
         {
             if (value == null) return type.IsValueType ? Activator.CreateInstance(type) : null;
             if (!(value is string text) || type.IsAssignableFrom(typeof(string))) return value;
-            if (type.IsEnum) return Enum.Parse(type, text, true);
+            if (type.IsEnum) return Enum.IsDefined(type, text) ? Enum.Parse(type, text) : Enum.Parse(type, text, true);
             return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
