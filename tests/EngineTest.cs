@@ -61,6 +61,17 @@ public abstract class EngineTest
         Send("CheatsInGame", "AddHeals");
     }
 
+    /// <summary>The booster page's play, then the level's opening notice and the tutorial that pops up, closed.</summary>
+    protected void PlayFromBoosterPage()
+    {
+        Send("BoosterPage", "Play");
+        Engine.RunFrames(400);
+        Send("NotificationWindow", "Close");
+        Engine.RunFrames(200);
+        if (UnityEngine.Object.FindObjectOfType<TutorialPopupController>().CurrentPopup != null) InputQueue.Key(KeyCode.Escape);
+        Engine.RunFrames(2);
+    }
+
     /// <summary>
     /// Taps each live hostile unit where it stands (a civilian is spared), as a player taps what
     /// comes; a dialogue or popup that holds the game is read on first.

@@ -60,11 +60,7 @@ public class MenuJobsTests : EngineTest
 
         // In the level, the bought charge is used and its button shows none left.
         Send("NotificationWindow", "Close");
-        Send("BoosterPage", "Play");
-        Engine.RunFrames(400);
-        Send("NotificationWindow", "Close");
-        Engine.RunFrames(200);
-        InputQueue.Key(KeyCode.Escape);
+        PlayFromBoosterPage();
         Engine.RunFrames(100);
         Assert.Equal("text UIManager/immortalButton/_countText: 1", Printed.FindLast(l => l.Contains("immortalButton/_countText")));
         Send("UIManager", "ImmortalButtonClick");

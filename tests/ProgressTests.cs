@@ -12,12 +12,7 @@ public class ProgressTests : EngineTest
     {
         Send("MainMenu", "StoryPlayButton");
         Send("_levelViews[" + index + "]", "PlayLevel");
-        Send("BoosterPage", "Play");
-        Engine.RunFrames(400);
-        Send("NotificationWindow", "Close");
-        Engine.RunFrames(200);
-        if (Object.FindObjectOfType<TutorialPopupController>().CurrentPopup != null) InputQueue.Key(KeyCode.Escape);
-        Engine.RunFrames(2);
+        PlayFromBoosterPage();
     }
 
     /// <summary>Taps the units where they stand, as a player does, until the line shows.</summary>
