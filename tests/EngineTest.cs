@@ -74,9 +74,9 @@ public abstract class EngineTest
 
     /// <summary>
     /// Taps each live hostile unit where it stands (a civilian is spared), as a player taps what
-    /// comes; a dialogue or popup that holds the game is read on first.
+    /// comes, but for those it spares; a dialogue or popup that holds the game is read on first.
     /// </summary>
-    protected void TapRound()
+    protected void TapRound(System.Func<UnitControl, bool> spare = null)
     {
         for (int i = 0; i < 20 && Time.timeScale == 0f; i++)
         {
@@ -84,7 +84,7 @@ public abstract class EngineTest
             if (Time.timeScale == 0f) InputQueue.Key(KeyCode.Escape);
             Engine.RunFrames(2);
         }
-        foreach (UnitControl unit in UnityEngine.Object.FindObjectsOfType<UnitControl>().Where(u => u.IsAlive && u.EnemyType != EnemyType.Civilian && u.gameObject.activeInHierarchy))
+        foreach (UnitControl unit in UnityEngine.Object.FindObjectsOfType<UnitControl>().Where(u => u.IsAlive && u.EnemyType != EnemyType.Civilian && u.gameObject.activeInHierarchy && (spare == null || !spare(u))))
         {
             Vector3 at = Camera.main.WorldToScreenPoint(unit.transform.position);
             InputQueue.Tap(new Vector2(at.x, at.y));

@@ -5,14 +5,15 @@ using Xunit;
 
 /// <summary>
 /// The space and water units in play: a space boss level played from the menu to its boss's
-/// dialogues and win, and a water and a space level whose plain waves bring a unit of each kind.
+/// dialogues and win, the last space level to Tesla's second phase and win, and a water and a
+/// space level whose plain waves bring a unit of each kind.
 /// </summary>
 public class SpaceWaterUnitsTests : EngineTest
 {
-    /// <summary>Taps the hostile units where they stand, a round at a time, until done.</summary>
-    void TapHostiles(int rounds, System.Func<bool> done)
+    /// <summary>Taps the hostile units where they stand, but for those it spares, a round at a time, until done.</summary>
+    void TapHostiles(int rounds, System.Func<bool> done, System.Func<UnitControl, bool> spare = null)
     {
-        for (int round = 0; round < rounds && !done(); round++) TapRound();
+        for (int round = 0; round < rounds && !done(); round++) TapRound(spare);
     }
 
     [Fact]
@@ -34,6 +35,24 @@ public class SpaceWaterUnitsTests : EngineTest
     }
 
     [Fact]
+    public void TheLastSpaceLevelsTeslaTurnsIntoAMonsterWhoseStrikesHitTheCreatureAndItsFallWinsTheLevel()
+    {
+        // The soldiers are tapped and the TNT men spared (their blast reaches a Trindun too) until
+        // Tesla's second phase comes; its lines are read and it is left to strike for a while.
+        PlayUnlockedLevel(90);
+        TapHostiles(3000, () => Shows("movie tesla_transform.mp4"), unit => unit is SpaceTntMan);
+        int transformed = Printed.Count;
+        TapHostiles(30, () => false, unit => true);
+        Assert.Contains(Printed.Skip(transformed), line => line == "show GoopStage/GoopRig/Body/Torso/Creature/hitReactionEffects[1]"
+            || line == "show GoopStage/GoopRig/Body/Torso/Creature/hitReactionEffects[3]");
+
+        // Taps reach it through its monster's collider; its fall wins the level.
+        TapHostiles(3000, () => Shows("Win: level 90"));
+        Assert.DoesNotContain(Printed, line => line.StartsWith("exception"));
+        Assert.True(Shows("Win: level 90, stars 3"));
+    }
+
+    [Fact]
     public void AWaterAndASpaceLevelsWavesBringShipsATroopGroundAndAirUnitsThatDieToTapsAndTheLevelsAreWon()
     {
         // Level 19's waves bring a trindun beside a soldier, the small ship, a piranha troop, the
@@ -49,7 +68,8 @@ public class SpaceWaterUnitsTests : EngineTest
         Assert.All(water, line => Assert.True(Shows(line), line));
         Assert.True(Shows("Win: level 19"));
 
-        // Level 9's bring the space ship and the zeppelin, which fly, and a soldier.
+        // Level 9's bring the space ship and the zeppelin, which fly, and a soldier; its meteorites,
+        // left alone, strike the creature and are gone.
         string[] space =
         {
             "show GameController/NotToShake/SpaceShip/SpaceShip/EnemyStateDead",
@@ -60,8 +80,11 @@ public class SpaceWaterUnitsTests : EngineTest
         Engine.Reset();
         Printed.Clear();
         PlayUnlockedLevel(9);
-        TapHostiles(3000, () => space.All(Shows) && Shows("Win: level 9"));
+        TapHostiles(3000, () => space.All(Shows) && Shows("Win: level 9"), unit => unit is MeteoriteSmall);
+        Engine.RunFrames(100);
         Assert.All(space, line => Assert.True(Shows(line), line));
         Assert.True(Shows("Win: level 9"));
+        Assert.True(Shows("show GoopStage/GoopRig/Body/Torso/Creature/hitReactionEffects[41]"));
+        Assert.Empty(Object.FindObjectsOfType<MeteoriteSmall>());
     }
 }

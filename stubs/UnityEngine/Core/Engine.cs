@@ -378,7 +378,7 @@ namespace UnityEngine
 
         static GameObject CopyObject(GameObject original, Dictionary<object, object> map)
         {
-            var copy = new GameObject(original.name) { tag = original.tag, layer = original.layer, isPlaceholder = original.isPlaceholder };
+            var copy = new GameObject(original.name) { tag = original.tag, layer = original.layer, isPlaceholder = original.isPlaceholder, isOwn = original.isOwn };
             copy.activeSelfFlag = original.activeSelfFlag;
             Changed();
             map[original] = copy;

@@ -14,6 +14,8 @@ namespace UnityEngine
         internal bool isPrefab;
         // A blank object standing for one a scene would hold: GetComponent adds what is asked of it.
         internal bool isPlaceholder;
+        // An object the index built for one field ("* form"): no other field takes its engine components.
+        internal bool isOwn;
         // The engine's note of this object's state in its current pass over the scene.
         internal int activePass;
         internal bool activeInPass;

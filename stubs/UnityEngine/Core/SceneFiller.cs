@@ -196,11 +196,11 @@ namespace UnityEngine
             if (type == typeof(Transform)) return Placeholder(name, owner).transform;
             if (typeof(Component).IsAssignableFrom(type))
             {
-                // The scene's own component of that type; for the game's own types, which a scene holds
-                // once, the placeholder already made for it stands in for that one object (a list's
-                // entries are each their own).
+                // The scene's own component of that type (not one on an object built for another field);
+                // for the game's own types, which a scene holds once, the placeholder or object already
+                // made for it stands in for that one object (a list's entries are each their own).
                 List<Component> all = scene.SelectMany(g => g.GetComponentsInChildren<Component>(true)).ToList();
-                Component existing = all.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.gameObject.isPlaceholder)
+                Component existing = all.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.gameObject.isPlaceholder && !c.gameObject.isOwn)
                     ?? (IsEngineType(type) || entry ? null : all.FirstOrDefault(c => type.IsInstanceOfType(c)));
                 if (existing != null || type.IsAbstract || depth >= MaxDepth) return existing;
                 Component made = Placeholder(name, owner).AddComponent(type);

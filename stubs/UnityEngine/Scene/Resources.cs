@@ -124,7 +124,7 @@ namespace UnityEngine
         /// <summary>"* form" on a field: an object of its own, below the field's owner, in the prefab form.</summary>
         internal static GameObject Own(string name, GameObject owner, string entry, List<GameObject> scene)
         {
-            var go = new GameObject(name, !owner.transform.root.gameObject.isPrefab);
+            var go = new GameObject(name, !owner.transform.root.gameObject.isPrefab) { isOwn = true };
             go.transform.SetParent(owner.transform, false);
             Shape(go, entry, !owner.transform.root.gameObject.isPrefab, scene);
             return go;
