@@ -535,7 +535,16 @@ public class ActionBooster : MonoBehaviour {
 			{Booster.SkipThree, BoostersModel.Instance.GetBoosterData(Booster.SkipThree).IsUnlock ? BoostersModel.Instance.GetBoosterData(Booster.SkipThree).DropWeigth : 0},
 		};
 
-		// The total covers all 18 kinds, whatever the current game mode.
+		// Kinds with no branch for the current game mode get weight 0, so the total covers only
+		// kinds that can be granted.
+		if (PlayerData.Instance.CurrentGameMode != GameModeType.SurvivalMode)
+			weigths[Booster.SkipOne] = weigths[Booster.SkipTwo] = weigths[Booster.SkipThree] = 0;
+		if (PlayerData.Instance.CurrentGameMode != GameModeType.TimeMode)
+			weigths[Booster.AddTimeSmall] = weigths[Booster.AddTimeMid] = weigths[Booster.AddTimeBig] =
+				weigths[Booster.ReduceTimeSmall] = weigths[Booster.ReduceTimeMid] = weigths[Booster.ReduceTimeBig] = 0;
+		else
+			weigths[Booster.HealsUp] = weigths[Booster.Armor] =
+				weigths[Booster.Bomb] = weigths[Booster.MidBomb] = weigths[Booster.BigBomb] = 0;
 		foreach (var weigth in weigths)
 			fullWeigthValue += weigth.Value;
 		// The float overload of Random.Range can return either end of the range.
