@@ -6,8 +6,8 @@ public class AspectRatioController : MonoBehaviour {
     tk2dCamera gameCamera;
 
     /// <summary>
-    /// The setter only updates the camera and never _lastZoom, so after any change every frame
-    /// compares against the start value and writes again.
+    /// The setter updates the camera and _lastZoom, so the camera is only written when the
+    /// requested zoom differs from the last one applied.
     /// </summary>
     public float ChangeZoom
     {
@@ -24,6 +24,7 @@ public class AspectRatioController : MonoBehaviour {
             }
             
             gameCamera.ZoomFactor = value;
+            _lastZoom = value;
         }
     }
 
