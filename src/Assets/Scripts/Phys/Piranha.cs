@@ -15,6 +15,8 @@ namespace Assets.Scripts.Phys
 
         private float _notHitTime = 0;
 
+        private bool _attacking;
+
         protected override void InitializeControl()
         {
             // A random depth offset of at most ±0.01 keeps overlapping units from sharing a z
@@ -89,6 +91,7 @@ namespace Assets.Scripts.Phys
         {
             if(isFreez)
                 yield break;
+            _attacking = true;
             float currentAttackDelay = UnityEngine.Random.Range(_attackDelayRange.x, _attackDelayRange.y);
             yield return new WaitForSeconds(currentAttackDelay);
             AliveTk2DAnimator.Play("attack");
@@ -100,6 +103,7 @@ namespace Assets.Scripts.Phys
             {
                 AliveTk2DAnimator.Play("idle");
             };
+            _attacking = false;
 
         }
 
@@ -211,8 +215,8 @@ namespace Assets.Scripts.Phys
                 return;
 
             // This branch checks the tag, while enter and exit check the layer. Each step of
-            // contact starts another attack coroutine.
-            if (collision.gameObject.CompareTag("GoopaloBody"))
+            // contact starts an attack coroutine when none is already running.
+            if (collision.gameObject.CompareTag("GoopaloBody") && !_attacking)
             {
                 StartCoroutine(AttackAnimation());
             }
