@@ -19,6 +19,7 @@ public class BigShip : WaterUnitControl
 
     private Vector2 attackDelayRange;
     private bool canShoot;
+    private Coroutine attackCoroutine;
     private Tweener tween;
 
     private bool shortPath;
@@ -203,12 +204,13 @@ public class BigShip : WaterUnitControl
             case 1:
                 
                 canShoot = true;
-                StartCoroutine(AttackWithDelay());
+                attackCoroutine = StartCoroutine(AttackWithDelay());
                 break;
 
             case 2:
                 canShoot = false;
-                StopCoroutine(AttackWithDelay());
+                if (attackCoroutine != null)
+                    StopCoroutine(attackCoroutine);
                 break;
         }
     }
@@ -249,7 +251,7 @@ public class BigShip : WaterUnitControl
             AliveTk2DAnimator.Play("idle");
             AliveTk2DAnimator.AnimationEventTriggered = null;
             AliveTk2DAnimator.AnimationCompleted = null;
-            StartCoroutine(AttackWithDelay());
+            attackCoroutine = StartCoroutine(AttackWithDelay());
         };
 
     }
