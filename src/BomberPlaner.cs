@@ -166,12 +166,18 @@ public class BomberPlaner : WaterUnitControl
     }
 
     /// <summary>
-    /// Reaching the path end alive despawns the plane without counting a kill.
+    /// Reaching the end of the first path alive starts the bomb path; reaching the end of the bomb
+    /// path alive despawns the plane without counting a kill.
     /// </summary>
     void PhaseFinished()
     {
 		if(Health>0)
 		{
+			if (!phase2)
+			{
+				GenerateNextAction();
+				return;
+			}
 			GameController.RemoveFromCreatedUnitsCollection(UnitName, UnitId);
 			Destroy (UnitParent);
 		}
