@@ -289,6 +289,11 @@ public class BoostersModel
                    mainData.GetLocalization("126") + this.GetBoosterData(booster).increaseByLevel,
                    mainData.GetLocalization("126") + this.GetBoosterData(booster).increaseByLevel,
                    mainData.GetLocalization("126") + this.GetBoosterData(booster).increaseByLevel,
+                   mainData.GetLocalization("126") + this.GetBoosterData(booster).increaseByLevel,
+                   mainData.GetLocalization("126") + this.GetBoosterData(booster).increaseByLevel,
+                   mainData.GetLocalization("126") + this.GetBoosterData(booster).increaseByLevel,
+                   mainData.GetLocalization("126") + this.GetBoosterData(booster).increaseByLevel,
+                   mainData.GetLocalization("126") + this.GetBoosterData(booster).increaseByLevel,
 
                 };
                 return localization[
