@@ -62,12 +62,13 @@ public class ClassicWave : Wave
         if (original.Copters != null)
             Copters = new Copters(original.Copters.Count, original.Copters._unitsInCopter, original.Copters._unitsSpawnDelay,
                                 original.Copters.UnitsToSpawn, original.Copters.UnitsToSpawnWeight);
-		// Fields not assigned here, such as megatank and the gravity-free air damage, take their
+		// Fields not assigned here, such as the gravity-free air damage, take their
 		// defaults in the copy rather than the original's values.
 		missle = original.missle;
 		rider = original.rider;
 		BeesTroop = original.BeesTroop;
 		BeesTroopCount = original.BeesTroopCount;
+		megatank = original.megatank;
 		civillian = original.civillian;
         Cow = original.Cow;
 
