@@ -346,23 +346,23 @@ public class Copter : UnitControl
 		// Counted before the early returns, so a skipped drop still uses up one slot and the loop
 		// still ends.
 		_jumps++;
-        if (!GameController.spawn || Health <= 0 || _unitsInCopter <= 0) return;
-        // Each mode caps units on the map by its own counter; reaching the cap returns without
-        // calling PhaseFinished, which stops further drops.
+        if (!GameController.spawn || Health <= 0 || _unitsInCopter <= 0) { GenerateNextAction(); return; }
+        // Each mode caps units on the map by its own counter; reaching the cap starts the
+        // fly-out, which stops further drops.
         if (PlayerData.Instance.CurrentGameMode == GameModeType.StoryMode)
         {
             if (GameController.GetUnitsCountOnMap() >= GameController.NeedToKill)
-                return;
+            { GenerateNextAction(); return; }
         }
         else if (PlayerData.Instance.CurrentGameMode == GameModeType.TimeMode)
         {
             if (GameController.GetUnitsCountOnMap() >= GameController.TimeModeEnemyCounter)
-                return;
+            { GenerateNextAction(); return; }
         }
         else if (PlayerData.Instance.CurrentGameMode == GameModeType.SurvivalMode)
         {
             if (GameController.GetUnitsCountOnMap() >= GameController.ReverseCounter)
-                return;
+            { GenerateNextAction(); return; }
         }
 
 
