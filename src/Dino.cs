@@ -222,7 +222,7 @@ public class Dino : UnitControl
 		while (true)
 		{
 			yield return new WaitForSeconds(1f);
-			if (!_isAttacking && !isInGoopalo)
+			if (!_isAttacking && !isInGoopalo && !(Health <= 0f))
 			{
 				// Re-plans the path when the boss has crossed to the other side of the creature's
 				// body centre; skipped while attacking or in contact.
@@ -248,6 +248,7 @@ public class Dino : UnitControl
 		var path = _waypoints.GetRange(index, count);
 		RotateHealth();
 		_dinoSound = SoundManager.PlaySFXLoop(EnemyStateLife, "Dino_run", true);
+		UnitParent.transform.DOKill();
 		UnitParent.transform.DOLocalPath(path.ToArray(), moveSpeed, PathType.CatmullRom, PathMode.Sidescroller2D, 10, Color.green).SetSpeedBased().SetEase(Ease.Linear)
 			.SetLookAt(0.1f);
 	}
@@ -460,6 +461,14 @@ public class Dino : UnitControl
 	protected override void UnitDies()
 	{
 		base.UnitDies();
+		if (_audioSoundsLoop != null)
+		{
+			StopCoroutine(_audioSoundsLoop);
+		}
+		if ((bool)_BlackMouthSound)
+		{
+			_BlackMouthSound.Stop();
+		}
 		_dinoSound = SoundManager.PlaySFX("Dino_death", false, 0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
 		_BlackMouthSound = SoundManager.PlaySFX(base.gameObject, SoundManager.LoadFromGroup("BlackMouthDie"), false, 0f, float.MaxValue, float.MaxValue, null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
 	}
