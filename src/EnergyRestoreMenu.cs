@@ -70,8 +70,7 @@ public class EnergyRestoreMenu : MenuPage
 		if(!adsTextIsTime)
 		{
 			PlayerData.Instance.CheckAdsCD();
-			addsSprite.SetSprite("ADSButtonOn");
-			_addsChargesText.text = PlayerData.Instance.AdsToShow  + "/" + PlayerData.Instance.AdsPerDay;
+			SetAdsSpriteAndTime();
 		} else
 		{
 			addsSprite.SetSprite("ADSButtonOff");
@@ -165,8 +164,8 @@ public class EnergyRestoreMenu : MenuPage
         {
             if (AppodealAds.Unity.Api.Appodeal.isLoaded(AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO))
             {
-                AppodealAds.Unity.Api.Appodeal.show(AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO);
                 _videoShowed = true;
+                AppodealAds.Unity.Api.Appodeal.show(AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO);
             }else
             {
 				menuController.SetBlackAntiClickWindow = false;
@@ -196,6 +195,7 @@ public class EnergyRestoreMenu : MenuPage
 	/// </summary>
 	private void HandleShowResult()
 	{
+		_videoShowed = false;
 		menuController.SetBlackAntiClickWindow = false;
 		
 		menuController.GoogleAnalytics().LogEvent(new EventHitBuilder ()
