@@ -114,7 +114,7 @@ public class FacebookFriendLeaderBoard : BaseInGameScreen {
     }
 
     /// <summary>
-    /// This sets currentLeaderboard to MonthlySurvival but lights the daily button.
+    /// This sets currentLeaderboard to the mode's monthly board but lights the daily button.
     /// CheckPlayerPosition then queries the monthly board, and CheckResult calls DailyButton.
     /// Because currentLeaderboard is not yet daily, that call is not skipped and it loads the daily
     /// board.
@@ -129,7 +129,7 @@ public class FacebookFriendLeaderBoard : BaseInGameScreen {
         }
         monthText.text = PlayerData.Instance.GetLocalization((Month)AppTimer.AppDateTime.Month);
         ClearItems();
-        currentLeaderboard = LeaderboardType.MonthlySurvival;
+        currentLeaderboard = gameMode == LeaderboardMode.Time ? LeaderboardType.MonthlyTime : LeaderboardType.MonthlySurvival;
         dailyButtonSprite.SetSprite(onSpriteName);
         monthlyButtonSprite.SetSprite(offSpriteName);
         alltimeButtonSprite.SetSprite(offSpriteName);
@@ -336,12 +336,13 @@ public class FacebookFriendLeaderBoard : BaseInGameScreen {
     }
 
     public void TimeModeButton() {
+        if (LoadingData) {
+            return;
+        }
         gameMode = LeaderboardMode.Time;
         monthText.text = PlayerData.Instance.GetLocalization((Month)AppTimer.AppDateTime.Month);
         ClearItems();
-        // This sets the Survival board type even in Time mode. DailyButton, reached via
-        // CheckResult, then replaces it with DailyTime.
-        currentLeaderboard = LeaderboardType.MonthlySurvival;
+        currentLeaderboard = LeaderboardType.MonthlyTime;
         page = 2;
         dailyButtonSprite.SetSprite(onSpriteName);
         monthlyButtonSprite.SetSprite(offSpriteName);
@@ -356,6 +357,9 @@ public class FacebookFriendLeaderBoard : BaseInGameScreen {
     }
 
     public void SurvivalModeButton() {
+        if (LoadingData) {
+            return;
+        }
         gameMode = LeaderboardMode.Survival;
         monthText.text = PlayerData.Instance.GetLocalization((Month)AppTimer.AppDateTime.Month);
         ClearItems();
