@@ -163,7 +163,7 @@ public class FixedJoyner2d : MonoBehaviour
             {
                 poz = Input.mousePosition;
             }
-            else
+            else if (Input.touchCount > 0)
             {
                 poz = Input.GetTouch(0).position;
             }
@@ -204,7 +204,7 @@ public class FixedJoyner2d : MonoBehaviour
         {
             poz = Input.mousePosition;
         }
-        else
+        else if (Input.touchCount > 0)
         {
             poz = Input.GetTouch(0).position;
         }
