@@ -54,6 +54,11 @@ public class FlyingLogic : MonoBehaviour
 			speed++;
 			yield return new WaitForEndOfFrame();
 		}
+		if (!_objectTofly || !_objectTofly.GetComponent<UnitControl>().IsAlive)
+		{
+			UnityEngine.Object.Destroy(base.gameObject);
+			yield break;
+		}
 		OnHitObject(objectToFlyV2);
 	}
 
