@@ -468,7 +468,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                 
                 // Each bee sits under the troop's unit transform, so the bees move with the troop.
                 unitc.transform.parent = unitControl.transform;
-                _spawnedUnits.Add(UnitId, unitControl);
+                _spawnedUnits.Add(UnitId, unitc);
                 unitc.Stats = (stats);
                 _bees.Add(UnitId, (Assets.Scripts.Phys.Bee) unitc);
 
