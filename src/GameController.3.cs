@@ -181,7 +181,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                     var piranhaUnit = untitGo.GetComponent<UnitControl>();
                     CheckThatIsNeedToAttackGoopalo(unitControl);
                     piranhaUnit.transform.parent = unitControl.transform;
-                    _spawnedUnits.Add(UnitId, unitControl);
+                    _spawnedUnits.Add(UnitId, piranhaUnit);
                     piranhaUnit.Stats = stats;
                     _piranhas.Add(UnitId, (Piranha) piranhaUnit);
                     piranhaUnit.init_gc(this, UnitId, waypoints, isLeft, isUp, true, false, false);
