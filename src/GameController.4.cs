@@ -241,9 +241,11 @@ public partial class GameController : MonoBehaviour, DefaultNamespace.IGoogleAna
         }
     }
 
+    private static readonly Dictionary<Booster, float> _baseDropWeights = new Dictionary<Booster, float>();
+
     /// <summary>
-    /// Adjusts the stored DropWeigth of each bad booster in place, so the change accumulates over
-    /// repeated calls. First it lowers the weight by the BoostersChanceUp level, then raises it by
+    /// Adjusts the stored DropWeigth of each bad booster in place, starting each call from the
+    /// first weight seen for it. First it lowers the weight by the BoostersChanceUp level, then raises it by
     /// the unlocked count, then clamps it to at least 10; e.g. a weight of 40 at level 4 with 3
     /// unlocked becomes 40 - 20 + 35 = 55.
     /// </summary>
@@ -254,6 +256,9 @@ public partial class GameController : MonoBehaviour, DefaultNamespace.IGoogleAna
             var isBadBooster = BoostersModel.Instance.GetBoosterData(pair.Key).BadBooster;
             if (isBadBooster)
             {
+                if (!_baseDropWeights.ContainsKey(pair.Key))
+                    _baseDropWeights[pair.Key] = BoostersModel.Instance.GetBoosterData(pair.Key).DropWeigth;
+                BoostersModel.Instance.GetBoosterData(pair.Key).DropWeigth = _baseDropWeights[pair.Key];
                 // Only the exact levels 2, 4, 6, 8, 10 and 12 take effect; any other value leaves
                 // the weight unchanged.
                 if (BoostersModel.Instance.GetBoosterData(Booster.BoostersChanceUp).CurrentValue == 2)
