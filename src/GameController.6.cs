@@ -603,6 +603,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
             StopCoroutine(_firstClickCorutine);
             _firstClickCorutine = null;
             StartCoroutine(ShowVideo());
+            enemiesCount = needToKill;
         }
         if (PlayerData.Instance.CurrentGameMode.Equals(GameModeType.TimeMode))
         {
