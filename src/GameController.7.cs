@@ -66,10 +66,10 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
         GetDamageUiAnim(_healthText.transform.position, "-" + damage);
 
         // Armour takes the whole hit and any excess is not carried over to health; for example,
-        // with armour 10 and damage 25, armour goes to -15 and health is untouched.
+        // with armour 10 and damage 25, armour goes to 0 and health is untouched.
         if (GoopaloCurrentArmor > 0)
         {
-            GoopaloCurrentArmor -= damage;
+            GoopaloCurrentArmor = Mathf.Max(0, GoopaloCurrentArmor - damage);
         }
         else if (GoopaloCurrentArmor == 0)
         {
@@ -80,9 +80,8 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
             return;
         }
         goopController.PlayHitReactionAnim(reaction);
-        // Death triggers only on exactly 0; health that drops from 10 to -5 in one hit does not
-        // call GoopaloDie here.
-        if (GoopaloCurrentHealth == 0)
+        // Death triggers when health reaches 0 or drops below it in one hit.
+        if (GoopaloCurrentHealth <= 0)
         {
             GoopaloDie();
         }
@@ -409,20 +408,23 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 
         timeScore = 0;
         // The time-mode score is the kill count, and it is posted to all three time leaderboards
-        // before the mode check, so survival runs also post it.
+        // only in time mode.
         timeScore = Killed;
-        PlayerData.Instance.MaxTimeScore = (int)timeScore;
-        PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.AlltimeTime), (int)timeScore);
-        PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.DailyTime), (int)timeScore);
-        PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.MonthlyTime), (int)timeScore);
+        if (_playerData.CurrentGameMode == GameModeType.TimeMode)
+        {
+            PlayerData.Instance.MaxTimeScore = (int)timeScore;
+            PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.AlltimeTime), (int)timeScore);
+            PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.DailyTime), (int)timeScore);
+            PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.MonthlyTime), (int)timeScore);
+        }
         // One energy is spent per failed non-story run here, before the time-mode early return.
         PlayerData.Instance.UseEnergy(1);
         Debug.Log("TimeScore :" + timeScore);
-        if (PlayerData.Instance.TimeLeaderBoardScore < timeScore)
+        if (_playerData.CurrentGameMode == GameModeType.TimeMode && PlayerData.Instance.TimeLeaderBoardScore < timeScore)
         {
             PlayerData.Instance.TimeLeaderBoardScore = (int)timeScore;
         }
-        if (PlayerData.Instance.TimeLeaderBoardMounthlyScore < timeScore)
+        if (_playerData.CurrentGameMode == GameModeType.TimeMode && PlayerData.Instance.TimeLeaderBoardMounthlyScore < timeScore)
         {
             PlayerData.Instance.TimeLeaderBoardMounthlyScore = (int)timeScore;
         }
@@ -551,12 +553,12 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
     public delegate void UnFrezableObjects();
 
     /// <summary>
-    /// The early returns mean unlocks already earned are saved but no new notifications are shown;
-    /// only when neither flag is set are thresholds checked and unlocked in order.
+    /// Once every skip is unlocked the early return saves them and shows no new notifications;
+    /// otherwise thresholds are checked and unlocked in order.
     /// </summary>
     private void CheckTimeSkipOpen(int killedMobs, System.Action onComplete)
     {
-        if (PlayerData.TimeFastTravels[0])
+        if (PlayerData.TimeFastTravels[0] && PlayerData.TimeFastTravels[1])
         {
             WaitUntilNotificationClosed();
             PlayerData.TimeFirstFastTravelIsUnlock = true;
@@ -599,6 +601,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                 }
             }
         }
+        SaveTimeSkip();
         if (!PlayerData.TimeFastTravelIsUnlock && PlayerData.TimeFastTravels[0]) PlayerData.TimeFastTravelIsUnlock = true;
     }
 
