@@ -20,6 +20,8 @@ public class GoopaloController : MonoBehaviour {
 
 	private List<Vector3> _defaultPositions = new List<Vector3>();
 	private List<Vector3> _defaultScales = new List<Vector3>();
+	private int _defaultArmLeftSpriteId;
+	private int _defaultArmRightSpriteId;
 
 	public tk2dSprite goopaloWeapon;
 	public Transform[] explosionCenters;
@@ -66,6 +68,8 @@ public class GoopaloController : MonoBehaviour {
 		_hairAnim = _skinParts[BodyPart.Hair].GetComponent<tk2dSpriteAnimator>();
 		_mustacheLeftAnim = _skinParts[BodyPart.MustacheLeft].GetComponent<tk2dSpriteAnimator>();
 		_mustacheRightAnim = _skinParts[BodyPart.MustacheRight].GetComponent<tk2dSpriteAnimator>();
+		_defaultArmLeftSpriteId = _skinParts[BodyPart.ArmLeft].spriteId;
+		_defaultArmRightSpriteId = _skinParts[BodyPart.ArmRight].spriteId;
 
 		// This snapshot is taken before Start applies any skin, so it holds the scene-authored
 		// positions and scales that SetDefautGoopalo restores later.
@@ -567,6 +571,8 @@ public class GoopaloController : MonoBehaviour {
 			_skinParts[curPart].scale = _defaultScales[i];
 		}
 		_skinParts[BodyPart.Head].SetSprite("head");
+		_skinParts[BodyPart.ArmLeft].SetSprite(_defaultArmLeftSpriteId);
+		_skinParts[BodyPart.ArmRight].SetSprite(_defaultArmRightSpriteId);
 		_skinParts[BodyPart.Hair].gameObject.SetActive(true);
 		_hairAnim.Play("hair");
 		_skinParts[BodyPart.Hat].gameObject.SetActive(false);
