@@ -107,7 +107,7 @@ public class GoopaloEmotions : MonoBehaviour
                 s_AsphyxiaFace.Name = "head_scary";
                 s_IronNormalFace.Name = "normal_hemlet";
                 s_IronScaryFace.Name = "normal_hemlet_scary";
-                s_IronFuryFace.Name = "normal_helmet_fury";
+                s_IronFuryFace.Name = "normal_hemlet_fury";
                 break;
             case GoopaloSkin.Sceleton:
                 s_NormalFace.Name = "Sceleton_head";
