@@ -143,7 +143,7 @@ public class LeaderboardInGame : BaseInGameScreen
         monthText.text = PlayerData.Instance.GetLocalization((Month)AppTimer.AppDateTime.Month);
 
         ClearItems();
-        currentLeaderboard = LeaderboardType.MonthlySurvival;
+        currentLeaderboard = gameMode == LeaderboardMode.Time ? LeaderboardType.MonthlyTime : LeaderboardType.MonthlySurvival;
 
         dailyButtonSprite.SetSprite(onSpriteName);
         monthlyButtonSprite.SetSprite(offSpriteName);
@@ -387,11 +387,15 @@ public class LeaderboardInGame : BaseInGameScreen
     /// </summary>
     public void TimeModeButton()
     {
+        if (LoadingData)
+        {
+            return;
+        }
         gameMode = LeaderboardMode.Time;
         monthText.text = PlayerData.Instance.GetLocalization((Month)AppTimer.AppDateTime.Month);
 
         ClearItems();
-        currentLeaderboard = LeaderboardType.MonthlySurvival;
+        currentLeaderboard = LeaderboardType.MonthlyTime;
         page = 2;
 
         dailyButtonSprite.SetSprite(onSpriteName);
@@ -409,6 +413,10 @@ public class LeaderboardInGame : BaseInGameScreen
 
     public void SurvivalModeButton()
     {
+        if (LoadingData)
+        {
+            return;
+        }
         gameMode = LeaderboardMode.Survival;
         monthText.text = PlayerData.Instance.GetLocalization((Month)AppTimer.AppDateTime.Month);
 
