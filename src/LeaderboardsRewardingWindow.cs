@@ -126,10 +126,9 @@ public class LeaderboardsRewardingWindow : MenuPage, IShowAnim
     void Claim()
     {
         SoundManager.PlaySFX("ButtonClick");
-        // The daily block runs whenever its date has passed, even when the window is showing a
-        // monthly place. In that case no daily prize is claimed, yet the daily date still advances
-        // and the daily score is reset.
-        if (PlayerData.Instance.LeaderBoardDailyRewardLastClaimDate < AppTimer.AppDateTime)
+        // The daily block runs only when the window is showing a daily place and its date has
+        // passed.
+        if (daily && PlayerData.Instance.LeaderBoardDailyRewardLastClaimDate < AppTimer.AppDateTime)
         {
             if (place == 1 && daily)
             {
@@ -149,9 +148,9 @@ public class LeaderboardsRewardingWindow : MenuPage, IShowAnim
             PlayerData.LeaderBoardRewardTaken = true;
             PlayerData.Instance.LeaderBoardScore = 0;
         }
-        // Checked separately from the daily block, so one press can pass both gates when both
-        // dates have passed.
-        if (PlayerData.Instance.LeaderBoardMounthlyRewardLastClaimDate < AppTimer.AppDateTime)
+        // Checked separately from the daily block, and only when the window is showing a monthly
+        // place.
+        if (!daily && PlayerData.Instance.LeaderBoardMounthlyRewardLastClaimDate < AppTimer.AppDateTime)
         {
             if (place == 1 && !daily)
             {
