@@ -158,7 +158,8 @@ public class MainMenu : MenuPage {
     }
 
     /// <summary>
-    /// pulsingtext is only picked up when the first-offer timer text is active as the menu opens.
+    /// pulsingtext is picked up here when the first-offer timer text is active as the menu opens;
+    /// otherwise UpdateOffersText looks it up.
     /// </summary>
     private void SetPulsingComponent() {
         if (firstOfferTimeText.gameObject.activeInHierarchy) {
@@ -745,6 +746,9 @@ public class MainMenu : MenuPage {
             // Once less than five minutes remain, the red flag latches and pulsing is switched on.
             // Nothing in this class clears the flag. While more time remains, pulsing is forced
             // off on every frame. Example: 0:04:59 left turns pulsing on.
+            if (pulsingtext == null) {
+                pulsingtext = firstOfferTimeText.GetComponent<PulsingTextColor>();
+            }
             if (!firstOfferTimeTextIsRed && firstOfferLeft < new System.TimeSpan(0, 5, 0)) {
                 firstOfferTimeTextIsRed = true;
                 pulsingtext.enabled = true;
