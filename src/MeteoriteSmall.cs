@@ -247,6 +247,8 @@ public class MeteoriteSmall : UnitControl
 	private void DamageGoopalo()
 	{
 		SoundManager.PlaySFX("Bomb");
+		Health = 0;
+		IsAlive = false;
 
 		AliveTk2DAnimator.gameObject.SetActive(false);
 		EnemyStateLife.SetActive(false);
