@@ -567,7 +567,7 @@ public class NotificationWindow : MonoBehaviour, IShowAnim
     }
     public NotificationWindow SetCoinSprite()
     {
-        return SetCoinSprite(_coin.transform.position);
+        return SetCoinSprite(_coin.transform.localPosition);
     }
     public NotificationWindow SetCoinSprite(Vector3 position)
     {
@@ -592,7 +592,7 @@ public class NotificationWindow : MonoBehaviour, IShowAnim
     }
     public NotificationWindow SetPrice(string price, TextAnchor textAnchor = TextAnchor.MiddleLeft, bool changeparent = false)
     {
-        return SetPrice(price, _price.transform.position, textAnchor, changeparent);
+        return SetPrice(price, _price.transform.localPosition, textAnchor, changeparent);
     }
     public NotificationWindow SetPrice(string price, Vector3 position, TextAnchor textAnchor = TextAnchor.MiddleLeft, bool changeparent = false)
     {
@@ -1018,7 +1018,7 @@ public class NotificationWindow : MonoBehaviour, IShowAnim
         {
             _close.GetComponent<tk2dSprite>().SortingOrder = PushUpToLayerDarkFon + 2;
             _closeButtonText.SortingOrder = PushUpToLayerDarkFon + 3;
-            _close.transform.localPosition = new Vector3(_close.transform.localPosition.x, _close.transform.localPosition.y, -0.03f);
+            _close.transform.localPosition = new Vector3(_close.transform.localPosition.x, _close.transform.localPosition.y, -0.3f);
         }
         
         return this;
