@@ -17,6 +17,9 @@ public class PygmyGod : UnitControl {
 
     IEnumerator PlaySound() {
         yield return new WaitForSeconds(0.1f);
+        if (_pygmyGodSound != null) {
+            _pygmyGodSound.Stop();
+        }
         _pygmyGodSound = SoundManager.PlaySFXLoop(this.EnemyStateLife, "Demon_run", true, float.MaxValue, float.MaxValue, 0, null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
     }
 
