@@ -90,8 +90,8 @@ public class SpacePistoler : UnitControl, IHealsDamage, IHelmet
         ClickForceMultiplier = EnemyStats.Instance.GetClickForce(UnitType.SpacePistoler);
         SwipeForceMultiplier = EnemyStats.Instance.GetSwipeForce(UnitType.SpacePistoler);
 
-        // This is an even coin flip. With true, the soldier skips the walk to the first spot and
-        // starts attacking where it stands (see InitializeControl).
+        // This is an even coin flip. With true, the soldier skips the first spot and makes all of
+        // its attacks at the second spot (see InitializeControl).
         bool halfChance = (bool)PlayerData.ReturnRandomByWeight(new bool[2] { true, false }, new float[2] { 1, 1 });
         if (halfChance)
         {
@@ -118,7 +118,7 @@ public class SpacePistoler : UnitControl, IHealsDamage, IHelmet
         AliveTk2DAnimator.Play("Idle");
         if (needHitsPos1 == 0)
         {
-            _nextState = _lastState = ShootingUnitState.Attack;
+            _nextState = _lastState = ShootingUnitState.MoveToSecondPosition;
             ChangeState();
         }
         else
@@ -446,7 +446,7 @@ public class SpacePistoler : UnitControl, IHealsDamage, IHelmet
                         }
                         if (needHitsPos1 == 0)
                         {
-                            _nextState = _lastState = ShootingUnitState.MoveHomeFromFirstPosition;
+                            _nextState = _lastState = ShootingUnitState.MoveFromFirstToSecondPosition;
                             if(needHitsPos2 < 1)
                                 _nextState = (ShootingUnitState)PlayerData.ReturnRandomByWeight(new ShootingUnitState[2]{ShootingUnitState.MoveHomeFromFirstPosition, ShootingUnitState.MoveToEndFromFirstPosition},new float[2] { 5, 5 });
                         }
