@@ -433,7 +433,7 @@ public class SpaceShip : UnitControl
         {
             // Undoes the 180 degree Y turn from spawn, so the flipped dead prefab, which already
             // holds the mirrored art, is not mirrored twice.
-            UnitParent.transform.eulerAngles = new Vector3(UnitParent.transform.rotation.eulerAngles.x, 0, UnitParent.transform.rotation.eulerAngles.z);
+            gameObject.transform.localEulerAngles = new Vector3(gameObject.transform.localEulerAngles.x, 0, gameObject.transform.localEulerAngles.z);
             EnemyStateDeadFlipped.SetActive(true);
             ParentOfdetails = EnemyStateDeadFlipped.transform;
 
