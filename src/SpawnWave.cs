@@ -193,18 +193,18 @@ public class SpawnWave : MonoBehaviour
                     break;
             }
 
-            // A Tesla count of exactly 2 is consumed down to 1 here and raises the monster Tesla
-            // flag for this spawn; any other count clears the flag.
+            // When a Tesla is picked, a Tesla count of exactly 2 is consumed down to 1 here and
+            // raises the monster Tesla flag for this spawn; a Tesla with any other count clears it.
             if (wave is SpaceWave)
             {
                 SpaceWave spaceWave = (SpaceWave)wave;
-                if (spaceWave.Tesla == 2)
+                if (currType == UnitType.Tesla && spaceWave.Tesla == 2)
                 {
                     spaceWave.Tesla = 1;
                     PlayerData.Instance.IsMonsterTesla = true;
                     Debug.Log("Now this is my tesla ");
                 }
-                else PlayerData.Instance.IsMonsterTesla = false;
+                else if (currType == UnitType.Tesla) PlayerData.Instance.IsMonsterTesla = false;
             }
             // Subtracting before spawning keeps Amount and the type list in step, so a type whose
             // count reaches zero drops out of the next random pick.
