@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class TutorialPopupBuilder : PopupBuilder
 {
     private readonly TutorialPopup popup;
+
+    private static readonly Dictionary<tk2dUIItem, Action> okHandlers = new Dictionary<tk2dUIItem, Action>();
 
     /// <summary>
     /// PopupId indexes the controller's PopupList, so it must be within that list's range.
@@ -51,9 +54,15 @@ public class TutorialPopupBuilder : PopupBuilder
 
     public override void OkButtonAdd(tk2dUIItem button, Action onClickAction)
     {
-        // Handlers are added, never removed, so a button reused across popups runs every handler
-        // added to it so far.
+        // The handler added here earlier to the same button is removed first, so a button reused
+        // across popups runs only the latest one.
+        Action previous;
+        if (okHandlers.TryGetValue(button, out previous))
+        {
+            button.OnClick -= previous;
+        }
         button.OnClick += onClickAction;
+        okHandlers[button] = onClickAction;
     }
 
     public override void CancelButtonAdd(tk2dUIItem button, Action onClickAction)
