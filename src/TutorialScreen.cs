@@ -124,7 +124,8 @@ public class TutorialScreen : MonoBehaviour
 
 	IEnumerator CheckTutorial()
 	{
-		tutorialHand.SetActive (false);
+		if (tutorialHand != null)
+			tutorialHand.SetActive (false);
 		yield return new WaitForSeconds(1);
 		int unitsLeft = 0;
 		foreach (var u in tutorialUnits) 
