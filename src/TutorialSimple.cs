@@ -44,6 +44,8 @@ public class TutorialSimple : BaseInGameScreen
     {
         gameObject.SetActive(true);
         ChangeScreen();
+        if (_tutorialState > 2)
+            return;
 
         Debug.Log("SimplePopup Open");
         ShowAnim();
