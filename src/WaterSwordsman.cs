@@ -339,9 +339,9 @@ public class WaterSwordsman : WaterUnitControl, IHealsDamage, IHelmet
         }
         else
         {
-            // Only the right branch flips the scale, so this flip must pair with the mirror state
-            // the unit had before landing.
-            UnitParent.transform.localScale = new Vector3(UnitParent.transform.localScale.x * -1, UnitParent.transform.localScale.y, UnitParent.transform.localScale.z);
+            // Only the right branch touches the scale; it is set mirrored whatever the mirror
+            // state the unit had before landing.
+            UnitParent.transform.localScale = new Vector3(-Mathf.Abs(UnitParent.transform.localScale.x), UnitParent.transform.localScale.y, UnitParent.transform.localScale.z);
             _waypoints = waypoint.GetWaterSwordsmanRightUpLine();
         }
 
