@@ -45,8 +45,8 @@ public class Copters
 	}
 
 	/// <summary>
-	/// Each read draws a new random value; Random.Range with floats includes y, so the cast gives x
-	/// up to y, e.g. (2,4) gives 2, 3 or 4.
+	/// Each read draws a new random value; the cast truncates the float draw, so y is hardly ever
+	/// reached, e.g. (2,4) gives 2 or 3.
 	/// </summary>
 	public int UnitsInCopter
 	{

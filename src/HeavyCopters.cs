@@ -41,7 +41,8 @@ public class HeavyCopters
     }
 
     /// <summary>
-    /// A new random count on every read; the float range includes y, so (1,3) gives 1, 2 or 3.
+    /// A new random count on every read; the cast truncates the float draw, so y is hardly ever
+    /// reached: (1,3) gives 1 or 2.
     /// </summary>
     public int UnitsInCopter
     {
