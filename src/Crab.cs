@@ -186,12 +186,16 @@ using CodeStage.AntiCheat.ObscuredTypes;
         }
     }
     /// <summary>
-    /// The run loop starts after a short delay, though StartMoveOnGround has already started one
-    /// during initialization.
+    /// The run loop starts after a short delay, in place of the one StartMoveOnGround has already
+    /// started during initialization.
     /// </summary>
     IEnumerator PlaySound()
     {
         yield return new WaitForSeconds(0.1f);
+        if (_crabSound != null)
+        {
+            _crabSound.Stop();
+        }
         _crabSound = SoundManager.PlaySFXLoop(EnemyStateLife, "Natasha_run", true);
     }
     AudioSource _crabSound;

@@ -168,6 +168,10 @@ public class Dino : UnitControl
 	private IEnumerator PlaySound()
 	{
 		yield return new WaitForSeconds(0.1f);
+		if (_dinoSound != null)
+		{
+			_dinoSound.Stop();
+		}
 		_dinoSound = SoundManager.PlaySFXLoop(EnemyStateLife, "Dino_run", true);
 		_BlackMouthSound = SoundManager.PlaySFXLoop(base.gameObject, SoundManager.LoadFromGroup("BlackMouthmusic"), true);
 		_audioSoundsLoop = StartCoroutine(SoundLoop());
