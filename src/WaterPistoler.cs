@@ -366,7 +366,7 @@ public class WaterPistoler : WaterUnitControl, IHealsDamage, IHelmet
 		}
 		else
 		{
-			UnitParent.transform.localScale = new Vector3(UnitParent.transform.localScale.x * -1f, UnitParent.transform.localScale.y, UnitParent.transform.localScale.z);
+			UnitParent.transform.localScale = new Vector3(-Mathf.Abs(UnitParent.transform.localScale.x), UnitParent.transform.localScale.y, UnitParent.transform.localScale.z);
 			_waypoints = waypoint.GetWaterSwordsmanRightUpLine();
 		}
 		UnitParent.transform.parent = GameController.ToShake.transform;

@@ -411,7 +411,7 @@ public class WaterRifleman : WaterUnitControl, IHealsDamage, IHelmet
         }
         else
         {
-            UnitParent.transform.localScale = new Vector3(UnitParent.transform.localScale.x * -1,
+            UnitParent.transform.localScale = new Vector3(-Mathf.Abs(UnitParent.transform.localScale.x),
                 UnitParent.transform.localScale.y, UnitParent.transform.localScale.z);
             _waypoints = waypoint.GetWaterSwordsmanRightUpLine();
         }
