@@ -13,6 +13,8 @@ namespace Assets.Scripts.Phys
 
 		private float _notHitTime;
 
+		private bool _attacking;
+
 		protected override void InitializeControl()
 		{
 			// A tiny random depth offset keeps overlapping bees from drawing in a fixed,
@@ -87,6 +89,7 @@ namespace Assets.Scripts.Phys
 
 		private IEnumerator AttackAnimation()
 		{
+			_attacking = true;
 			float currentAttackDelay = Random.Range(_attackDelayRange.x, _attackDelayRange.y);
 			yield return new WaitForSeconds(currentAttackDelay);
 			AliveTk2DAnimator.Play("BeeAttack");
@@ -94,6 +97,7 @@ namespace Assets.Scripts.Phys
 			// TryHit per animation event.
 			AliveTk2DAnimator.AnimationEventTriggered = (a, b, c) => { TryHit(); };
 			AliveTk2DAnimator.AnimationCompleted = (a, b) => { AliveTk2DAnimator.Play("BeeFly"); };
+			_attacking = false;
 		}
 
 		private void TryHit()
@@ -200,10 +204,10 @@ namespace Assets.Scripts.Phys
 				return;
 			}
 
-			if (collision.gameObject.CompareTag("BeeHitZone") && !isFreez && isNeedToAtackGoopalo)
+			if (collision.gameObject.CompareTag("BeeHitZone") && !isFreez && isNeedToAtackGoopalo && !_attacking)
 			{
-				// This fires every physics step while the bee is in the zone, and each call starts
-				// a new delayed attack coroutine.
+				// This fires every physics step while the bee is in the zone, and starts a delayed
+				// attack coroutine when none is already running.
 				StartCoroutine(AttackAnimation());
 			}
 
