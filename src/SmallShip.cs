@@ -22,6 +22,7 @@ public class SmallShip : WaterUnitControl
     private int hitCount;
     private Vector2 attackDelayRange;
     private bool canShoot;
+    private Coroutine attackCoroutine;
 
     private SmallShipStats smallShipStats;
 
@@ -187,14 +188,13 @@ public class SmallShip : WaterUnitControl
                 if (isNeedToAtackGoopalo)
                 {
                     canShoot = true;
-                    StartCoroutine(AttackWithDelay());
+                    attackCoroutine = StartCoroutine(AttackWithDelay());
                 }
                 break;
             case 2:
                 canShoot = false;
-                // StopCoroutine is passed a new enumerator, not the running one. Clearing canShoot
-                // is what stops further shots.
-                StopCoroutine(AttackWithDelay());
+                if (attackCoroutine != null)
+                    StopCoroutine(attackCoroutine);
                 break;
         }
     }
@@ -262,7 +262,7 @@ public class SmallShip : WaterUnitControl
             --hitCount;
 
             // After each shot, the next one is queued from here.
-            StartCoroutine(AttackWithDelay());
+            attackCoroutine = StartCoroutine(AttackWithDelay());
         };
 
     }
