@@ -346,11 +346,11 @@ public class BigShip : WaterUnitControl
         GetComponent<Rigidbody2D>().isKinematic = false;
         GameController.OnNuclearUse -= UnitClicked;
         StopCoroutine(AttackWithDelay());
-        // The flipped debris set is used for right-spawned ships, and the parent's Y rotation is
+        // The flipped debris set is used for right-spawned ships, and the ship's Y rotation is
         // reset to 0 so that set is not mirrored twice.
         if (!SpawnFromLeft)
         {
-            UnitParent.transform.eulerAngles = new Vector3(UnitParent.transform.rotation.eulerAngles.x, 0, UnitParent.transform.rotation.eulerAngles.z);
+            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, 0, transform.localEulerAngles.z);
             EnemyStateDeadFlipped.SetActive(true);
             ParentOfdetails = EnemyStateDeadFlipped.transform;
             RemoveParts(_brokenPartsFlipped);
