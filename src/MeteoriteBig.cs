@@ -228,6 +228,8 @@ public class MeteoriteBig : UnitControl
     void DamageGoopalo()
     {
         SoundManager.PlaySFX("Bomb");
+        Health = 0;
+        IsAlive = false;
         AliveTk2DAnimator.gameObject.SetActive(false);
         EnemyStateLife.SetActive(false);
         EnemyStateDead.SetActive(false);

@@ -283,6 +283,8 @@ public class MeteoriteMedium : UnitControl
 	void DamageGoopalo()
 	{
 		SoundManager.PlaySFX("Bomb");
+		Health = 0;
+		IsAlive = false;
         AliveTk2DAnimator.gameObject.SetActive(false);
         EnemyStateLife.SetActive(false);
         EnemyStateDead.SetActive(false);
