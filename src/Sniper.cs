@@ -417,6 +417,10 @@ public class Sniper : UnitControl
     protected override void UnitDies()
     {
         base.UnitDies();
+        if (_audioSoundsLoop != null)
+        {
+            StopCoroutine(_audioSoundsLoop);
+        }
 
         _BlackMouthSound = SoundManager.PlaySFX(gameObject, SoundManager.LoadFromGroup("BlackMouthDie"));
     }
