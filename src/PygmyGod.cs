@@ -165,7 +165,7 @@ public class PygmyGod : UnitControl {
     private IEnumerator CheckDirection() {
         while (true) {
             yield return new WaitForSeconds(checkDelay);
-            if (_isAttacking == false && isInGoopalo == false) {
+            if (_isAttacking == false && isInGoopalo == false && Health > 0) {
                 // Re-paths only when the unit has crossed to the other side of the body centre,
                 // for example after being knocked past it; attacking or touching the body
                 // suppresses this.
@@ -190,6 +190,7 @@ public class PygmyGod : UnitControl {
         RotateHealth();
         _pygmyGodSound = SoundManager.PlaySFXLoop(this.EnemyStateLife, "Demon_run", true, float.MaxValue, float.MaxValue, 0, null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
         // Speed based, so moveSpeed is in units per second and path length sets duration.
+        UnitParent.transform.DOKill();
         UnitParent.transform.DOLocalPath(path.ToArray(), moveSpeed, PathType.CatmullRom, PathMode.Sidescroller2D, 10, Color.green).SetSpeedBased().SetEase(Ease.Linear).SetLookAt(0.1f);
     }
 
