@@ -70,6 +70,26 @@ public class MenuJobsTests : EngineTest
     }
 
     [Fact]
+    public void ArmorsCapIsRaisedLevelByLevelPastItsSixthWithTheLevelsWindow()
+    {
+        OpenMenu();
+        Send("CheatsMainMenu", "UnlockBoosters");
+        Send("CheatsMainMenu", "UnlockBoosterPage");
+        for (int i = 0; i < 5; i++) Send("CheatsMainMenu", "AddCoins");
+        Send("MainMenu", "StoryPlayButton");
+        Send("_levelViews[0]", "PlayLevel");
+        BoosterData armor = BoostersModel.Instance.GetBoosterData(Booster.Armor);
+        for (int i = 0; i < 10 && armor.CurrentMaxBoosterCount < 70; i++)
+        {
+            Send("BoosterPage", "BuyArmor");
+            Send("NotificationWindow", "Ok");
+            Engine.RunFrames(10);
+        }
+        Assert.Equal(70u, armor.CurrentMaxBoosterCount);
+        Assert.DoesNotContain(Printed, line => line.StartsWith("exception"));
+    }
+
+    [Fact]
     public void StorePacksGoToBillingWhichAnswersUnpaidSoNothingIsGranted()
     {
         OpenMenu();
@@ -131,6 +151,13 @@ public class MenuJobsTests : EngineTest
         Send("EnergyRestoreMenu", "RestoreEnergy");
         Assert.Equal(5, PlayerData.Instance.Energy);
         Assert.Equal(charges - 1, PlayerData.Instance.EnergyRestore);
+
+        // The video was paid with its energy: opening the window again with full energy adds no
+        // charge for it.
+        Engine.RunFrames(30);
+        Send("MainMenu", "OpenEnergyWindow");
+        Engine.RunFrames(30);
+        Assert.Equal(charges - 1, PlayerData.Instance.EnergyRestore);
     }
 
     [Fact]
@@ -179,6 +206,16 @@ public class MenuJobsTests : EngineTest
         Assert.True(Shows("show MenuController/mainMenu"));
         Assert.False(Shows("show MenuController/leaderboardsRewardingWindow"));
         Assert.Equal(coins, PlayerData.Instance.Coins);
+
+        // The month's place is paid on its own: claiming the day's prize left it due.
+        ObscuredPrefs.SetInt(ServerKeys.LeaderBoardMounthlyScore.ToString(), 130);
+        Engine.Reset();
+        NewPlayerData();
+        Printed.Clear();
+        OpenMenu(false);
+        Assert.True(Shows("show MenuController/leaderboardsRewardingWindow"));
+        Send("LeaderboardsRewardingWindow", "Claim");
+        Assert.True(PlayerData.Instance.Coins > coins);
     }
 
     [Fact]

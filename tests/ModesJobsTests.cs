@@ -102,6 +102,8 @@ public class ModesJobsTests : EngineTest
 
         NewPlayerData();
         Assert.Equal(score, PlayerData.Instance.LeaderBoardScore);
+        // A survival run's kills are no time-mode record.
+        Assert.Equal(0, PlayerData.Instance.TimeLeaderBoardScore);
     }
 
     void LoseRun()

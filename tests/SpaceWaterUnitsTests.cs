@@ -86,5 +86,8 @@ public class SpaceWaterUnitsTests : EngineTest
         Assert.True(Shows("Win: level 9"));
         Assert.True(Shows("show GoopStage/GoopRig/Body/Torso/Creature/hitReactionEffects[41]"));
         Assert.Empty(Object.FindObjectsOfType<MeteoriteSmall>());
+        // A soldier whose coin flip skips the first spot goes on to the second one, a state its
+        // moves know.
+        Assert.DoesNotContain(Printed, line => line.Contains("unexpacted in this switch"));
     }
 }
