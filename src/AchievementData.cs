@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The game's achievements, one per AchievementEnum value, in that order. The goal is the number
-/// each name carries; the first commit holds no titles or rewards, so the name stands as the title
+/// each name carries; the project holds no titles or rewards, so the name stands as the title
 /// and every reward is the same plain amount.
 /// </summary>
 public static class AchievementData

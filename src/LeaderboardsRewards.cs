@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The leaderboard prize table: the first three places of the daily board, then the first three of
-/// the monthly board. A monthly prize is paid twice when claimed (LbReward.Claim). The first commit
+/// the monthly board. A monthly prize is paid twice when claimed (LbReward.Claim). The project
 /// holds no prize amounts, so every place gets the same plain prize.
 /// </summary>
 public class LeaderboardsRewards

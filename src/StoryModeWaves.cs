@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stands for the story wave table, which the first commit does not hold. It has an entry for
+// Stands for the story wave table, which is not in the project. It has an entry for
 // every wave id that StoryModeLevels names (wavesIDs and bossWaveId), in the world of the level
 // that names it, plus the fallback waves Waves.GetWaveData reads (9999, 19999, 29999). Every
 // wave is the same plain wave: one pistoler of its world at enemy level 1. No balance is

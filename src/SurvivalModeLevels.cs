@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stands for the survival level table, which the first commit does not hold. Levels run from 1 to
+// Stands for the survival level table, which is not in the project. Levels run from 1 to
 // EnemyStats.END_LEVEL (SurvivalModeController wraps back to level 11 after level 20). Every
 // level is the same plain level: one wave, whose id is the level number, drawn with weight 1, a
 // reward multiplier of 1 and one kill to finish it. No balance is written here.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stands for the survival wave table, which the first commit does not hold. It has an entry for
+// Stands for the survival wave table, which is not in the project. It has an entry for
 // every wave id that SurvivalModeLevels names, plus the fallback waves Waves.GetWaveData reads
 // (9999, 19999, 29999). Every wave is the same plain wave (see PlainWaves); the survival levels
 // name no world, so their waves are city waves. No balance is written here.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stands for the time-mode wave table, which the first commit does not hold (TimeModeWaves.cs is
+// Stands for the time-mode wave table, which is not in the project (TimeModeWaves.cs is
 // an empty part). It has an entry for every wave id that TimeModeLevels names, plus the fallback
 // waves Waves.GetWaveData reads (9999, 19999, 29999). Every wave is the same plain wave (see
 // PlainWaves); the time levels name no world, so their waves are city waves. No balance is
