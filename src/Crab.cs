@@ -226,10 +226,10 @@ using CodeStage.AntiCheat.ObscuredTypes;
             {
                 _hitPoints.localPosition = new Vector3(0f, -1.5f, 0f);
             }
-			foreach (Transform item in _rockets) 
+			foreach (Transform rocketTransform in _rockets) 
 			{
-				var item1 = item.GetComponent<CrabRocked> ();
-				_crabRockedsQueue.Enqueue (item1);
+				var rocket = rocketTransform.GetComponent<CrabRocked> ();
+				_crabRockedsQueue.Enqueue (rocket);
 			}
 			_rockets.transform.parent = GameController.NotAUnits.transform;
 			_rockets.localPosition = Vector3.zero;
@@ -241,28 +241,28 @@ using CodeStage.AntiCheat.ObscuredTypes;
 		/// </summary>
 		public int GetNewAttackPoint(int point)
 		{
-			var temp = new List<int>();
+			var candidates = new List<int>();
 			if (point > 1)
 			{
-				temp.Add(point - 1);
+				candidates.Add(point - 1);
 			}
 
 			if (point > 2)
 			{
-				temp.Add(point - 2);
+				candidates.Add(point - 2);
 			}
 
 			if (point < _waypoints.Count - 2)
 			{
-				temp.Add(point + 1);
+				candidates.Add(point + 1);
 			}
 
 			if (point < _waypoints.Count - 3)
 			{
-				temp.Add(point + 2);
+				candidates.Add(point + 2);
 			}
 
-			var next = temp.ToArray();
+			var next = candidates.ToArray();
 			var nextWeights = new float[next.Length];
 
 			for (var i = 0; i < nextWeights.Length; i++)
@@ -335,13 +335,13 @@ using CodeStage.AntiCheat.ObscuredTypes;
 		{
 			return;
 		}
-			var item2 = coll.GetComponent<UnitControl>();
-			if (item2 == null)
+			var unit = coll.GetComponent<UnitControl>();
+			if (unit == null)
 			{
-				item2 = coll.GetComponentInParent<UnitControl>();
+				unit = coll.GetComponentInParent<UnitControl>();
 			}
 
-			UnitHitedBy(item2);
+			UnitHitedBy(unit);
 
 		}
 
@@ -351,21 +351,21 @@ using CodeStage.AntiCheat.ObscuredTypes;
 		{
 			return;
 		}
-			var item2 = coll.gameObject.GetComponent<UnitControl>();
+			var unit = coll.gameObject.GetComponent<UnitControl>();
 			
-			if (item2 == null)
+			if (unit == null)
 			{
-				item2 = coll.GetComponentInParent<UnitControl>();
+				unit = coll.GetComponentInParent<UnitControl>();
 			}
 
 			// A stone-mode unit that passes checkSpeed is not counted on stay, so a resting stone
 			// does not deal damage every frame.
-			if(item2 != null && item2.StoneModeActive && checkSpeed())
+			if(unit != null && unit.StoneModeActive && checkSpeed())
 			{
 				return;
 			}
 
-			UnitHitedBy(item2);
+			UnitHitedBy(unit);
 
 		}
 

@@ -64,12 +64,12 @@ public class Dino : UnitControl
 	{
 		if (!(Health <= 0f))
 		{
-			UnitControl component = coll.GetComponent<UnitControl>();
-			if (component == null)
+			UnitControl unit = coll.GetComponent<UnitControl>();
+			if (unit == null)
 			{
-				component = coll.GetComponentInParent<UnitControl>();
+				unit = coll.GetComponentInParent<UnitControl>();
 			}
-			UnitHitedBy(component);
+			UnitHitedBy(unit);
 		}
 	}
 
@@ -93,16 +93,16 @@ public class Dino : UnitControl
 	{
 		if (!(Health <= 0f))
 		{
-			UnitControl component = coll.gameObject.GetComponent<UnitControl>();
-			if (component == null)
+			UnitControl unit = coll.gameObject.GetComponent<UnitControl>();
+			if (unit == null)
 			{
-				component = coll.GetComponentInParent<UnitControl>();
+				unit = coll.GetComponentInParent<UnitControl>();
 			}
 			// A unit in stone mode only hurts the boss when checkSpeed fails; every other contact,
 			// including one with no UnitControl found, is passed to UnitHitedBy.
-			if (!(component != null) || !component.StoneModeActive || !checkSpeed())
+			if (!(unit != null) || !unit.StoneModeActive || !checkSpeed())
 			{
-				UnitHitedBy(component);
+				UnitHitedBy(unit);
 			}
 		}
 	}
@@ -230,8 +230,8 @@ public class Dino : UnitControl
 			{
 				// Re-plans the path when the boss has crossed to the other side of the creature's
 				// body centre; skipped while attacking or in contact.
-				bool flag = UnitParent.transform.position.x < _goopaloBodyCenter.transform.position.x;
-				if (SpawnFromLeft != flag)
+				bool isLeftOfCentre = UnitParent.transform.position.x < _goopaloBodyCenter.transform.position.x;
+				if (SpawnFromLeft != isLeftOfCentre)
 				{
 					StartMoveOnGround();
 				}
@@ -260,17 +260,17 @@ public class Dino : UnitControl
 	private int ReturnNearestWaypointIndexInListToPosition(List<Vector3> waypoints, Vector3 position)
 	{
 		int result = 0;
-		float num = float.PositiveInfinity;
+		float minDistance = float.PositiveInfinity;
 		for (int i = 0; i < waypoints.Count; i++)
 		{
 			// Only waypoints on the far side in the walking direction count; if none qualify,
 			// index 0 is returned and the whole path is used.
 			if (waypoints[i].x >= position.x == SpawnFromLeft)
 			{
-				float num2 = Vector2.Distance(position, waypoints[i]);
-				if (num > num2)
+				float distance = Vector2.Distance(position, waypoints[i]);
+				if (minDistance > distance)
 				{
-					num = num2;
+					minDistance = distance;
 					result = i;
 				}
 			}
@@ -335,13 +335,13 @@ public class Dino : UnitControl
             _dinoSound = SoundManager.PlaySFX(SoundManager.LoadFromGroup("DinoAttack"), false, 0f, float.MaxValue, float.MaxValue);
             // Damage goes to whichever bottom corner is nearer to the attack point, and only
             // within _hitDistance (2.5) of it or while in contact with the body.
-            float num = Math.Abs(AttackPoint.position.x - GameController.goopController.BottomLeftPoint.position.x);
-            float num2 = Math.Abs(AttackPoint.position.x - GameController.goopController.BottomRightPoint.position.x);
-            if (num < num2 && (num < _hitDistance || isInGoopalo))
+            float distanceToLeft = Math.Abs(AttackPoint.position.x - GameController.goopController.BottomLeftPoint.position.x);
+            float distanceToRight = Math.Abs(AttackPoint.position.x - GameController.goopController.BottomRightPoint.position.x);
+            if (distanceToLeft < distanceToRight && (distanceToLeft < _hitDistance || isInGoopalo))
             {
                 this.GameController.GoopGetDamage(UnitDamage, HitReactionType.BottomLeftSmall, false);
             }
-            else if (num2 < _hitDistance || isInGoopalo)
+            else if (distanceToRight < _hitDistance || isInGoopalo)
             {
                 this.GameController.GoopGetDamage(UnitDamage, HitReactionType.BottomRightSmall, false);
             }

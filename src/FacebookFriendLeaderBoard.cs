@@ -176,17 +176,17 @@ public class FacebookFriendLeaderBoard : BaseInGameScreen {
                 // Time left until the next local midnight on AppTimer's clock. Only hours and
                 // minutes are shown, and the hours part of a day-or-less span is at most 23. For
                 // example, at 18:20 it shows 5 and 40.
-                DateTime soonStart3 = new DateTime(AppTimer.AppDateTime.Year, AppTimer.AppDateTime.Month, AppTimer.AppDateTime.Day).AddDays(1.0);
-                TimeSpan delta3 = soonStart3 - AppTimer.AppDateTime;
-                timeText.text = delta3.Hours + firstTimeSymbol + " " + delta3.Minutes + secondTimeSymbol;
+                DateTime soonStart = new DateTime(AppTimer.AppDateTime.Year, AppTimer.AppDateTime.Month, AppTimer.AppDateTime.Day).AddDays(1.0);
+                TimeSpan delta = soonStart - AppTimer.AppDateTime;
+                timeText.text = delta.Hours + firstTimeSymbol + " " + delta.Minutes + secondTimeSymbol;
                 break;
             }
             case LeaderboardType.MonthlySurvival: {
                 // Time left until the first of next month. Days and hours are shown, and the finer
                 // units are dropped.
-                DateTime soonStart2 = new DateTime(AppTimer.AppDateTime.Year, AppTimer.AppDateTime.Month, 1).AddMonths(1);
-                TimeSpan delta2 = soonStart2 - AppTimer.AppDateTime;
-                timeText.text = delta2.Days + firstTimeSymbol + " " + delta2.Hours + secondTimeSymbol;
+                DateTime soonStart = new DateTime(AppTimer.AppDateTime.Year, AppTimer.AppDateTime.Month, 1).AddMonths(1);
+                TimeSpan delta = soonStart - AppTimer.AppDateTime;
+                timeText.text = delta.Days + firstTimeSymbol + " " + delta.Hours + secondTimeSymbol;
                 break;
             }
             case LeaderboardType.AlltimeSurvival:
@@ -198,9 +198,9 @@ public class FacebookFriendLeaderBoard : BaseInGameScreen {
                 break;
             }
             case LeaderboardType.MonthlyTime: {
-                DateTime soonStart4 = new DateTime(AppTimer.AppDateTime.Year, AppTimer.AppDateTime.Month, 1).AddMonths(1);
-                TimeSpan delta4 = soonStart4 - AppTimer.AppDateTime;
-                timeText.text = delta4.Days + firstTimeSymbol + " " + delta4.Hours + secondTimeSymbol;
+                DateTime soonStart = new DateTime(AppTimer.AppDateTime.Year, AppTimer.AppDateTime.Month, 1).AddMonths(1);
+                TimeSpan delta = soonStart - AppTimer.AppDateTime;
+                timeText.text = delta.Days + firstTimeSymbol + " " + delta.Hours + secondTimeSymbol;
                 break;
             }
             case LeaderboardType.AlltimeTime:
@@ -407,19 +407,19 @@ public class FacebookFriendLeaderBoard : BaseInGameScreen {
     private void FillLeaderboard(List<PlayFab.ClientModels.PlayerLeaderboardEntry> leaderboardMembers) {
         switch (gameMode) {
             case LeaderboardMode.Survival: {
-                float currentY2 = 0f;
-                foreach (PlayFab.ClientModels.PlayerLeaderboardEntry item2 in leaderboardMembers) {
+                float currentY = 0f;
+                foreach (PlayFab.ClientModels.PlayerLeaderboardEntry item in leaderboardMembers) {
                     // Survival scores pack waves and kills as waves*100000+kills, so this filter
                     // keeps only entries with at least one full wave. Time mode keeps any positive
                     // score.
-                    if (item2.StatValue > 100000) {
-                        SpawnMember(ref currentY2, item2);
+                    if (item.StatValue > 100000) {
+                        SpawnMember(ref currentY, item);
                     }
                 }
                 // currentY is zero or negative after spawning, so the length is the rows' extent
                 // plus a fixed 7.2 margin. For example, 10 rows with yStep 1.5 give currentY -15
                 // and a length of 7.8.
-                scrollableArea.ContentLength = 0f - currentY2 - 7.2f;
+                scrollableArea.ContentLength = 0f - currentY - 7.2f;
                 LoadingData = false;
                 break;
             }

@@ -89,22 +89,22 @@ public class FlyingLogic : MonoBehaviour
 				explosive.SetActive(false);
 			};
 			SoundManager.PlaySFX("Bomb", false, 0f, float.MaxValue, float.MaxValue);
-			Collider2D[] array = Physics2D.OverlapCircleAll(hitPosition, _expRadius);
-			foreach (Collider2D collider2D in array)
+			Collider2D[] colliders = Physics2D.OverlapCircleAll(hitPosition, _expRadius);
+			foreach (Collider2D hit in colliders)
 			{
-				UnitControl component = collider2D.GetComponent<UnitControl>();
+				UnitControl unit = hit.GetComponent<UnitControl>();
 				// Civilians are spared; other units get pushed, and exploding units are also
 				// triggered.
-				if ((bool)component && !component.EnemyType.Equals(EnemyType.Civilian))
+				if ((bool)unit && !unit.EnemyType.Equals(EnemyType.Civilian))
 				{
-					phy2d component2 = component.GetComponent<phy2d>();
-					if ((bool)component2)
+					phy2d phy = unit.GetComponent<phy2d>();
+					if ((bool)phy)
 					{
-						component2.try_explosion(hitPosition, _expRadius);
+						phy.try_explosion(hitPosition, _expRadius);
 					}
-					if (component.EnemyType.Equals(EnemyType.ExplodingUnits))
+					if (unit.EnemyType.Equals(EnemyType.ExplodingUnits))
 					{
-						component.UnitClicked();
+						unit.UnitClicked();
 					}
 				}
 			}

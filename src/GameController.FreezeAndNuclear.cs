@@ -806,62 +806,62 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 	/// </summary>
 	private void WaterNuclear()
 	{
-		var list = new List<Submarine>(_submarines.Values);
-		foreach (var unit in list)
+		var submarines = new List<Submarine>(_submarines.Values);
+		foreach (var unit in submarines)
 		{
 			unit.UnitClicked();
 		}
 
-		var list2 = new List<SubmarineBoss>(_submarineBosses.Values);
-		foreach (var unit in list2)
+		var submarineBosses = new List<SubmarineBoss>(_submarineBosses.Values);
+		foreach (var unit in submarineBosses)
 		{
 			unit.UnitClicked(EnemyStats.Instance.SubmarineBossNuclearDamage);
 		}
 
-		var list3 = new List<SmallShip>(_smallShips.Values);
-		foreach (var unit in list3)
+		var smallShips = new List<SmallShip>(_smallShips.Values);
+		foreach (var unit in smallShips)
 		{
 			unit.UnitClicked();
 		}
 
-		var list4 = new List<BigShip>(_bigShips.Values);
-		foreach (var unit in list4)
+		var bigShips = new List<BigShip>(_bigShips.Values);
+		foreach (var unit in bigShips)
 		{
 			unit.UnitClicked(EnemyStats.Instance.BigShipNuclearDamage);
 		}
 
-		var list5 = new List<Piranha>(_piranhas.Values);
-		foreach (var unit in list5)
+		var piranhas = new List<Piranha>(_piranhas.Values);
+		foreach (var unit in piranhas)
 		{
 			unit.UnitClicked();
 		}
 
-		var list6 = new List<Torpede>(_torpedes.Values);
-		foreach (var unit in list6)
+		var torpedes = new List<Torpede>(_torpedes.Values);
+		foreach (var unit in torpedes)
 		{
 			unit.UnitClicked();
 		}
 
-		var list7 = new List<WaterSwordsman>(_waterSwordsmans.Values);
-		foreach (var unit in list7)
+		var waterSwordsmans = new List<WaterSwordsman>(_waterSwordsmans.Values);
+		foreach (var unit in waterSwordsmans)
 		{
 			unit.UnitClicked(6);
 		}
 
-		var list8 = new List<WaterPistoler>(_waterPistolers.Values);
-		foreach (var unit in list8)
+		var waterPistolers = new List<WaterPistoler>(_waterPistolers.Values);
+		foreach (var unit in waterPistolers)
 		{
 			unit.UnitClicked(6);
 		}
 
-		var list9 = new List<WaterRifleman>(_waterRiflemans.Values);
-		foreach (var unit in list9)
+		var waterRiflemans = new List<WaterRifleman>(_waterRiflemans.Values);
+		foreach (var unit in waterRiflemans)
 		{
 			unit.UnitClicked(6);
 		}
 
-		var list10 = new List<WaterTntMan>(_waterTntMans.Values);
-		foreach (var unit in list10)
+		var waterTntMans = new List<WaterTntMan>(_waterTntMans.Values);
+		foreach (var unit in waterTntMans)
 		{
 			// Skips destroyed TNT men still left in the pool.
 			if (unit)
@@ -871,20 +871,20 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 			}
 		}
 
-		var list11 = new List<BomberPlaner>(_planers.Values);
-		foreach (var unit in list11)
+		var planers = new List<BomberPlaner>(_planers.Values);
+		foreach (var unit in planers)
 		{
 			unit.UnitClicked();
 		}
 		
-		var list12 = new List<HeavyCopter>(HeavyCopters.Values);
-		foreach (var unit in list12)
+		var heavyCopters = new List<HeavyCopter>(HeavyCopters.Values);
+		foreach (var unit in heavyCopters)
 		{
 			unit.UnitClicked(EnemyStats.Instance.HeavyCopterNuclearDamage);
 		}
 		
-		var list13 = new List<Missile>(_missiles.Values);
-		foreach (var unit in list13)
+		var missiles = new List<Missile>(_missiles.Values);
+		foreach (var unit in missiles)
 		{
 			if (unit)
 			{

@@ -66,12 +66,12 @@ public class Katyusha : UnitControl
 		// hits.
 		if (!(Health <= 0f))
 		{
-			UnitControl component = coll.GetComponent<UnitControl>();
-			if (component == null)
+			UnitControl unit = coll.GetComponent<UnitControl>();
+			if (unit == null)
 			{
-				component = coll.GetComponentInParent<UnitControl>();
+				unit = coll.GetComponentInParent<UnitControl>();
 			}
-			UnitHitedBy(component);
+			UnitHitedBy(unit);
 		}
 	}
 
@@ -79,18 +79,18 @@ public class Katyusha : UnitControl
 	{
 		if (!(Health <= 0f))
 		{
-			UnitControl component = coll.gameObject.GetComponent<UnitControl>();
-			if (component == null)
+			UnitControl unit = coll.gameObject.GetComponent<UnitControl>();
+			if (unit == null)
 			{
-				component = coll.GetComponentInParent<UnitControl>();
+				unit = coll.GetComponentInParent<UnitControl>();
 			}
 			// A stone-mode unit still in contact is skipped while checkSpeed holds; otherwise a
 			// lingering contact hits again every physics step.
-			if (!(component == null) && component.StoneModeActive && checkSpeed())
+			if (!(unit == null) && unit.StoneModeActive && checkSpeed())
 			{
 				return;
 			}
-			UnitHitedBy(component);
+			UnitHitedBy(unit);
 		}
 	}
 

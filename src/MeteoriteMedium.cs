@@ -170,14 +170,14 @@ public class MeteoriteMedium : UnitControl
 		// Aims at (0, 2) and not the origin, then adds a random offset inside
 		// EnemyStats.MeteoriteSpawnAngle (x = min, y = max) so incoming paths vary.
 		Vector2 target = new Vector2(0, 2);
-		Vector2 dir2 = (target - (Vector2)transform.position).normalized;
-		var angle = Vector2.Angle(dir, dir2);
+		Vector2 toTarget = (target - (Vector2)transform.position).normalized;
+		var angle = Vector2.Angle(dir, toTarget);
 		if (target.y > transform.position.y)
 		{
 			angle = -angle;
 		}
-		Vector2 vector = EnemyStats.MeteoriteSpawnAngle;
-		angle += UnityEngine.Random.Range(vector.x, vector.y);
+		Vector2 range = EnemyStats.MeteoriteSpawnAngle;
+		angle += UnityEngine.Random.Range(range.x, range.y);
 		UnitParent.transform.localEulerAngles += new Vector3(0.0f, 0.0f, angle);
 	}
 
@@ -293,22 +293,22 @@ public class MeteoriteMedium : UnitControl
         ExploudeAnim();
         if (!SpawnFromLeft)
         {
-	        float magnitude = Vector2.Distance(transform.position, GameController.goopController.BottomLeftPoint.position);
-	        float num3 = Vector2.Distance(transform.position, GameController.goopController.TopLeftPoint.position);
+	        float distanceToBottom = Vector2.Distance(transform.position, GameController.goopController.BottomLeftPoint.position);
+	        float distanceToTop = Vector2.Distance(transform.position, GameController.goopController.TopLeftPoint.position);
 	        if (isNeedToAtackGoopalo)
 	        {
 		        GameController.GoopGetDamage(UnitDamage,
-			        (num3 >= magnitude) ? HitReactionType.BottomLeft : HitReactionType.Left);
+			        (distanceToTop >= distanceToBottom) ? HitReactionType.BottomLeft : HitReactionType.Left);
 	        }
         }
         else
         {
-	        float magnitude = Vector2.Distance(transform.position, GameController.goopController.BottomRightPoint.position);
-	        float num5 = Vector2.Distance(transform.position, GameController.goopController.TopRightPoint.position);
+	        float distanceToBottom = Vector2.Distance(transform.position, GameController.goopController.BottomRightPoint.position);
+	        float distanceToTop = Vector2.Distance(transform.position, GameController.goopController.TopRightPoint.position);
 	        if (isNeedToAtackGoopalo)
 	        {
 		        GameController.GoopGetDamage(UnitDamage,
-			        (num5 >= magnitude) ? HitReactionType.BottomRight : HitReactionType.Right);
+			        (distanceToTop >= distanceToBottom) ? HitReactionType.BottomRight : HitReactionType.Right);
 	        }
         }
         GameController.RemoveFromCreatedUnitsCollection(UnitName, UnitId);

@@ -154,24 +154,24 @@ public class SettingsPage : MenuPage
 	{
 		BoostersModel.Instance.BoostersIsOpen = true;
 		long LvlMax = 99;
-		foreach (KeyValuePair<Booster, BoosterData> keyValuePair in BoostersModel.Instance.BoosterDatas)
+		foreach (KeyValuePair<Booster, BoosterData> entry in BoostersModel.Instance.BoosterDatas)
 		{
 			// These three boosters are never unlocked here, whatever their unlock level.
-			if (keyValuePair.Key == Booster.BoostersChanceUp || 
-				keyValuePair.Key == Booster.TrindunAngry || 
-				keyValuePair.Key == Booster.TrindunTeleport)
+			if (entry.Key == Booster.BoostersChanceUp || 
+				entry.Key == Booster.TrindunAngry || 
+				entry.Key == Booster.TrindunTeleport)
 			{
 				continue;
 			}
 			// Only boosters below LvlMax that are still locked change; each is filled to its
 			// current max count and its first-time info is marked shown. Already unlocked boosters
 			// keep their count.
-			if ((long)(ulong)keyValuePair.Value.LvlToUnlock< LvlMax && keyValuePair.Value.IsUnlock == false)
+			if ((long)(ulong)entry.Value.LvlToUnlock< LvlMax && entry.Value.IsUnlock == false)
 				{
 
-					keyValuePair.Value.IsUnlock = true;
-					keyValuePair.Value.FirstTimeInfoShowed = true;
-					keyValuePair.Value.CurentBoosterCount = keyValuePair.Value.CurrentMaxBoosterCount;
+					entry.Value.IsUnlock = true;
+					entry.Value.FirstTimeInfoShowed = true;
+					entry.Value.CurentBoosterCount = entry.Value.CurrentMaxBoosterCount;
 
 				}
 			

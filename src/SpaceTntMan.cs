@@ -161,13 +161,13 @@ public class SpaceTntMan : UnitControl, IHealsDamage, IHelmet
     private int ReturnNearestWaypointIndexInListToPosition(List<Vector3> waypoints, Vector3 position)
     {
         int result = 0;
-        float num = float.PositiveInfinity;
+        float minDistance = float.PositiveInfinity;
         for (int i = 0; i < waypoints.Count; i++)
         {
-            float num2 = Vector2.Distance(position, waypoints[i]);
-            if (num > num2)
+            float distance = Vector2.Distance(position, waypoints[i]);
+            if (minDistance > distance)
             {
-                num = num2;
+                minDistance = distance;
                 result = i;
             }
         }
@@ -542,21 +542,21 @@ public class SpaceTntMan : UnitControl, IHealsDamage, IHelmet
         // units in range.
         if (!this._damageGoopalo)
         {
-            Vector2 vector = new Vector2(base.transform.position.x, base.transform.position.y);
-            Collider2D[] array = Physics2D.OverlapCircleAll(vector, this.explodeRadius);
-            foreach (Collider2D collider2D in array)
+            Vector2 explosionPosition = new Vector2(base.transform.position.x, base.transform.position.y);
+            Collider2D[] colliders = Physics2D.OverlapCircleAll(explosionPosition, this.explodeRadius);
+            foreach (Collider2D hit in colliders)
             {
-                UnitControl component = collider2D.GetComponent<UnitControl>();
-                if (!(component == null) && !(component is Trindun))
+                UnitControl unit = hit.GetComponent<UnitControl>();
+                if (!(unit == null) && !(unit is Trindun))
                 {
-                    phy2d component2 = component.GetComponent<phy2d>();
-                    if (component2)
+                    phy2d phy = unit.GetComponent<phy2d>();
+                    if (phy)
                     {
-                        component2.try_explosion(vector, this.explodeRadius);
+                        phy.try_explosion(explosionPosition, this.explodeRadius);
                     }
-                    if (component.EnemyType.Equals(EnemyType.ExplodingUnits))
+                    if (unit.EnemyType.Equals(EnemyType.ExplodingUnits))
                     {
-                        component.UnitClicked();
+                        unit.UnitClicked();
                     }
                 }
             }
@@ -667,13 +667,13 @@ public class SpaceTntMan : UnitControl, IHealsDamage, IHelmet
     {
         if (this.Health > 0f)
         {
-            Transform transform = base.AliveTk2DAnimator.transform;
+            Transform spriteTransform = base.AliveTk2DAnimator.transform;
             Vector3 punch = new Vector3(0f, 0.3f, 0f);
-            float num = 0.3f;
+            float duration = 0.3f;
             int vibrato = 10;
             float elasticity = 1f;
             bool snapping = false;
-            transform.DOPunchPosition(punch, num, vibrato, elasticity, snapping);
+            spriteTransform.DOPunchPosition(punch, duration, vibrato, elasticity, snapping);
         }
     }
 

@@ -138,10 +138,10 @@ public class SpaceZeppelin : UnitControl {
 		_goopaloBody = GameController.goopController.transform.parent.parent.parent;
 		// Every child of the container must carry a LazerShot; a child without one enqueues null
 		// and fails when dequeued in a burst.
-		foreach (Transform shootsCountainer in _shootsCountainer)
+		foreach (Transform shot in _shootsCountainer)
 		{
-			LazerShot component = shootsCountainer.GetComponent<LazerShot>();
-			_shootsPool.Enqueue(component);
+			LazerShot lazerShot = shot.GetComponent<LazerShot>();
+			_shootsPool.Enqueue(lazerShot);
 		}
 		// The container is moved out from under the unit so fired shots keep flying after the
 		// zeppelin moves or is destroyed.
@@ -150,16 +150,16 @@ public class SpaceZeppelin : UnitControl {
 
 	private void PushNewRandomPoint()
 	{
-		int num = pathPoints[pathPoints.Length - 1];
-		// Starting num at the last slot forces at least one draw, and the loop rejects the last
+		int pointIndex = pathPoints[pathPoints.Length - 1];
+		// Starting pointIndex at the last slot forces at least one draw, and the loop rejects the last
 		// two points, so a new point never repeats either of them.
-		while (num == pathPoints[pathPoints.Length - 1] || num == pathPoints[pathPoints.Length - 2])
+		while (pointIndex == pathPoints[pathPoints.Length - 1] || pointIndex == pathPoints[pathPoints.Length - 2])
 		{
 			// Range over ints excludes the upper bound, so only points 0 to 3 are drawn; 4 is
 			// never picked here.
-			num = UnityEngine.Random.Range(0, 4);
+			pointIndex = UnityEngine.Random.Range(0, 4);
 		}
-		PushNewPathPoint(num);
+		PushNewPathPoint(pointIndex);
 	}
 
 	private void PushNewPathPoint(int pointIndex)
@@ -391,23 +391,23 @@ public class SpaceZeppelin : UnitControl {
 	private void LanchLazerSheaf()
 	{
 		// Same int truncation as the shot count: the burst size falls below ShootsInBurst.y.
-		int num = (int)UnityEngine.Random.Range(_spaceZeppelinStats.ShootsInBurst.x, _spaceZeppelinStats.ShootsInBurst.y);
+		int shotCount = (int)UnityEngine.Random.Range(_spaceZeppelinStats.ShootsInBurst.x, _spaceZeppelinStats.ShootsInBurst.y);
 		// Integer division: 10 / 3 gives 3, not 3.33, so for three shots the offsets are -5, -2
 		// and 1.
-		float num2 = 10 / num;
-		float num3 = -5f;
-		for (int i = 0; i < num; i++)
+		float offsetStep = 10 / shotCount;
+		float offset = -5f;
+		for (int i = 0; i < shotCount; i++)
 		{
 			Vector2 vector = new Vector2(-1f, 0f);
 			// Each shot aims at a point 3 + offset units above the target body, fanning the sheaf
 			// vertically.
-			Vector2 vector2 = new Vector2(0f, 3f + num3);
-			Vector2 vector3 = (Vector2)_goopaloBody.position + vector2;
-			Vector2 normalized = (vector3 - (Vector2)_shootPoint.position).normalized;
+			Vector2 aimOffset = new Vector2(0f, 3f + offset);
+			Vector2 target = (Vector2)_goopaloBody.position + aimOffset;
+			Vector2 normalized = (target - (Vector2)_shootPoint.position).normalized;
 			float z = Vector2.Angle(vector, normalized);
 			// Vector2.Angle is unsigned, so the sign is set from whether the aim point lies above
 			// the muzzle.
-			if (vector3.y > _shootPoint.position.y)
+			if (target.y > _shootPoint.position.y)
 			{
 				z = 0f - z;
 			}
@@ -415,8 +415,8 @@ public class SpaceZeppelin : UnitControl {
 			// Shots are reused round robin; a burst larger than the pool reuses shots already in
 			// flight.
 			_shootsPool.Enqueue(lazerShot);
-			lazerShot.InitMove(GameController, _shootPoint.position, new Vector3(0f, 0f, z + num3), normalized, 20f, _spaceZeppelinStats.damage);
-			num3 += num2;
+			lazerShot.InitMove(GameController, _shootPoint.position, new Vector3(0f, 0f, z + offset), normalized, 20f, _spaceZeppelinStats.damage);
+			offset += offsetStep;
 		}
 	}
 
@@ -431,14 +431,14 @@ public class SpaceZeppelin : UnitControl {
 		}
 		// All parts share one parent, which is switched on before they are launched.
 		Parts[0].transform.parent.gameObject.SetActive(value: true);
-		float num = 5f;
+		float force = 5f;
 		for (int i = 0; i < Parts.Length; i++)
 		{
-			Rigidbody2D component = Parts[i].GetComponent<Rigidbody2D>();
-			component.isKinematic = false;
-			component.velocity = Vector3.zero;
-			component.angularVelocity = 0f;
-			component.AddForce(Direction * num, ForceMode2D.Impulse);
+			Rigidbody2D rb = Parts[i].GetComponent<Rigidbody2D>();
+			rb.isKinematic = false;
+			rb.velocity = Vector3.zero;
+			rb.angularVelocity = 0f;
+			rb.AddForce(Direction * force, ForceMode2D.Impulse);
 			// Parts are detached so they survive destruction of the unit and are removed later by
 			// DestroyByTime.
 			Parts[i].transform.parent = GameController.NotAUnits;

@@ -264,22 +264,22 @@ public class SurvivalModeController : MonoBehaviour, IGameModeController
 
     public void JumpToSomeLevel(int level)
     {
-        int a = FindIncreaserOfLevelUpByRestart(level);
-        if (a != 0)
+        int passes = FindIncreaserOfLevelUpByRestart(level);
+        if (passes != 0)
         {
             // The offsets grow by two per pass through the top levels. This matches the two added
             // per wrap in SpawnNextWave, and ChangeWaveDataAfterRestart still clamps the results
             // to 10 and 14.
-            currentLvlUpByRestart += (a * 2);
-            currentComplexityByrestart += (a * 2);
-            currentMultiplierByRestart += MULTIPLIER_AFTER_END_LEVEL + (0.1f * a);
+            currentLvlUpByRestart += (passes * 2);
+            currentComplexityByrestart += (passes * 2);
+            currentMultiplierByRestart += MULTIPLIER_AFTER_END_LEVEL + (0.1f * passes);
             isLastTenlevelrestart = true;
         }
-        Debug.Log("level increaser = " + a);
+        Debug.Log("level increaser = " + passes);
 
         // The jump target is mapped back into the level table by whole passes of ten. For example,
-        // level 25 gives a = 2 and levelID 5, while CurrentWave shows 25.
-        levelID = level - (DIFFERENCE_BETWEEN_END_AND_START_LVL * a);
+        // level 25 gives passes = 2 and levelID 5, while CurrentWave shows 25.
+        levelID = level - (DIFFERENCE_BETWEEN_END_AND_START_LVL * passes);
 
         Debug.Log("level id after jump" + levelID);
         CurrentWave = level;
@@ -296,9 +296,9 @@ public class SurvivalModeController : MonoBehaviour, IGameModeController
     {
         int counter = 0;
         int incr = 1;
-        int temp = 0;
-        bool _break = false;
-        while (!_break)
+        int remainingLevels = 0;
+        bool done = false;
+        while (!done)
         {
             counter++;
             // The loop stops after nine passes, so incr never exceeds 9 even for very large
@@ -308,14 +308,14 @@ public class SurvivalModeController : MonoBehaviour, IGameModeController
                 Debug.Log("break by counter");
                 break;
             }
-            temp = level - (DIFFERENCE_BETWEEN_END_AND_START_LVL * incr);
-            if(temp <= DIFFERENCE_BETWEEN_END_AND_START_LVL)
+            remainingLevels = level - (DIFFERENCE_BETWEEN_END_AND_START_LVL * incr);
+            if(remainingLevels <= DIFFERENCE_BETWEEN_END_AND_START_LVL)
             {
-                if(temp < 0)
+                if(remainingLevels < 0)
                 {
                     incr = 0;
                 }
-                _break = true;
+                done = true;
             }
             else
             {

@@ -299,7 +299,7 @@ public class WaterPistoler : WaterUnitControl, IHealsDamage, IHelmet
 	private int ReturnNearestWaypointIndexInListToPosition(List<Vector3> waypoints, Vector3 position)
 	{
 		int result = 0;
-		float num = float.PositiveInfinity;
+		float minDistance = float.PositiveInfinity;
 		for (int i = 0; i < waypoints.Count; i++)
 		{
 			// Points behind the unit on its walking side are skipped so it never turns back. If
@@ -308,10 +308,10 @@ public class WaterPistoler : WaterUnitControl, IHealsDamage, IHelmet
 			{
 				continue;
 			}
-			float num2 = Vector2.Distance(position, waypoints[i]);
-			if (num > num2)
+			float distance = Vector2.Distance(position, waypoints[i]);
+			if (minDistance > distance)
 			{
-				num = num2;
+				minDistance = distance;
 				result = i;
 			}
 		}
@@ -371,14 +371,14 @@ public class WaterPistoler : WaterUnitControl, IHealsDamage, IHelmet
 		}
 		UnitParent.transform.parent = GameController.ToShake.transform;
 		AliveTk2DAnimator.Play("Move");
-		int num = ReturnNearestWaypointIndexInListToPosition(_waypoints, startPoint);
-		int count = _waypoints.Count - num;
-		List<Vector3> range = _waypoints.GetRange(num, count);
+		int startIndex = ReturnNearestWaypointIndexInListToPosition(_waypoints, startPoint);
+		int count = _waypoints.Count - startIndex;
+		List<Vector3> path = _waypoints.GetRange(startIndex, count);
 		// The current position is put first so the curve begins where the unit stands, not at the
 		// nearest line point.
-		range.Insert(0, startPoint);
+		path.Insert(0, startPoint);
 		UnitParent.transform.localPosition = startPoint;
-		tween = UnitParent.transform.DOLocalPath(range.ToArray(), moveSpeed, PathType.CatmullRom, PathMode.Sidescroller2D, 10, Color.green).SetSpeedBased().SetEase(Ease.Linear)
+		tween = UnitParent.transform.DOLocalPath(path.ToArray(), moveSpeed, PathType.CatmullRom, PathMode.Sidescroller2D, 10, Color.green).SetSpeedBased().SetEase(Ease.Linear)
 			.OnComplete(delegate
 			{
 				if (OnComplete != null)
@@ -523,18 +523,18 @@ public class WaterPistoler : WaterUnitControl, IHealsDamage, IHelmet
 	{
 		if (!(Health <= 0f))
 		{
-			UnitControl component = coll.gameObject.GetComponent<UnitControl>();
-			if (component == null)
+			UnitControl unit = coll.gameObject.GetComponent<UnitControl>();
+			if (unit == null)
 			{
-				component = coll.GetComponentInParent<UnitControl>();
+				unit = coll.GetComponentInParent<UnitControl>();
 			}
 			// A unit in stone mode that is moving fast enough gets no reaction here. Other
 			// contacts, including ones with no UnitControl, are passed on as hits.
-			if ((bool)component && component.StoneModeActive && checkSpeed())
+			if ((bool)unit && unit.StoneModeActive && checkSpeed())
 			{
 				return;
 			}
-			UnitHitedBy(component);
+			UnitHitedBy(unit);
 		}
 	}
 
@@ -542,16 +542,16 @@ public class WaterPistoler : WaterUnitControl, IHealsDamage, IHelmet
 	{
 		if (!(Health <= 0f))
 		{
-			UnitControl component = coll.gameObject.GetComponent<UnitControl>();
-			if (component == null)
+			UnitControl unit = coll.gameObject.GetComponent<UnitControl>();
+			if (unit == null)
 			{
-				component = coll.GetComponentInParent<UnitControl>();
+				unit = coll.GetComponentInParent<UnitControl>();
 			}
-			if (component != null && component.StoneModeActive && checkSpeed())
+			if (unit != null && unit.StoneModeActive && checkSpeed())
 			{
 				return;
 			}
-			UnitHitedBy(component);
+			UnitHitedBy(unit);
 		}
 	}
 

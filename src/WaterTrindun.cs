@@ -570,8 +570,8 @@ public class WaterTrindun : WaterUnitControl, ITrindun
                                 {
                                     _currentBullet = CreateBullet(Arrow);
                                     _currentBullet.AddComponent<FlyingLogic>();
-                                    FlyingLogic a1 = _currentBullet.GetComponent<FlyingLogic>();
-                                    a1.FlyToTarget(this, _currentEnemy.transform, false);
+                                    FlyingLogic flyLogic = _currentBullet.GetComponent<FlyingLogic>();
+                                    flyLogic.FlyToTarget(this, _currentEnemy.transform, false);
                                 }
                             };
                             
@@ -617,9 +617,9 @@ public class WaterTrindun : WaterUnitControl, ITrindun
                                     _currentBullet.transform.position = _currentBullet.transform.position + attackDir * 2f;
 
                                     _currentBullet.AddComponent<FlyingLogic>();
-                                    FlyingLogic a1 = _currentBullet.GetComponent<FlyingLogic>();
+                                    FlyingLogic flyLogic = _currentBullet.GetComponent<FlyingLogic>();
 
-                                    a1.FlyToTarget(this, _currentEnemy.transform, true);
+                                    flyLogic.FlyToTarget(this, _currentEnemy.transform, true);
                                 }
                             };
 

@@ -102,48 +102,48 @@ public class Waves {
                 case WorldType.CityWorld:
                     // Each branch returns a new object built from the stored wave, so callers get
                     // a copy rather than the table entry.
-                    ClassicWave waveData = new ClassicWave((ClassicWave)wavesDictionary[id]);
+                    ClassicWave classicWave = new ClassicWave((ClassicWave)wavesDictionary[id]);
                     // A wave with no enemies is swapped for the wave stored under 9999. That key
                     // must exist in the loaded table, or the lookup throws KeyNotFoundException.
-                    if (CheckToEmpty(waveData)) {
+                    if (CheckToEmpty(classicWave)) {
                         UnityEngine.Debug.LogError("Wave " + id + " Did`n contains enemy!");
                         return new ClassicWave((ClassicWave)wavesDictionary[9999]);
                     }
                     // Zero or negative complexity is logged and raised to 1 on the copy only. The
                     // stored wave keeps its value.
-                    if (waveData.waveComplexity <= 0) {
-                        UnityEngine.Debug.LogError("waveComplexity <= 0 in " + waveData.id + "wave");
-                        waveData.waveComplexity = 1;
+                    if (classicWave.waveComplexity <= 0) {
+                        UnityEngine.Debug.LogError("waveComplexity <= 0 in " + classicWave.id + "wave");
+                        classicWave.waveComplexity = 1;
                     }
-                    return waveData;
+                    return classicWave;
                 case WorldType.SpaceWorld:
-                    SpaceWave waveData1 = new SpaceWave((SpaceWave)wavesDictionary[id]);
-                    if (CheckToEmpty(waveData1)) {
+                    SpaceWave spaceWave = new SpaceWave((SpaceWave)wavesDictionary[id]);
+                    if (CheckToEmpty(spaceWave)) {
                         UnityEngine.Debug.LogError("Wave" + id + " Did`n contains enemy!");
                         // The space fallback lives under key 19999 in the loaded table.
                         return new SpaceWave((SpaceWave)wavesDictionary[19999]);
                     }
-                    if (waveData1.waveComplexity <= 0) {
-                        UnityEngine.Debug.LogError("waveComplexity <= 0 in " + waveData1.id + "wave");
-                        waveData1.waveComplexity = 1;
+                    if (spaceWave.waveComplexity <= 0) {
+                        UnityEngine.Debug.LogError("waveComplexity <= 0 in " + spaceWave.id + "wave");
+                        spaceWave.waveComplexity = 1;
                     }
 
-                    return waveData1;
+                    return spaceWave;
                 case WorldType.WaterWorld:
-                    WaterWave waveData2 = new WaterWave((WaterWave)wavesDictionary[id]);
+                    WaterWave waterWave = new WaterWave((WaterWave)wavesDictionary[id]);
 
 
-                    if (CheckToEmpty(waveData2)) {
+                    if (CheckToEmpty(waterWave)) {
                         UnityEngine.Debug.LogError("Wave " + id + " Did`n contains enemy!");
                         // The water fallback lives under key 29999 in the loaded table.
                         return new WaterWave((WaterWave)wavesDictionary[29999]);
                     }
-                    if (waveData2.waveComplexity <= 0) {
-                        UnityEngine.Debug.LogError("waveComplexity <= 0 in " + waveData2.id + "wave");
-                        waveData2.waveComplexity = 1;
+                    if (waterWave.waveComplexity <= 0) {
+                        UnityEngine.Debug.LogError("waveComplexity <= 0 in " + waterWave.id + "wave");
+                        waterWave.waveComplexity = 1;
                     }
 
-                    return waveData2;
+                    return waterWave;
 
                 default:
                     UnityEngine.Debug.LogError("For " + wavesDictionary[id].WorldType + " Dont Setted Debug!");
