@@ -451,7 +451,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 		{
 			foreach (var key in fullList)
 			{
-				_pistolers[key].UnitClicked(6);
+				_pistolers[key].UnitClicked(EnemyStats.InfantryNuclearDamage);
 			}
 		}
 
@@ -460,7 +460,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 		{
 			foreach (var key in fullList)
 			{
-				_riflemans[key].UnitClicked(6);
+				_riflemans[key].UnitClicked(EnemyStats.InfantryNuclearDamage);
 			}
 		}
 
@@ -513,7 +513,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 		{
 			foreach (var key in fullList)
 			{
-				_swordsmans[key].UnitClicked(6);
+				_swordsmans[key].UnitClicked(EnemyStats.InfantryNuclearDamage);
 			}
 		}
 
@@ -522,7 +522,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 		{
 			foreach (var key in fullList)
 			{
-				_bikers[key].UnitClicked(7);
+				_bikers[key].UnitClicked(EnemyStats.BikerNuclearDamage);
 			}
 		}
 
@@ -531,7 +531,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 		{
 			foreach (var key in fullList)
 			{
-				_snipers[key].UnitClicked(6);
+				_snipers[key].UnitClicked(EnemyStats.SniperNuclearDamage);
 			}
 		}
 
@@ -540,7 +540,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 		{
 			foreach (var key in fullList)
 			{
-				_dinos[key].UnitClicked(11);
+				_dinos[key].UnitClicked(EnemyStats.DinoNuclearDamage);
 			}
 		}
 		
@@ -549,7 +549,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 		{
 			foreach (var key in fullList)
 			{
-				_pygmyGods[key].UnitClicked(9);
+				_pygmyGods[key].UnitClicked(EnemyStats.PygmyGodNuclearDamage);
 			}
 		}
 
@@ -558,7 +558,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 		{
 			foreach (var key in fullList)
 			{
-				_pygmis[key].UnitClicked(3);
+				_pygmis[key].UnitClicked(EnemyStats.PygmyNuclearDamage);
 			}
 		}
 
@@ -576,7 +576,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 		{
 			foreach (var key in fullList)
 			{
-				_katyushas[key].UnitClicked(7);
+				_katyushas[key].UnitClicked(EnemyStats.KatyushaNuclearDamage);
 			}
 		}
 
@@ -585,7 +585,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 		{
 			foreach (var key in fullList)
 			{
-				_crabs[key].UnitClicked(10);
+				_crabs[key].UnitClicked(EnemyStats.CrabNuclearDamage);
 			}
 		}
 
@@ -594,7 +594,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 		{
 			foreach (var key in fullList)
 			{
-				_crabSmall[key].UnitClicked(10);
+				_crabSmall[key].UnitClicked(EnemyStats.CrabNuclearDamage);
 			}
 		}
 
@@ -751,12 +751,12 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 			else if (unit is SpaceZeppelin)
 			{
 				SpaceZeppelin zeppelin = (SpaceZeppelin) unit;
-				zeppelin.UnitClicked(13);
+				zeppelin.UnitClicked(EnemyStats.SpaceZeppelinNuclearDamage);
 			}
 			else if (unit is Tesla)
 			{
 				Tesla tesla = (Tesla) unit;
-				tesla.UnitClicked(15);
+				tesla.UnitClicked(EnemyStats.TeslaNuclearDamage);
 			}
 			else
 			{
@@ -845,19 +845,19 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 		var waterSwordsmans = new List<WaterSwordsman>(_waterSwordsmans.Values);
 		foreach (var unit in waterSwordsmans)
 		{
-			unit.UnitClicked(6);
+			unit.UnitClicked(EnemyStats.InfantryNuclearDamage);
 		}
 
 		var waterPistolers = new List<WaterPistoler>(_waterPistolers.Values);
 		foreach (var unit in waterPistolers)
 		{
-			unit.UnitClicked(6);
+			unit.UnitClicked(EnemyStats.InfantryNuclearDamage);
 		}
 
 		var waterRiflemans = new List<WaterRifleman>(_waterRiflemans.Values);
 		foreach (var unit in waterRiflemans)
 		{
-			unit.UnitClicked(6);
+			unit.UnitClicked(EnemyStats.InfantryNuclearDamage);
 		}
 
 		var waterTntMans = new List<WaterTntMan>(_waterTntMans.Values);

@@ -96,7 +96,7 @@ public class Katyusha : UnitControl
 
 	public override void PlayHitSound()
 	{
-		SoundManager.PlaySFX(SoundManager.LoadFromGroup("BlackMouthDie"), false, 0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
+		SoundManager.PlaySFX(SoundManager.LoadFromGroup("BlackMouthDie"), false, 0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
 	}
 
 	protected override void InitializeControl()
@@ -124,7 +124,7 @@ public class Katyusha : UnitControl
 		GameController.NarrativeController.ChecktShowNarrativeForBoss(Boss.Katyusha);
 		// Starts untouchable; the collider is only enabled after all rockets are fired.
 		GetComponent<Collider2D>().enabled = false;
-		rocketsCount = 5;
+		rocketsCount = maxRocketsCount;
 		StartCoroutine(SpawnRockets());
 		// The loop sound is delayed a tenth of a second, presumably so EnemyStateLife is ready to
 		// play on.
@@ -296,7 +296,7 @@ public class Katyusha : UnitControl
 		// untouchable again.
 		_BlackMouthSound.Stop();
 		GetComponent<Collider2D>().enabled = false;
-		rocketsCount = 5;
+		rocketsCount = maxRocketsCount;
 		// Flipped after the drive-off so the next drive-in starts from the other side; with the
 		// reversed path this can bring it back to the side it entered from.
 		SpawnFromLeft = !SpawnFromLeft;
@@ -356,7 +356,7 @@ public class Katyusha : UnitControl
 		AliveTk2DAnimator.AnimationEventTriggered = delegate
 		{
 			AliveTk2DAnimator.AnimationEventTriggered = null;
-			SoundManager.PlaySFX("TankShot", false, 0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
+			SoundManager.PlaySFX("TankShot", false, 0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
 			KatyushaRocket katyushaRocket = (KatyushaRocket)GameController.SpawnNonCountableUnit("KatyushaRocket");
 			katyushaRocket.transform.parent.position = rocketSpawnPoint.position;
 			katyushaRocket.transform.parent.Translate(Vector3.forward * 0.05f);
@@ -403,7 +403,7 @@ public class Katyusha : UnitControl
 		if (rocketsCount <= 0 && Health > 0f)
 		{
 			GetDamage(damage, HealsBar);
-			SoundManager.PlaySFX(SoundManager.LoadFromGroup("HumanHit"), false, 0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
+			SoundManager.PlaySFX(SoundManager.LoadFromGroup("HumanHit"), false, 0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
 			if (!(Health > 0f))
 			{
 				HealsBar.HideHeals(0f);
@@ -482,7 +482,7 @@ public class Katyusha : UnitControl
 			// Both branches give 1, so a swipe always deals one damage.
 			int num = ((!GameController.BoosterFuryActivated) ? 1 : 1);
 			GetDamage(num, HealsBar);
-			SoundManager.PlaySFX(SoundManager.LoadFromGroup("HumanHit"), false, 0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
+			SoundManager.PlaySFX(SoundManager.LoadFromGroup("HumanHit"), false, 0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
 			if (!(Health > 0f))
 			{
 				HealsBar.HideHeals(0f);

@@ -426,15 +426,15 @@ public class SurvivalModeController : MonoBehaviour, IGameModeController
             // After level 20 the run wraps back to level 11. Each wrap raises the enemy level and
             // complexity offsets by two, capped at 10 and 14, the same limits
             // ChangeWaveDataAfterRestart clamps to.
-            if (levelID > 20)
+            if (levelID > EnemyStats.END_LEVEL)
             {
                 if (currentLvlUpByRestart < 10)
                 {
-                    currentLvlUpByRestart += 2;
+                    currentLvlUpByRestart += EnemyStats.LEVEL_INCREASER_AFTER_RESTART;
                 }
                 if (currentComplexityByrestart < 14)
                 {
-                    currentComplexityByrestart += 2;
+                    currentComplexityByrestart += EnemyStats.COMPLEXITY_AFTER_RESTART;
                 }
                 // Only the first wrap seeds the running multiplier from the level just finished.
                 // Later wraps keep growing the value already reached.
@@ -445,7 +445,7 @@ public class SurvivalModeController : MonoBehaviour, IGameModeController
 
 
 
-                levelID = 11;
+                levelID = EnemyStats.START_LEVEL;
                 _subWaveCount = 0;
                 isLastTenlevelrestart = true;
             }

@@ -183,9 +183,9 @@ public class TimeModeController : MonoBehaviour, IGameModeController
                 // entry and adds 180 kills and 20 seconds per stage. For example, if the last
                 // entry is 100 kills and 30 seconds, stage 1 gives 280 kills and 50 seconds, and
                 // stage 2 gives 460 kills and 70 seconds.
-                gameController.TimeModeCounter = EnemyStats.Instance.TimeModeStats[lastIndex].Kills + 180 * TIME_MODE_ETAP;
-                gameController.inGameTimer.Timer += EnemyStats.Instance.TimeModeStats[lastIndex].Time + 20 * TIME_MODE_ETAP;
-                gameController.AddTimeText.text = PlayerData.Instance.GetLocalization("579") + " +" + (EnemyStats.Instance.TimeModeStats[lastIndex].Time + 20 * TIME_MODE_ETAP);
+                gameController.TimeModeCounter = EnemyStats.Instance.TimeModeStats[lastIndex].Kills + EnemyStats.KILL_STEP_IN_TIME_MODE * TIME_MODE_ETAP;
+                gameController.inGameTimer.Timer += EnemyStats.Instance.TimeModeStats[lastIndex].Time + EnemyStats.TIME_STEP_IN_TIME_MODE * TIME_MODE_ETAP;
+                gameController.AddTimeText.text = PlayerData.Instance.GetLocalization("579") + " +" + (EnemyStats.Instance.TimeModeStats[lastIndex].Time + EnemyStats.TIME_STEP_IN_TIME_MODE * TIME_MODE_ETAP);
                 gameController.AddTimeText.color = new Color32(133, 255, 084, 255);
                 gameController.StartCoroutine(gameController.AddTimeAnimation());
                 TIME_MODE_ETAP++;
@@ -205,15 +205,15 @@ public class TimeModeController : MonoBehaviour, IGameModeController
             // Levels loop: after level 20 play returns to level 11. Each loop raises the enemy
             // level and complexity bonus by 2, and stops adding once the bonus reaches 10 or 14.
             // From then on, every wave raises the reward multiplier.
-            if (levelID > 20)
+            if (levelID > EnemyStats.END_LEVEL_TIMEMODE)
             {
                 if (currentLvlUpByRestart < 10)
                 {
-                    currentLvlUpByRestart += 2;
+                    currentLvlUpByRestart += EnemyStats.LEVEL_INCREASER_AFTER_RESTART;
                 }
                 if(currentComplexityByrestart < 14)
                 {
-                    currentComplexityByrestart += 2;
+                    currentComplexityByrestart += EnemyStats.COMPLEXITY_AFTER_RESTART;
                 }
                 // Take the reward multiplier from the level data only on the first loop. Later
                 // loops keep growing this stored value instead of resetting it.
@@ -223,7 +223,7 @@ public class TimeModeController : MonoBehaviour, IGameModeController
                 }
                 // Setting levelID also replaces TimeModeLevels.CurrentTimeLevelData, so NeedToKill
                 // below is read from level 11.
-                levelID = 11;
+                levelID = EnemyStats.START_LEVEL_TIMEMODE;
                 _subWaveCount = 0;
                 isLastTenlevelrestart = true;
             }

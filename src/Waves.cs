@@ -107,7 +107,7 @@ public class Waves {
                     // must exist in the loaded table, or the lookup throws KeyNotFoundException.
                     if (CheckToEmpty(classicWave)) {
                         UnityEngine.Debug.LogError("Wave " + id + " Did`n contains enemy!");
-                        return new ClassicWave((ClassicWave)wavesDictionary[9999]);
+                        return new ClassicWave((ClassicWave)wavesDictionary[PlainWaves.CityFallbackId]);
                     }
                     // Zero or negative complexity is logged and raised to 1 on the copy only. The
                     // stored wave keeps its value.
@@ -121,7 +121,7 @@ public class Waves {
                     if (CheckToEmpty(spaceWave)) {
                         UnityEngine.Debug.LogError("Wave" + id + " Did`n contains enemy!");
                         // The space fallback lives under key 19999 in the loaded table.
-                        return new SpaceWave((SpaceWave)wavesDictionary[19999]);
+                        return new SpaceWave((SpaceWave)wavesDictionary[PlainWaves.SpaceFallbackId]);
                     }
                     if (spaceWave.waveComplexity <= 0) {
                         UnityEngine.Debug.LogError("waveComplexity <= 0 in " + spaceWave.id + "wave");
@@ -136,7 +136,7 @@ public class Waves {
                     if (CheckToEmpty(waterWave)) {
                         UnityEngine.Debug.LogError("Wave " + id + " Did`n contains enemy!");
                         // The water fallback lives under key 29999 in the loaded table.
-                        return new WaterWave((WaterWave)wavesDictionary[29999]);
+                        return new WaterWave((WaterWave)wavesDictionary[PlainWaves.WaterFallbackId]);
                     }
                     if (waterWave.waveComplexity <= 0) {
                         UnityEngine.Debug.LogError("waveComplexity <= 0 in " + waterWave.id + "wave");
@@ -147,12 +147,12 @@ public class Waves {
 
                 default:
                     UnityEngine.Debug.LogError("For " + wavesDictionary[id].WorldType + " Dont Setted Debug!");
-                    return new ClassicWave((ClassicWave)wavesDictionary[9999]);
+                    return new ClassicWave((ClassicWave)wavesDictionary[PlainWaves.CityFallbackId]);
             }
         }
         else {
             UnityEngine.Debug.LogError("Dictinoray Did`n contatins  " + id + "  Wave id");
-            return new ClassicWave((ClassicWave)wavesDictionary[9999]);
+            return new ClassicWave((ClassicWave)wavesDictionary[PlainWaves.CityFallbackId]);
         }
     }
 
