@@ -181,7 +181,7 @@ public class Dino : UnitControl
 	{
 		yield return new WaitForSeconds(0.5f);
 
-		if ((bool)_BlackMouthSound && !_BlackMouthSound.isPlaying)
+		if (_BlackMouthSound && !_BlackMouthSound.isPlaying)
 		{
 			_BlackMouthSound = SoundManager.PlaySFX(base.gameObject, SoundManager.LoadFromGroup("BlackMouthmusic"), false, 0f, float.MaxValue, float.MaxValue);
 		}
@@ -305,7 +305,7 @@ public class Dino : UnitControl
 
 	public override void start_death_sequence()
 	{
-		if ((bool)base.gameObject)
+		if (base.gameObject)
 		{
 			base.start_death_sequence();
 			UnitParent.transform.eulerAngles = new Vector3(UnitParent.transform.rotation.eulerAngles.x, 0f, UnitParent.transform.rotation.eulerAngles.z);
@@ -469,7 +469,7 @@ public class Dino : UnitControl
 		{
 			StopCoroutine(_audioSoundsLoop);
 		}
-		if ((bool)_BlackMouthSound)
+		if (_BlackMouthSound)
 		{
 			_BlackMouthSound.Stop();
 		}

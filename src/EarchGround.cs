@@ -42,7 +42,7 @@ public class EarchGround : MonoBehaviour
 		// Velocity is read before the unit is destroyed, since the flame reuses it for rotation
 		// and drift.
 		Vector2 unitVelosity = RigidComp.velocity;
-		GameObject clone = Instantiate(FlameObject, UnityGetScriptFromCollider.transform.position, Quaternion.identity, Trash) as GameObject;
+		GameObject clone = Instantiate(FlameObject, UnityGetScriptFromCollider.transform.position, Quaternion.identity, Trash);
 		RoteteObjectToDirection(clone, unitVelosity.normalized);
 
 		clone.transform.localScale = FlameScaleByUnit(UnityGetScriptFromCollider.ThisUnitType);

@@ -64,7 +64,7 @@ public class FlyingLogic : MonoBehaviour
 
 	private void OnHitObject(Vector2 hitPosition)
 	{
-		if (_trindunAttackType.Equals((object)TrindunAttackType.Shooter))
+		if (_trindunAttackType == TrindunAttackType.Shooter)
 		{
 			_objectTofly.GetComponent<UnitControl>().UnitClicked();
 			UnityEngine.Object.Destroy(base.gameObject);
@@ -73,7 +73,7 @@ public class FlyingLogic : MonoBehaviour
 		{
 			// Attack types other than Shooter and HeavyShooter do nothing on arrival and leave the
 			// projectile in place.
-			if (!_trindunAttackType.Equals((object)TrindunAttackType.HeavyShooter))
+			if (_trindunAttackType != TrindunAttackType.HeavyShooter)
 			{
 				return;
 			}
@@ -95,10 +95,10 @@ public class FlyingLogic : MonoBehaviour
 				UnitControl unit = hit.GetComponent<UnitControl>();
 				// Civilians are spared; other units get pushed, and exploding units are also
 				// triggered.
-				if ((bool)unit && !unit.EnemyType.Equals(EnemyType.Civilian))
+				if (unit && !unit.EnemyType.Equals(EnemyType.Civilian))
 				{
 					phy2d phy = unit.GetComponent<phy2d>();
-					if ((bool)phy)
+					if (phy)
 					{
 						phy.try_explosion(hitPosition, _expRadius);
 					}

@@ -412,21 +412,21 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
         timeScore = Killed;
         if (_playerData.CurrentGameMode == GameModeType.TimeMode)
         {
-            PlayerData.Instance.MaxTimeScore = (int)timeScore;
-            PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.AlltimeTime), (int)timeScore);
-            PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.DailyTime), (int)timeScore);
-            PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.MonthlyTime), (int)timeScore);
+            PlayerData.Instance.MaxTimeScore = timeScore;
+            PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.AlltimeTime), timeScore);
+            PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.DailyTime), timeScore);
+            PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.MonthlyTime), timeScore);
         }
         // One energy is spent per failed non-story run here, before the time-mode early return.
         PlayerData.Instance.UseEnergy(1);
         Debug.Log("TimeScore :" + timeScore);
         if (_playerData.CurrentGameMode == GameModeType.TimeMode && PlayerData.Instance.TimeLeaderBoardScore < timeScore)
         {
-            PlayerData.Instance.TimeLeaderBoardScore = (int)timeScore;
+            PlayerData.Instance.TimeLeaderBoardScore = timeScore;
         }
         if (_playerData.CurrentGameMode == GameModeType.TimeMode && PlayerData.Instance.TimeLeaderBoardMounthlyScore < timeScore)
         {
-            PlayerData.Instance.TimeLeaderBoardMounthlyScore = (int)timeScore;
+            PlayerData.Instance.TimeLeaderBoardMounthlyScore = timeScore;
         }
 
 
@@ -472,7 +472,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
         survivalScore = 0;
         // Wave outweighs kills; for example, wave 12 with 345 kills scores 1,200,345, which holds
         // while kills stay below 100000.
-        survivalScore = this.SurvivalModeController.CurrentWave * 100000 + (int)Killed;
+        survivalScore = this.SurvivalModeController.CurrentWave * 100000 + Killed;
 
 
         Debug.Log(PlayerData.Instance.LeaderBoardScore);
@@ -486,7 +486,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
         }
         Debug.Log(survivalScore);
         Debug.Log(PlayerData.Instance.LeaderBoardScore);
-        PlayerData.Instance.MaxSurvivalScore = (int)survivalScore;
+        PlayerData.Instance.MaxSurvivalScore = survivalScore;
         PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.AlltimeSurvival), survivalScore);
         PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.DailySurvival), survivalScore);
         PlayerData.Instance.server.UpdateStatistic(PlayerData.Instance.GetLeaderboardName(LeaderboardType.MonthlySurvival), survivalScore);
@@ -508,7 +508,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
             }
             else
             {
-                UIManager.Instance.winScreen.ShowSurvival(GetSurvivalReward(), (int)Killed, survivalModeController.CurrentWave, KilledWithSuper, killedWithCombo);
+                UIManager.Instance.winScreen.ShowSurvival(GetSurvivalReward(), Killed, survivalModeController.CurrentWave, KilledWithSuper, killedWithCombo);
             }
         }
         else
@@ -521,7 +521,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
             }
             else
             {
-                UIManager.Instance.winScreen.ShowSurvival(GetSurvivalReward(), (int)Killed, survivalModeController.CurrentWave, KilledWithSuper, killedWithCombo);
+                UIManager.Instance.winScreen.ShowSurvival(GetSurvivalReward(), Killed, survivalModeController.CurrentWave, KilledWithSuper, killedWithCombo);
             }
         }
         UIManager.Instance.blackScreen.gameObject.SetActive(false);
@@ -537,7 +537,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
         }
         else
         {
-            UIManager.Instance.winScreen.ShowSurvival(GetSurvivalReward(), (int)Killed, survivalModeController.CurrentWave, KilledWithSuper, killedWithCombo);
+            UIManager.Instance.winScreen.ShowSurvival(GetSurvivalReward(), Killed, survivalModeController.CurrentWave, KilledWithSuper, killedWithCombo);
         }
     }
 
@@ -801,7 +801,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
     public void ShowSurvivalWinScreen()
     {
         var survivalModeController = (SurvivalModeController)_gameModeController;
-        UIManager.Instance.winScreen.ShowSurvival(GetSurvivalReward(), (int)Killed, survivalModeController.CurrentWave, KilledWithSuper, killedWithCombo);
+        UIManager.Instance.winScreen.ShowSurvival(GetSurvivalReward(), Killed, survivalModeController.CurrentWave, KilledWithSuper, killedWithCombo);
     }
 
 

@@ -738,9 +738,9 @@ public partial class GameController : MonoBehaviour, DefaultNamespace.IGoogleAna
         if (withTrindun)
             foreach (var item in _trinduns.Values)
             {
-                // The cast to UnityEngine.Object tests whether the engine object has been
-                // destroyed, not just whether the reference is null.
-                if ((UnityEngine.Object) item) item.Freez();
+                // Unity's bool conversion tests whether the engine object has been destroyed,
+                // not just whether the reference is null.
+                if (item) item.Freez();
             }
 
         foreach (var item in _bees.Values)

@@ -27,7 +27,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                 untitGo = CreateGameObject_phys(path + "planer", UnitType.Plane.ToString());
                 untitGo.transform.parent = NotToShake.transform;
                 unitControl =
-                    ((GameObject) untitGo.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+                    untitGo.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
                 CheckThatIsNeedToAttackGoopalo(unitControl);
                 unitControl.Stats = stats;
                 unitControl.UnitIsMagic = isMagic;
@@ -51,7 +51,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                 untitGo = CreateGameObject_phys(path + "missile", UnitType.Missle.ToString());
                 untitGo.transform.parent = NotToShake.transform;
                 unitControl =
-                    ((GameObject) untitGo.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+                    untitGo.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
                 CheckThatIsNeedToAttackGoopalo(unitControl);
                 unitControl.Stats = stats;
                 unitControl.UnitIsMagic = isMagic;
@@ -63,7 +63,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                     UnitType.WaterPistoler.ToString());
                 untitGo.transform.parent = ToShake.transform;
                 unitControl =
-                    ((GameObject) untitGo.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+                    untitGo.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
                 CheckThatIsNeedToAttackGoopalo(unitControl);
                 unitControl.Stats = stats;
                 unitControl.UnitIsMagic = isMagic;
@@ -75,7 +75,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                     UnitType.WaterRifleman.ToString());
                 untitGo.transform.parent = ToShake.transform;
                 unitControl =
-                    ((GameObject) untitGo.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+                    untitGo.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
                 CheckThatIsNeedToAttackGoopalo(unitControl);
                 unitControl.Stats = stats;
                 unitControl.UnitIsMagic = isMagic;
@@ -87,7 +87,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                     UnitType.WaterSwordsman.ToString());
                 untitGo.transform.parent = ToShake.transform;
                 unitControl =
-                    ((GameObject) untitGo.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+                    untitGo.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
                 CheckThatIsNeedToAttackGoopalo(unitControl);
                 unitControl.Stats = stats;
                 unitControl.UnitIsMagic = isMagic;
@@ -99,7 +99,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                     UnitType.WaterTntMan.ToString());
                 untitGo.transform.parent = ToShake.transform;
                 unitControl =
-                    ((GameObject) untitGo.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+                    untitGo.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
                 CheckThatIsNeedToAttackGoopalo(unitControl);
                 unitControl.Stats = stats;
                 unitControl.UnitIsMagic = isMagic;
@@ -111,7 +111,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                     UnitType.Submarine.ToString());
                 untitGo.transform.parent = ToShake.transform;
                 unitControl =
-                    ((GameObject) untitGo.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+                    untitGo.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
                 CheckThatIsNeedToAttackGoopalo(unitControl);
                 unitControl.Stats = stats;
                 unitControl.UnitIsMagic = isMagic;
@@ -123,7 +123,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                     UnitType.SubmarineBoss.ToString());
                 untitGo.transform.parent = ToShake.transform;
                 unitControl =
-                    ((GameObject) untitGo.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+                    untitGo.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
                 CheckThatIsNeedToAttackGoopalo(unitControl);
                 unitControl.Stats = stats;
                 unitControl.UnitIsMagic = isMagic;
@@ -135,7 +135,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                     UnitType.SmallShip.ToString());
                 untitGo.transform.parent = ToShake.transform;
                 unitControl =
-                    ((GameObject) untitGo.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+                    untitGo.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
                 CheckThatIsNeedToAttackGoopalo(unitControl);
                 unitControl.Stats = stats;
                 unitControl.UnitIsMagic = isMagic;
@@ -147,7 +147,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                     UnitType.BigShip.ToString());
                 untitGo.transform.parent = ToShake.transform;
                 unitControl =
-                    ((GameObject) untitGo.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+                    untitGo.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
                 CheckThatIsNeedToAttackGoopalo(unitControl);
                 unitControl.Stats = stats;
                 unitControl.UnitIsMagic = isMagic;
@@ -167,7 +167,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                     UnitType.Piranha.ToString() + "Troop");
                 untitGo.transform.parent = NotToShake.transform;
                 unitControl =
-                    ((GameObject) untitGo.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+                    untitGo.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
                 CheckThatIsNeedToAttackGoopalo(unitControl);
                 unitControl.transform.parent = untitGo.transform;
                 int currentId = UnitId + 1000;
@@ -211,7 +211,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
                 untitGo = CreateGameObject_phys(path + "WaterTrindun",
                     UnitType.WaterTrindun.ToString());
                 unitControl =
-                    ((GameObject) untitGo.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+                    untitGo.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
                 CheckThatIsNeedToAttackGoopalo(unitControl);
                 unitControl.Stats = stats;
                 untitGo.transform.position = new Vector3(-40f, 1f, 1f);
@@ -245,7 +245,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
     {
         UnitId++;
         var go = CreateGameObject_phys("Units/" + unitType, unitType);
-        var unit = ((GameObject) go.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+        var unit = go.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
         unit.SetBaseValue(this, UnitId);
         switch (unitType)
         {
@@ -272,7 +272,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
     {
         UnitId += 1;
         var go = CreateGameObject_phys("Units/" + unitType, unitType);
-        var unitControl = ((GameObject) go.transform.GetChild(0).gameObject).GetComponent<UnitControl>();
+        var unitControl = go.transform.GetChild(0).gameObject.GetComponent<UnitControl>();
 
         unitControl.Stats = stats;
         switch (unitType)

@@ -646,7 +646,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
         {
             CommandInvoker invoker = new CommandInvoker();
 
-            TutorialReceiver receiver = FindObjectOfType<TutorialReceiver>() as TutorialReceiver;
+            TutorialReceiver receiver = FindObjectOfType<TutorialReceiver>();
 
             ICommand showMagicGoblinCmd = new MagicBotCmd(receiver);
             invoker.SetCommand(showMagicGoblinCmd);

@@ -311,14 +311,14 @@ public class Katyusha : UnitControl
 
 	private void OnDestroy()
 	{
-		if ((bool)GameController)
+		if (GameController)
 		{
 		}
 	}
 
 	public override void start_death_sequence()
 	{
-		if (!(bool)base.gameObject)
+		if (!base.gameObject)
 		{
 			return;
 		}

@@ -76,9 +76,9 @@ public class PricesModel {
 		_surveUnlickPrice = 10000;
 
 		// Works out to 600, kept as uint like the other lottery values.
-		_loteryBuyCost = (uint)100 * (uint)6;
-		_loteryBuyReward = (uint)4;
-		_loteryADSReward = (uint)2;
+		_loteryBuyCost = 100 * 6;
+		_loteryBuyReward = 4;
+		_loteryADSReward = 2;
 
 		_baseGoopHealth = 30;
 		_healthCoef = 10;
@@ -160,21 +160,21 @@ public class PricesModel {
 	public uint GetBoosterPrice (Booster booster) {
 		switch (booster) {
 			case Booster.Immortal:
-				return (uint)200;
+				return 200;
 			case Booster.Clock:
-				return (uint)200;
+				return 200;
 			case Booster.Nuclear:
-				return (uint)200;
+				return 200;
 			case Booster.Fury:
-				return (uint)200;
+				return 200;
 			case Booster.TrindunTeleport:
-				return (uint)200;
+				return 200;
 			case Booster.TrindunAngry:
-				return (uint)200;
+				return 200;
 			case Booster.BoostersChanceUp:
-				return (uint)200;
+				return 200;
 			case Booster.Armor:
-				return (uint)200;
+				return 200;
 			default:
 				throw new ArgumentOutOfRangeException ("booster", booster, null);
 		}
@@ -183,21 +183,21 @@ public class PricesModel {
 	public uint GetBoosterUnlockPrice (Booster booster) {
 		switch (booster) {
 			case Booster.Immortal:
-				return (uint)0;
+				return 0;
 			case Booster.Clock:
-				return (uint)9000;
+				return 9000;
 			case Booster.Nuclear:
-				return (uint)4500;
+				return 4500;
 			case Booster.Fury:
-				return (uint)8000;
+				return 8000;
 			case Booster.TrindunTeleport:
-				return (uint)5500;
+				return 5500;
 			case Booster.TrindunAngry:
-				return (uint)7000;
+				return 7000;
 			case Booster.BoostersChanceUp:
-				return (uint)10000;
+				return 10000;
 			case Booster.Armor:
-				return (uint)6500;
+				return 6500;
 			default:
 				throw new ArgumentOutOfRangeException ("booster", booster, null);
 		}
@@ -348,13 +348,13 @@ public class PricesModel {
 	public uint GetFasetTravelPrice (FastTravel fastTravel) {
 		switch (fastTravel) {
 			case FastTravel.FirstFastTravel:
-				return (uint)8000;
+				return 8000;
 			case FastTravel.SecondFastTravel:
-				return (uint)16000;
+				return 16000;
 			case FastTravel.TimeFirstFastTravel:
-				return (uint)8000;
+				return 8000;
 			case FastTravel.TimeSecondFastTravel:
-				return (uint)16000;
+				return 16000;
 			default:
 				throw new ArgumentOutOfRangeException ("fastTravel", fastTravel, null);
 		}

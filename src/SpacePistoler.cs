@@ -92,7 +92,7 @@ public class SpacePistoler : UnitControl, IHealsDamage, IHelmet
 
         // This is an even coin flip. With true, the soldier skips the first spot and makes all of
         // its attacks at the second spot (see InitializeControl).
-        bool halfChance = (bool)PlayerData.ReturnRandomByWeight(new bool[2] { true, false }, new float[2] { 1, 1 });
+        bool halfChance = PlayerData.ReturnRandomByWeight(new bool[2] { true, false }, new float[2] { 1, 1 });
         if (halfChance)
         {
             needHitsPos1 = 0;
@@ -369,7 +369,7 @@ public class SpacePistoler : UnitControl, IHealsDamage, IHelmet
     private void StartMoveOnGround(Vector3 startPoint, Action OnComplete = null)
     {
         // The exit side after landing is chosen 50/50, independent of where the soldier dropped.
-        SpawnFromLeft = (bool)PlayerData.ReturnRandomByWeight(new bool[2] { true, false }, new float[2] { 50, 50 });
+        SpawnFromLeft = PlayerData.ReturnRandomByWeight(new bool[2] { true, false }, new float[2] { 50, 50 });
         Debug.Log(startPoint);
         _waypoints = waypoint.GetGroundWaypointsBy(SpawnFromLeft, WayHight.Midle);
         // After landing the soldier is reparented so that it shakes with the ground units.
@@ -448,7 +448,7 @@ public class SpacePistoler : UnitControl, IHealsDamage, IHelmet
                         {
                             _nextState = _lastState = ShootingUnitState.MoveFromFirstToSecondPosition;
                             if(needHitsPos2 < 1)
-                                _nextState = (ShootingUnitState)PlayerData.ReturnRandomByWeight(new ShootingUnitState[2]{ShootingUnitState.MoveHomeFromFirstPosition, ShootingUnitState.MoveToEndFromFirstPosition},new float[2] { 5, 5 });
+                                _nextState = PlayerData.ReturnRandomByWeight(new ShootingUnitState[2]{ShootingUnitState.MoveHomeFromFirstPosition, ShootingUnitState.MoveToEndFromFirstPosition},new float[2] { 5, 5 });
                         }
                         break;
                     case ShootingUnitState.MoveToSecondPosition:
@@ -462,7 +462,7 @@ public class SpacePistoler : UnitControl, IHealsDamage, IHelmet
                             needHitsPos2--;
                         }
                         else
-                            _nextState = (ShootingUnitState)PlayerData.ReturnRandomByWeight(new ShootingUnitState[2] { ShootingUnitState.MoveHomeFromSecondPosition, ShootingUnitState.MoveToEndFromSecondPosition }, new float[2] { 5, 5 });
+                            _nextState = PlayerData.ReturnRandomByWeight(new ShootingUnitState[2] { ShootingUnitState.MoveHomeFromSecondPosition, ShootingUnitState.MoveToEndFromSecondPosition }, new float[2] { 5, 5 });
                         break;
                     default:
                         Debug.LogError(_lastState + "is unexpacted in this switch");

@@ -916,7 +916,7 @@ public class SpaceSwordsman : UnitControl, IHealsDamage, IHelmet
     {
         base.Freez();
 
-        if(this.withHorse && (bool)this.horse)
+        if(this.withHorse && this.horse)
         {
             this.horse.GetComponent<AudioSource>().Pause();
             this.horse.Pause();
@@ -927,7 +927,7 @@ public class SpaceSwordsman : UnitControl, IHealsDamage, IHelmet
     {
         base.UnFreez();
 
-        if (this.withHorse && (bool)this.horse)
+        if (this.withHorse && this.horse)
         {
             this.horse.GetComponent<AudioSource>().UnPause();
             this.horse.Resume();

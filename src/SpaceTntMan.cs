@@ -398,7 +398,7 @@ public class SpaceTntMan : UnitControl, IHealsDamage, IHelmet
         {
             return;
         }
-        if (unit.StoneModeCharge <= 0 || unit.GetComponent<Rigidbody2D>().velocity.magnitude < (float)this.SwipeVelocity || !unit.CanDamageOther)
+        if (unit.StoneModeCharge <= 0 || unit.GetComponent<Rigidbody2D>().velocity.magnitude < this.SwipeVelocity || !unit.CanDamageOther)
         {
             return;
         }

@@ -324,7 +324,7 @@ public class SpaceZeppelin : UnitControl {
 		// from the second point.
 		UnitParent.transform.localPosition = path[0];
 		UnitParent.transform.DOLocalPath(path.ToArray(), moveSpeed, PathType.CatmullRom, PathMode.Sideways2D, 10, Color.green).SetSpeedBased().SetEase(Ease.Linear)
-			.OnWaypointChange((TweenCallback<int>)WaypointChanged)
+			.OnWaypointChange(WaypointChanged)
 			.GotoWaypoint(1, true);
 	}
 

@@ -159,7 +159,7 @@ public class SpawnEnvironment : MonoBehaviour
             starsPrefab = Resources.Load("StoryModePrefabs/SpaceWorld/Stars") as GameObject;
 		
 
-        GameObject gameObj = Instantiate(starsPrefab, foreground.transform.parent) as GameObject;
+        GameObject gameObj = Instantiate(starsPrefab, foreground.transform.parent);
         _spaceStars = gameObj;
     }
 
@@ -199,7 +199,7 @@ public class SpawnEnvironment : MonoBehaviour
 
 		cityPrefab = Resources.Load("StoryModePrefabs/WaterWorld/Waves"+waterType.ToString()) as GameObject;
 
-		gameObj  = Instantiate(cityPrefab, foreground.transform.parent) as GameObject;
+		gameObj  = Instantiate(cityPrefab, foreground.transform.parent);
 
         _spaceForground = gameObj;
     }
@@ -217,7 +217,7 @@ public class SpawnEnvironment : MonoBehaviour
         {
             cityPrefab = Resources.Load("StoryModePrefabs/SpaceWorld/Earch") as GameObject;
 
-            gameObj = Instantiate(cityPrefab, foreground.transform.parent) as GameObject;
+            gameObj = Instantiate(cityPrefab, foreground.transform.parent);
 
             _spaceForground = gameObj;
             return;
@@ -229,7 +229,7 @@ public class SpawnEnvironment : MonoBehaviour
         if (cityPrefab == null)
             cityPrefab = Resources.Load("StoryModePrefabs/SpaceWorld/Earch") as GameObject;
 
-        gameObj = Instantiate(cityPrefab, foreground_data.Position, Quaternion.identity, foreground.transform.parent) as GameObject;
+        gameObj = Instantiate(cityPrefab, foreground_data.Position, Quaternion.identity, foreground.transform.parent);
         // A zero scale in the data means "not set", so the object gets unit scale.
         if (!foreground_data.Scale.Equals(Vector3.zero))
             gameObj.transform.localScale = foreground_data.Scale;
@@ -335,7 +335,7 @@ public class SpawnEnvironment : MonoBehaviour
 			}else{
 				stoneObj = Resources.Load("Stones/" +stone.PrefabName) as GameObject;
 			}
-			GameObject myStone =  Instantiate(stoneObj, stone.startPos , Quaternion.identity) as GameObject;
+			GameObject myStone =  Instantiate(stoneObj, stone.startPos , Quaternion.identity);
 			
 			// An identity rotation or a zero scale is taken as "not set", and the prefab's own
 			// value stays.

@@ -530,7 +530,7 @@ public class WaterPistoler : WaterUnitControl, IHealsDamage, IHelmet
 			}
 			// A unit in stone mode that is moving fast enough gets no reaction here. Other
 			// contacts, including ones with no UnitControl, are passed on as hits.
-			if ((bool)unit && unit.StoneModeActive && checkSpeed())
+			if (unit && unit.StoneModeActive && checkSpeed())
 			{
 				return;
 			}

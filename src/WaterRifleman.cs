@@ -473,9 +473,9 @@ public class WaterRifleman : WaterUnitControl, IHealsDamage, IHelmet
             {
                 yield return new WaitUntil(() => !isFreez);
             }
-            // Float Random.Range on integer bounds, cast to int, so the upper bound of
-            // shootsInBurst is never reached; e.g. 2..4 gives 2 or 3 shots.
-            var shootsInBurst = (int)Random.Range((int)_waterRiflemanStats.shootsInBurst.x, (int)_waterRiflemanStats.shootsInBurst.y);
+            // The int Random.Range on bounds cast to int excludes the upper bound, so the upper
+            // bound of shootsInBurst is never reached; e.g. 2..4 gives 2 or 3 shots.
+            var shootsInBurst = Random.Range((int)_waterRiflemanStats.shootsInBurst.x, (int)_waterRiflemanStats.shootsInBurst.y);
             Debug.Log("need Make shots in burst = " + shootsInBurst);
             for (var i = shootsInBurst; i > 0; i--)
             {

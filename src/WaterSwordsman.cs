@@ -116,7 +116,7 @@ public class WaterSwordsman : WaterUnitControl, IHealsDamage, IHelmet
         // reaches only soldiers still subscribed.
         GameController.OnNuclearUse += UnitClicked;
 
-        UnitParent = (GameObject)transform.parent.gameObject;
+        UnitParent = transform.parent.gameObject;
 
         UnitDamage = _waterSwordmanStats.damage;
         moveSpeed *= moveSpeedModifier;
@@ -153,7 +153,7 @@ public class WaterSwordsman : WaterUnitControl, IHealsDamage, IHelmet
         _swordmanRiderStats = (SwordsmanRiderStats)Stats;
         moveSpeedModifier = _swordmanRiderStats.speed;
 
-        UnitParent = (GameObject)transform.parent.gameObject;
+        UnitParent = transform.parent.gameObject;
 
         UnitDamage = _swordmanRiderStats.damage;
         moveSpeed *= moveSpeedModifier;
@@ -198,7 +198,7 @@ public class WaterSwordsman : WaterUnitControl, IHealsDamage, IHelmet
         FlowForceMultiplier = EnemyStats.Instance.GetFlowForce(UnitType.WaterSwordsman);
         waterCurrent = UnityEngine.Random.Range(3.9f, 6.5f)
             * (UnityEngine.Random.Range(0, 2) == 1 ? 1 : -1);
-        UnitParent = (GameObject)transform.parent.gameObject;
+        UnitParent = transform.parent.gameObject;
         // The first three landed air strikes count down this number and do not set IsAttacked, so
         // in the air the soldier can strike several times.
         _airBornAttacks = 3;
