@@ -406,7 +406,6 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
         }
         #region Time
 
-        timeScore = 0;
         // The time-mode score is the kill count, and it is posted to all three time leaderboards
         // only in time mode.
         timeScore = Killed;
@@ -469,7 +468,6 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
 
         #region survival
 
-        survivalScore = 0;
         // Wave outweighs kills; for example, wave 12 with 345 kills scores 1,200,345, which holds
         // while kills stay below 100000.
         survivalScore = this.SurvivalModeController.CurrentWave * 100000 + Killed;

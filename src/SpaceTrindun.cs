@@ -760,8 +760,6 @@ public class SpaceTrindun : UnitControl, ITrindun
         var alivesUnitsList = new List<UnitControl>();
         if (GameController.SpawnedUnits.Count < 1)
             return alivesUnitsList;
-        // This copy is never iterated. The loop reads the dictionary values directly.
-        var units = new List<UnitControl>(GameController.SpawnedUnits.Values);
         foreach (var unit in GameController.SpawnedUnits.Values)
         {
             if (!unit)

@@ -290,9 +290,7 @@ public class SpaceZeppelin : UnitControl {
 
 	private List<Vector3> GetPath()
 	{
-		List<Vector3> list = new List<Vector3>();
-		list = ((!SpawnFromLeft) ? waypoint.GetSpaceZeppelinRightPath(pathPoints) : waypoint.GetSpaceZeppelinLeftPath(pathPoints));
-		return list;
+		return SpawnFromLeft ? waypoint.GetSpaceZeppelinLeftPath(pathPoints) : waypoint.GetSpaceZeppelinRightPath(pathPoints);
 	}
 
 	private void WaypointChanged(int waypointIndex)
