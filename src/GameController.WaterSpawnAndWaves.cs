@@ -3,14 +3,10 @@ using Assets.Scripts.Phys;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DG.Tweening;
 using Facebook.Unity;
-#if UNITY_IOS
-#endif
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 using DefaultNamespace;
 using System;
-using DefaultNamespace;
 using Adjust = DefaultNamespace.Adjust;
 
 public partial class GameController : MonoBehaviour, IGoogleAnalytics
