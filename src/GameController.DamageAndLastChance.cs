@@ -69,7 +69,7 @@ public partial class GameController : MonoBehaviour, IGoogleAnalytics
         // with armour 10 and damage 25, armour goes to 0 and health is untouched.
         if (GoopaloCurrentArmor > 0)
         {
-            GoopaloCurrentArmor = Mathf.Max(0, GoopaloCurrentArmor - damage);
+            GoopaloCurrentArmor -= damage;
         }
         else if (GoopaloCurrentArmor == 0)
         {
