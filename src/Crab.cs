@@ -497,11 +497,12 @@ using CodeStage.AntiCheat.ObscuredTypes;
         AliveTk2DAnimator.AnimationCompleted = (a, b) => 
 				{
 					AliveTk2DAnimator.AnimationCompleted = null;
-					AliveTk2DAnimator.Play (_runAnim);
 					// Hittability is turned off only after the close animation, leaving the crab
 					// hittable during it.
 					_canBeHited = false;
 					StartMoveOnGround();
+					// The run animation follows the facing the new leg has just set.
+					AliveTk2DAnimator.Play (_runAnim);
 				};
 		}
 		public void UnitClicked(int damage)

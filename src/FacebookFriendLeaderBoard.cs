@@ -479,8 +479,8 @@ public class FacebookFriendLeaderBoard : BaseInGameScreen {
     }
 
     /// <summary>
-    /// This closes the leaderboard and returns to the survival win screen whatever the current mode
-    /// is.
+    /// This closes the leaderboard and returns to the win screen for the current mode, as NextBtn
+    /// does.
     /// </summary>
     private void ShowErrorMessage() {
         gameController.SetBlackAntiClickWindow = false;
@@ -489,7 +489,11 @@ public class FacebookFriendLeaderBoard : BaseInGameScreen {
         UIManager.Instance.unityUI.SetActive(true);
         UIManager.Instance.CurrentOpenedWindow = null;
         gameObject.SetActive(false);
-        gameController.ShowSurvivalWinScreen();
+        if (gameMode == LeaderboardMode.Time) {
+            gameController.ShowTimeModeWinScreen();
+        } else {
+            gameController.ShowSurvivalWinScreen();
+        }
     }
 
     /// <summary>

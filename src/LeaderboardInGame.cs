@@ -584,7 +584,7 @@ public class LeaderboardInGame : BaseInGameScreen
 
     /// <summary>
     /// On any failure this shows the no-connection window, restores the Unity UI layer and goes
-    /// straight to the survival win screen. It does this even in time mode.
+    /// straight to the win screen for the current mode, as NextBtn does.
     /// </summary>
     private void ShowErrorMessage()
     {
@@ -595,7 +595,10 @@ public class LeaderboardInGame : BaseInGameScreen
         UIManager.Instance.unityUI.SetActive(true);
         UIManager.Instance.CurrentOpenedWindow = null;
         gameObject.SetActive(false);
-        gameController.ShowSurvivalWinScreen();
+        if (gameMode == LeaderboardMode.Time)
+            gameController.ShowTimeModeWinScreen();
+        else
+            gameController.ShowSurvivalWinScreen();
     }
 
     public override void Close()

@@ -634,12 +634,11 @@ public class Tesla : UnitControl
     {
         if (Health <= 0) return;
 
+        // As with clicks, in the second phase swipes hurt only while the monster collider is active.
+        if (secondPhase && !monsterCollider.activeSelf) return;
+
         int dmg = (GameController.BoosterFuryActivated) ? 1 : 1;
         GetDamage(dmg, healsBar);
-
-        // Unlike clicks, swipe damage is applied before the second-phase collider check, so the
-        // check only skips the death handling.
-        if (secondPhase && !monsterCollider.activeSelf) return;
 
         if (Health > 0)
         {

@@ -53,4 +53,29 @@ public class CityUnitsTests : EngineTest
         // The trindun comes with the health a revive refills it to.
         Assert.True(Shows("GameController/TrindunHealth: " + EnemyStats.Instance.TrindunHeals));
     }
+
+    [Fact]
+    public void TheCrabBossWalksFromStopToStopFacingItsWayFiresAtEachAndItsDefeatWinsTheLevel()
+    {
+        // Level 105 ends with the crab. Spared, it walks between its stops, each leg's run facing
+        // the way it goes, and opens to fire at each stop; tapped while open, it falls.
+        PlayUnlockedLevel(105);
+        var ways = new HashSet<bool>();
+        for (int round = 0; round < 3000 && ways.Count < 2; round++)
+        {
+            foreach (Crab crab in Object.FindObjectsOfType<Crab>())
+            {
+                string clip = crab.GetComponentsInChildren<tk2dSpriteAnimator>(true).First(a => a.name == "AliveTk2DAnimator").CurrentClip.name;
+                if (!clip.StartsWith("Run")) continue;
+                Assert.Equal(crab.SpawnFromLeft ? "Run" : "RunLeft", clip);
+                ways.Add(crab.SpawnFromLeft);
+            }
+            TapRound(unit => unit is Crab);
+        }
+        Assert.Equal(2, ways.Count);
+
+        for (int round = 0; round < 1500 && !Shows("Win: level 105"); round++)
+            TapRound();
+        Assert.True(Shows("Win: level 105"));
+    }
 }

@@ -259,6 +259,15 @@ public class ModesJobsTests : EngineTest
         Engine.RunFrames(5);
         Assert.True(Shows("hide UIManager/leaderboardInGame/rewards"));
         Assert.True(Shows("template(Clone)/killsText: " + kills));
+
+        // With the server out of reach a tab's fetch fails: the no-connection window shows and the
+        // time run's own win screen follows.
+        PlayFabClientAPI.Reachable = false;
+        Printed.Clear();
+        Send("LeaderboardInGame", "MonthlyButton");
+        Engine.RunFrames(5);
+        PlayFabClientAPI.Reachable = true;
+        Assert.True(Shows("Result: wave ") && Shows(", kills " + kills + ","));
     }
 
     [Fact]
