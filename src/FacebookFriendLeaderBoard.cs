@@ -479,21 +479,14 @@ public class FacebookFriendLeaderBoard : BaseInGameScreen {
     }
 
     /// <summary>
-    /// This closes the leaderboard and returns to the win screen for the current mode, as NextBtn
-    /// does.
+    /// This shows the no-connection window, then closes the leaderboard as NextBtn does, to the win
+    /// screen for the current mode.
     /// </summary>
     private void ShowErrorMessage() {
         gameController.SetBlackAntiClickWindow = false;
         gameController.notificationController.NoConectionWindowShow(this, Scene.CityWorld);
         LoadingData = false;
-        UIManager.Instance.unityUI.SetActive(true);
-        UIManager.Instance.CurrentOpenedWindow = null;
-        gameObject.SetActive(false);
-        if (gameMode == LeaderboardMode.Time) {
-            gameController.ShowTimeModeWinScreen();
-        } else {
-            gameController.ShowSurvivalWinScreen();
-        }
+        NextBtn();
     }
 
     /// <summary>

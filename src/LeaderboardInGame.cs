@@ -583,8 +583,8 @@ public class LeaderboardInGame : BaseInGameScreen
     }
 
     /// <summary>
-    /// On any failure this shows the no-connection window, restores the Unity UI layer and goes
-    /// straight to the win screen for the current mode, as NextBtn does.
+    /// On any failure this shows the no-connection window, then goes on as NextBtn does: the Unity
+    /// UI layer back and the win screen for the current mode.
     /// </summary>
     private void ShowErrorMessage()
     {
@@ -592,13 +592,7 @@ public class LeaderboardInGame : BaseInGameScreen
         gameController.notificationController.NoConectionWindowShow(this, Scene.CityWorld);
         LoadingData = false;
 
-        UIManager.Instance.unityUI.SetActive(true);
-        UIManager.Instance.CurrentOpenedWindow = null;
-        gameObject.SetActive(false);
-        if (gameMode == LeaderboardMode.Time)
-            gameController.ShowTimeModeWinScreen();
-        else
-            gameController.ShowSurvivalWinScreen();
+        NextBtn();
     }
 
     public override void Close()

@@ -55,10 +55,10 @@ public class CityUnitsTests : EngineTest
     }
 
     [Fact]
-    public void TheCrabBossWalksFromStopToStopFacingItsWayFiresAtEachAndItsDefeatWinsTheLevel()
+    public void TheCrabBossWalksFromStopToStopFacingItsWayAndItsDefeatWinsTheLevel()
     {
-        // Level 105 ends with the crab. Spared, it walks between its stops, each leg's run facing
-        // the way it goes, and opens to fire at each stop; tapped while open, it falls.
+        // Level 105 ends with the crab. Spared, it walks between its stops both ways, each leg's run
+        // facing the way it goes; tapped while open at a stop, it falls.
         PlayUnlockedLevel(105);
         var ways = new HashSet<bool>();
         for (int round = 0; round < 3000 && ways.Count < 2; round++)

@@ -260,8 +260,7 @@ public class ModesJobsTests : EngineTest
         Assert.True(Shows("hide UIManager/leaderboardInGame/rewards"));
         Assert.True(Shows("template(Clone)/killsText: " + kills));
 
-        // With the server out of reach a tab's fetch fails: the no-connection window shows and the
-        // time run's own win screen follows.
+        // With the server out of reach a tab's fetch fails, and the time run's own result follows.
         PlayFabClientAPI.Reachable = false;
         Printed.Clear();
         Send("LeaderboardInGame", "MonthlyButton");
